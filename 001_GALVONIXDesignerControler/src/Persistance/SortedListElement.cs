@@ -1,0 +1,53 @@
+using System;
+using GALVONIX.DesignerModel;
+using GALVONIX.Sign.Attribute;
+using GALVONIX.Sign.Variable;
+using GALVONIX.Sign.Text;
+using GALVONIX.DesignerControler.Persistance.Text;
+using GALVONIX.DesignerModel.ModelUI.Graphics;
+using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
+using GALVONIX.Picture.LogicLayer;
+using GALVONIX.PictureDesign.BusinessObjects.Common.Result;
+using GALVONIX.PictureDesign.BusinessObjects.Element;
+
+namespace GALVONIX.DesignerControler.Persistance
+{
+    /// <summary>
+    /// element de la liste a trier
+    /// </summary>
+    public class SortedListElement
+    {
+        /// <summary>
+        /// Identifier kept with the element so entries can be matched back after sorting by
+        /// geometry.
+        /// </summary>
+        private Guid _ID;
+        private ItemGeometryData _Data;
+        private IPictureElement _PicElement;
+
+        /// <summary>
+        /// Constructeur
+        /// </summary>
+        public SortedListElement(Guid id, ItemGeometryData data, IPictureElement picElement)
+        {
+            _ID = id;
+            _Data = data;
+            _PicElement = picElement;
+        }
+
+        public Guid ID
+        {
+            get { return _ID; }
+        }
+
+        public ItemGeometryData Data
+        {
+            get { return _Data; }
+        }
+
+        public IPictureElement PicElement
+        {
+            get { return _PicElement; }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GALVONIX.DesignerView.PluginForm
+{
+	/// <summary>
+	/// Implemented by handlers that have to detach themselves.
+	/// </summary>
+	interface IBaseHandler
+	{
+        void RemoveHandler();
+	}
+}
