@@ -141,7 +141,7 @@ namespace GALVONIX.DesignerControler
 			return refcreated;
 		}
 
-		public object CreateReferenceObject(Color color)
+		public ReferenceObject CreateReferenceObject(Color color)
 		{
 			ReferenceObject result = null;
 			ExtendedColor xcol = _ColorPalette.GetOrCreateColor(color);

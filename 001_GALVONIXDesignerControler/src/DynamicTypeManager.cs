@@ -4,7 +4,6 @@ using GALVONIX.DesignerModel;
 using GALVONIX.Designer.Common;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.DesignerControler.TypeCommand;
-using GALVONIX.Designer.Common.WinApiWrapper;
 using GALVONIX.DesignerControler.Persistance;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.DesignerControler.PictureCommand;
@@ -202,7 +201,7 @@ namespace GALVONIX.DesignerControler
         {
             // The begin and end calls bracket the command so that one undo step reverts the whole
             // creation.
-            UndoRedo.Instance.AddBegin(Texte.PictureCommand_CreateDynamicType_Name, Texte.PictureCommand_CreateDynamicType_Comment);
+            UndoRedo.Instance.AddBegin(Texte.PictureCommand_CreateDynamicType_Name, Texte.PictureCommand_CreateDynamicType_Comment, null);
             bool Result = UndoRedo.ExecuteCommand(new AddTypeCommand(NewType));
             UndoRedo.Instance.AddEnd();
             return Result;

@@ -3,6 +3,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Read-only data offered to an item factory: display text, key, owning top picture and a free
     /// tag.

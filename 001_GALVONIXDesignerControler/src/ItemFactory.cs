@@ -9,6 +9,8 @@ using GALVONIX.GraphicEngine;
 
 namespace GALVONIX.DesignerControler
 {
+    using TextItem = GALVONIX.GraphicEngine.TextItem;
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Builds default designer items, all placed at the origin with a fresh Guid and a name made
     /// unique by DynamicTypeManager; drawing defaults come from DesignState at call time, so later

@@ -15,6 +15,7 @@ using GALVONIX.Designer.Common;
 
 namespace GALVONIX.DesignerControler
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
 	/// <summary>
 	/// This is the manager class for the library.  It is a Singleton and all about static declarations so
 	/// the memory pool is setup correctly for color usage.
@@ -202,6 +203,12 @@ namespace GALVONIX.DesignerControler
             }
 
             return _Symbols.AddItem(ReplaceItem as StaticSymbol, NewItem as StaticSymbol);
+        }
+
+        public bool AddItem(Guid ID)
+        {
+            // As in GetItemOrNull, the type store is asked first, then the symbol store.
+            return _Types.AddItem(ID) || _Symbols.AddItem(ID);
         }
 
 		/// <summary>

@@ -4,6 +4,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Records pictures and their items by ID so a project edit can find them again on undo.
     /// </summary>

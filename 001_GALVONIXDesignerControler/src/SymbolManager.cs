@@ -13,10 +13,10 @@ using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.ProjectData.BusinessObjects.ColorGradient;
 using GALVONIX.ProjectData.BusinessObjects.Colors;
 using GALVONIX.DynamicEngine;
-using GALVONIX.ProjectData.BusinessObjects.Pictures;
 
 namespace GALVONIX.DesignerControler
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// This class manages the symbols. All symbols are stored as
     /// a list of items.

@@ -8,7 +8,6 @@ using GALVONIX.Common.Utilities;
 using GALVONIX.DesignerModel;
 
 using GALVONIX.GraphicEngine;
-using GALVONIX.DesignerModelBase;
 using GALVONIX.DesignerControler.DrawCommand;
 
 namespace GALVONIX.DesignerControler

@@ -6,6 +6,7 @@ using GALVONIX.DesignerControler.Properties;
 
 namespace GALVONIX.DesignerControler.DrawCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Same snapshot and restore as the pen color command, but it works on the brush back color.
     /// </summary>

@@ -5,6 +5,7 @@ using GALVONIX.DesignerControler.Properties;
 
 namespace GALVONIX.DesignerControler.DrawCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Undoable command that sets one corner size on all graphics of the selected items. Each
     /// graphic's previous size is kept for undo.

@@ -5,6 +5,7 @@ using GALVONIX.DesignerControler.Properties;
 
 namespace GALVONIX.DesignerControler.DrawCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     internal class DrawBrushCommand : DrawCommand
     {
         protected BrushInfo _NewInfo;

@@ -4,6 +4,7 @@ using GALVONIX.GraphicEngine;
 
 namespace GALVONIX.DesignerControler.DrawCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Base class for undoable drawing commands. It keeps only the names and IDs of the selected
     /// items and looks them up again on each Do and Undo. This way it works on whatever item

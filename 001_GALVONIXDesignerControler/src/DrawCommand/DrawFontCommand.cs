@@ -6,6 +6,8 @@ using GALVONIX.DesignerControler.Properties;
 
 namespace GALVONIX.DesignerControler.DrawCommand
 {
+    using TextItem = GALVONIX.GraphicEngine.TextItem;
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Undoable font change for the text graphics of the selected items. The global FontChanges
     /// setting decides whether style, size or name is taken from _NewInfo.

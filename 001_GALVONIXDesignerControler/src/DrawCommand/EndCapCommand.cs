@@ -6,6 +6,7 @@ using GALVONIX.DesignerControler.Properties;
 
 namespace GALVONIX.DesignerControler.DrawCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Undoable command that sets one end cap on the pens of all graphics of the selected items.
     /// </summary>

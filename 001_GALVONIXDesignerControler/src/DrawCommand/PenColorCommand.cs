@@ -6,6 +6,7 @@ using GALVONIX.DesignerControler.Properties;
 
 namespace GALVONIX.DesignerControler.DrawCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Undoable command that gives every graphic of the selected items one new pen color,
     /// identified by a color ID. It records each graphic's old color ID so undo can restore them

@@ -8,6 +8,7 @@ using GALVONIX.Common.BusinessObjects.Interfaces;
 
 namespace GALVONIX.DesignerControler.GroupCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Moves the selected items one place up inside a group set.
     /// </summary>

@@ -8,6 +8,7 @@ using GALVONIX.Common.BusinessObjects.Interfaces;
 
 namespace GALVONIX.DesignerControler.GroupCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Moves the selected items to the top inside a group set.
     /// </summary>

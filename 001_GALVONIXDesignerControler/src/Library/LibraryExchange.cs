@@ -15,6 +15,7 @@ using GALVONIX.Common.BusinessObjects.Dialog;
 using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Symbol.ISymbol;
 using GALVONIX.PictureDesign.BusinessObjects.PictureView;
 using GALVONIX.Ressources;
 using GALVONIX.Controls.Dialogs.Selection;
@@ -119,18 +120,18 @@ namespace GALVONIX.DesignerControler.Library
         /// </summary>
         public bool ImportSymbolFromSource(StaticSymbol SrcSymbol, out StaticSymbol DstSymbol, ImportFlow Query)
         {
-            IComponent component = LibraryManager.Instance.Component;
+            IComponent component = Designer.Common.Library.LibraryManager.Instance.Component;
             // Five steps are planned: the lookup, init, prepare and copy steps, and the finish.
             component.StatusLineMgr.ProgressBar.StartProgress(5);
             bool created = false;
 
-            LibraryConfigData config = LibraryConfigData.GetConfig(component.PrjData.WorkingDirectory.FullName, LibraryManager.Instance.SettingsPath);
+            LibraryConfigData config = LibraryConfigData.GetConfig(component.PrjData.WorkingDirectory.FullName, Designer.Common.Library.LibraryManager.Instance.SettingsPath);
 
             DstSymbol = null;
 
             // Looks up the business object behind the symbol in the library data, using the
             // connector's BO ID.
-            PropertyOwnerBase sourceObj = (PropertyOwnerBase)LibraryManager.Instance.LibData.PortalReg.GetPortal<GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal>().GetIStateBase(SrcSymbol.Connector.BOID);
+            PropertyOwnerBase sourceObj = (PropertyOwnerBase)Designer.Common.Library.LibraryManager.Instance.LibData.PortalReg.GetPortal<GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal>().GetIStateBase(SrcSymbol.Connector.BOID);
 
             component.StatusLineMgr.ProgressBar.Progress++;
 
@@ -150,8 +151,8 @@ namespace GALVONIX.DesignerControler.Library
                 originalList.Add(sourceObj);
                 Cursor.Current = Cursors.WaitCursor;
 
-                IProjectData prjData = LibraryManager.Instance.PrjData;
-                IProjectData libData = LibraryManager.Instance.LibData;
+                IProjectData prjData = Designer.Common.Library.LibraryManager.Instance.PrjData;
+                IProjectData libData = Designer.Common.Library.LibraryManager.Instance.LibData;
 
                 LibraryLogicLayer library = new LibraryLogicLayer();
 
@@ -273,22 +274,22 @@ namespace GALVONIX.DesignerControler.Library
         /// </summary>
         public bool ImportDynamicTypeFromSource(DynamicGraphic SrcDynamic, out DynamicGraphic DstDynamic, ImportFlow Query)
         {
-            IComponent component = LibraryManager.Instance.Component;
+            IComponent component = Designer.Common.Library.LibraryManager.Instance.Component;
             component.StatusLineMgr.ProgressBar.StartProgress(5);
             bool created = false;
 
-            LibraryConfigData config = LibraryConfigData.GetConfig(component.PrjData.WorkingDirectory.FullName, LibraryManager.Instance.SettingsPath);
+            LibraryConfigData config = LibraryConfigData.GetConfig(component.PrjData.WorkingDirectory.FullName, Designer.Common.Library.LibraryManager.Instance.SettingsPath);
 
             DstDynamic = null;
 
             NotifyCommand Notify = new NotifyCommand();
             DesignerCommand Command = null;
 
-            GALVONIX.PictureDesign.BusinessObjects.PictureElement.TypePortal Port = LibraryManager.Instance.LibData.PortalReg.GetPortal<GALVONIX.PictureDesign.BusinessObjects.PictureElement.TypePortal>();
+            GALVONIX.PictureDesign.BusinessObjects.PictureElement.TypePortal Port = Designer.Common.Library.LibraryManager.Instance.LibData.PortalReg.GetPortal<GALVONIX.PictureDesign.BusinessObjects.PictureElement.TypePortal>();
 
             // The symbol portal comes from the project data, not the library, so it finds symbols
             // that are already in the project after the copy.
-            GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal SymPort = LibraryManager.Instance.PrjData.PortalReg.GetPortal<GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal>();
+            GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal SymPort = Designer.Common.Library.LibraryManager.Instance.PrjData.PortalReg.GetPortal<GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal>();
             PropertyOwnerBase sourceObj = (PropertyOwnerBase)Port.GetIStateBase(SrcDynamic.Connector.BOID);
 
             component.StatusLineMgr.ProgressBar.Progress++;
@@ -301,8 +302,8 @@ namespace GALVONIX.DesignerControler.Library
                 originalList.Add(sourceObj);
                 Cursor.Current = Cursors.WaitCursor;
 
-                IProjectData prjData = LibraryManager.Instance.PrjData;
-                IProjectData libData = LibraryManager.Instance.LibData;
+                IProjectData prjData = Designer.Common.Library.LibraryManager.Instance.PrjData;
+                IProjectData libData = Designer.Common.Library.LibraryManager.Instance.LibData;
 
                 LibraryLogicLayer library = new LibraryLogicLayer();
 

@@ -4,6 +4,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler.Persistance
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     using GALVONIX.PictureDesign.BusinessObjects.PictureView;
     /// <summary>
     /// Persistence for the item collection of one picture inside a picture view. AddItem and

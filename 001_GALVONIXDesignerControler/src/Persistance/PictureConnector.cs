@@ -2,10 +2,9 @@ using System;
 using System.Drawing;
 
 using GALVONIX.Common.BusinessObjects.Property;
-using GALVONIX.Common.BusinessObjects.Property.Event;
 using GALVONIX.Common.BusinessObjects.Base;
 using GALVONIX.Common.BusinessObjects.Reference;
-using GALVONIX.DesignerControler.UndoRedo;
+using static GALVONIX.DesignerControler.UndoRedo;
 
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
@@ -17,15 +16,12 @@ using GALVONIX.ProjectData.BusinessObjects;
 using GALVONIX.ProjectData.BusinessObjects.Resources;
 
 using GALVONIX.DesignerModel;
-using GALVONIX.DesignerModel.Common;
 using GALVONIX.DesignerModel.ItemEvents;
-using GALVONIX.DesignerModel.Collections;
-using GALVONIX.DesignerModelBase;
 
-using GALVONIX.DesignerModel.UndoRedo;
 
 namespace GALVONIX.DesignerControler.Persistance
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// A Bridge between a graphic V and a BO.
     /// </summary>
@@ -508,6 +504,16 @@ namespace GALVONIX.DesignerControler.Persistance
         /// BO item id
         /// </summary>
         public Guid BOID { get { return _BOInstance.ID; } }
+
+        // A picture follows its stored view through the property events above, so the item update
+        // calls have nothing more to do for it.
+        void IItemConnector.UpdateVisuItem() { }
+        void IItemConnector.UpdateFromVisuItem() { }
+        void IItemConnector.UpdateVisuItemOnly() { }
+        void IItemConnector.UpdateVisuItemTextOnly() { }
+        void IItemConnector.UpdateVisuItemGradientOnly() { }
+        void IItemConnector.UpdateVisuItemStyleOnly() { }
+        void IItemConnector.UpdateVisuItemHelpControlOnly() { }
         #endregion Get/Set properties
     }
 }

@@ -1,13 +1,9 @@
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.ProjectData.BusinessObjects;
-using GALVONIX.ProjectData.BusinessObjects.Model;
 
-using GALVONIX.DesignerModel.Common;
 using GALVONIX.DesignerModel;
 
-using GALVONIX.ProjectData.BusinessObjects.Layout;
-using GALVONIX.DesignerModel.Collections;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

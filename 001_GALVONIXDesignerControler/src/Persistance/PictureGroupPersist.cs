@@ -6,8 +6,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
+using TypePortal = GALVONIX.PictureDesign.BusinessObjects.PictureElement.TypePortal;
 using GALVONIX.PictureDesign.BusinessObjects.PictureView;
-using GALVONIX.PictureDesign.BusinessObjects.Constant;
 using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.PictureDesign.BusinessObjects.Layer;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
@@ -15,18 +15,13 @@ using GALVONIX.PictureDesign.BusinessObjects.Attribute;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common;
 using GALVONIX.PictureDesign.BusinessObjects;
 using GALVONIX.Picture.LogicLayer;
-using GALVONIX.PictureDesign.BusinessObjects.Interfaces.Alarm;
-using GALVONIX.DesignerModel.MathImages;
 using GALVONIX.Designer.Common.Library;
 using GALVONIX.DesignerModel.Group;
 using GALVONIX.DesignerModel.DynControl;
 using GALVONIX.GraphicEngine;
 using GALVONIX.TextItem.BusinessObjects;
 using GALVONIX.DesignerModel.GALVONIXControls;
-using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common.PropertyList;
 using GALVONIX.Common.BusinessObjects.Reference;
-using GALVONIX.PictureDesign.BusinessObjects.AttributeList;
-using GALVONIX.DesignerModel.GALVONIXInfo;
 
 
 namespace GALVONIX.DesignerControler.Persistance
@@ -181,7 +176,7 @@ namespace GALVONIX.DesignerControler.Persistance
             instBase.Scaling = new PointF(groupSet.ScalingX, groupSet.ScalingY);
             instBase.Rotation = groupSet.Rotation;
             // The group always lives on the static layer, whatever layer the incoming set had.
-            groupSet.Layer = Layer.Instance.StaticLayerIndex;
+            groupSet.Layer = DesignerModel.Layer.Instance.StaticLayerIndex;
 
             instEntry = instBase;
 
@@ -290,7 +285,7 @@ namespace GALVONIX.DesignerControler.Persistance
 
             PictureLayerPersist.SetEntryData(entry, groupInst, groupSet);
 
-            groupSet.Layer = Layer.Instance.StaticLayerIndex;
+            groupSet.Layer = DesignerModel.Layer.Instance.StaticLayerIndex;
 
             return groupSet;
         }
@@ -374,7 +369,7 @@ namespace GALVONIX.DesignerControler.Persistance
         /// </summary>
         private bool ItemIsInLibrary()
         {
-            if (LibraryManager.Instance.LibIsOpen && (_ItemPortal.PersistPortal.DBConnection == LibraryManager.Instance.LibData.DbConnection))
+            if (Designer.Common.Library.LibraryManager.Instance.LibIsOpen && (_ItemPortal.PersistPortal.DBConnection == Designer.Common.Library.LibraryManager.Instance.LibData.DbConnection))
             {
                 return true;
             }
@@ -431,7 +426,7 @@ namespace GALVONIX.DesignerControler.Persistance
             item.Rotation = data.Rotation;
             item.ScalingX = data.Scaling.X;
             item.ScalingY = data.Scaling.Y;
-            item.Layer = Layer.Instance.StaticLayerIndex;
+            item.Layer = DesignerModel.Layer.Instance.StaticLayerIndex;
 
             return item;
         }
@@ -628,7 +623,7 @@ namespace GALVONIX.DesignerControler.Persistance
             item.Rotation = data.Rotation;
             item.ScalingX = data.Scaling.X;
             item.ScalingY = data.Scaling.Y;
-            item.Layer = Layer.Instance.StaticLayerIndex;
+            item.Layer = DesignerModel.Layer.Instance.StaticLayerIndex;
             item.TypeID = realElement.Type.ID;
 
             return item;
@@ -727,7 +722,7 @@ namespace GALVONIX.DesignerControler.Persistance
             item.Rotation = data.Rotation;
             item.ScalingX = data.Scaling.X;
             item.ScalingY = data.Scaling.Y;
-            item.Layer = Layer.Instance.StaticLayerIndex;
+            item.Layer = DesignerModel.Layer.Instance.StaticLayerIndex;
             item.TypeID = realElement.Type.ID;
             return item;
 

@@ -1,7 +1,6 @@
 using System;
 using GALVONIX.DesignerModel;
 using GALVONIX.PictureDesign.BusinessObjects.PictureView;
-using GALVONIX.PictureDesign.BusinessObjects.Element;
 using System.Drawing;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute.Picture;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common;

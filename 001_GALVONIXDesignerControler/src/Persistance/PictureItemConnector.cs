@@ -11,6 +11,10 @@ using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.Layer;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
+using PictureElement = GALVONIX.PictureDesign.BusinessObjects.PictureElement;
+using DynControl = GALVONIX.DesignerModel.DynControl;
+using ButtonKey = GALVONIX.DesignerModel.ButtonKey;
+using GALVONIXControls = GALVONIX.DesignerModel.GALVONIXControls;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

@@ -20,9 +20,9 @@ using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.PictureDesign.BusinessObjects.PictureView;
 using GALVONIX.PictureDesign.BusinessObjects.Ressources;
 using GALVONIX.ProjectData.LogicLayer;
-using GALVONIX.PictureDesign.BusinessObjects.PictureElement.Instance;
-using GALVONIX.PictureDesign.BusinessObjects.Attribute.Symbol;
 using Layer = GALVONIX.PictureDesign.BusinessObjects.Layer.Layer;
+using TypePortal = GALVONIX.PictureDesign.BusinessObjects.PictureElement.TypePortal;
+using InstancePortal = GALVONIX.PictureDesign.BusinessObjects.PictureElement.InstancePortal;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

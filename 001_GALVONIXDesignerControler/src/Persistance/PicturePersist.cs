@@ -1,19 +1,16 @@
 using GALVONIX.Common.BusinessObjects.ChangeLog;
+using Portal = GALVONIX.Common.BusinessObjects.ChangeLog.Portal;
 using GALVONIX.Common.BusinessObjects.Interfaces;
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerModel.Group;
 using GALVONIX.PictureDesign.BusinessObjects;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common;
-using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.PictureAttributes;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.PictureView;
 using GALVONIX.ProjectData.BusinessObjects.Portals;
 using GALVONIX.BusinessObjects.Contract;
 using GALVONIX.Common.BusinessObjects.Base;
 using GALVONIX.Common.BusinessObjects.Reference;
-using GALVONIX.DesignerModelBase.DynamicGraphic;
-using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Graphic;
-using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Navigation;
 using GALVONIX.PictureDesign.BusinessObjects.Portal;
 using GALVONIX.Picture.LogicLayer;
 using GALVONIX.ProjectData.BusinessObjects.Bitmaps;
@@ -24,7 +21,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using GALVONIX.LogicLayer.Contract;
-using GALVONIX.DesignerModelBase.AnimationItem.Enums;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

@@ -2,8 +2,6 @@ using GALVONIX.DesignerModel;
 using VisuBase = GALVONIX.DesignerModel.VisuItem;
 using GALVONIX.DynamicEngine;
 using GALVONIX.Designer;
-using GALVONIX.DesignerModel.ExtensionMethods;
-using GALVONIX.DesignerControler.Commands.ReferenceList;
 using GALVONIX.ProjectData.BusinessObjects;
 using GALVONIX.ProjectData.LogicLayer;
 

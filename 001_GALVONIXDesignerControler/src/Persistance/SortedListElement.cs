@@ -1,14 +1,7 @@
 using System;
 using GALVONIX.DesignerModel;
-using GALVONIX.Sign.Attribute;
-using GALVONIX.Sign.Variable;
-using GALVONIX.Sign.Text;
-using GALVONIX.DesignerControler.Persistance.Text;
-using GALVONIX.DesignerModel.ModelUI.Graphics;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.Picture.LogicLayer;
-using GALVONIX.PictureDesign.BusinessObjects.Common.Result;
-using GALVONIX.PictureDesign.BusinessObjects.Element;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

@@ -1,6 +1,5 @@
 using GALVONIX.PictureDesign.BusinessObjects;
 using GALVONIX.PictureDesign.BusinessObjects.Layer;
-using GALVONIX.PictureDesign.BusinessObjects.Group;
 using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
@@ -8,16 +7,12 @@ using GALVONIX.Tag.BusinessObjects;
 
 using GALVONIX.GraphicEngine;
 
-using GALVONIX.PictureDesign.BusinessObjects.Lib;
-using GALVONIX.LogicLayer.Contract.PictureDesign;
 using GALVONIX.Designer.Common;
 
 using GALVONIX.DynamicEngine;
 using GALVONIX.Designer;
 using GALVONIX.DesignerModel;
-using GALVONIX.DesignerModel.Connectors;
 using GALVONIX.DesignerModel.Group;
-using GALVONIX.DesignerControler.Commands.Type;
 using DM = GALVONIX.DesignerModel;
 using BB = GALVONIX.Common.BusinessObjects.Base;
 using GALVONIX.ProjectData.BusinessObjects;

@@ -6,7 +6,6 @@ using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.GraphicEngine;
 
 using CS = GALVONIX.DesignerModel;
-using CS_COM = GALVONIX.DesignerModel.Commands;
 using CS_ITMEvent = GALVONIX.DesignerModel.ItemEvents;
 
 namespace GALVONIX.DesignerControler.Persistance

@@ -4,15 +4,14 @@ using System.Drawing;
 
 using CS_SYMBOL = GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using CS = GALVONIX.DesignerModel;
-using CS_COM = GALVONIX.DesignerModel.Commands;
 using CS_ITMEvent = GALVONIX.DesignerModel.ItemEvents;
 
 using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.GraphicEngine;
 
-using GALVONIX.PictureDesign.BusinessObjects.Lib;
 using GALVONIX.Common.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Symbol.ISymbol;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

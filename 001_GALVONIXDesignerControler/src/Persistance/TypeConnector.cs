@@ -1,24 +1,19 @@
 using System;
 using GALVONIX.Common.BusinessObjects.Base;
-using GALVONIX.Common.BusinessObjects.Collections;
 using GALVONIX.Common.BusinessObjects.Interfaces;
 using GALVONIX.Common.BusinessObjects.Property;
 using GALVONIX.Controls.Dialogs;
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerModel.DynControl;
-using GALVONIX.DesignerModel.DynControl.Chart;
 using GALVONIX.DesignerModel.ItemEvents;
 using GALVONIX.Library.UILogicLayer;
 using GALVONIX.Picture.LogicLayer;
 using GALVONIX.PictureDesign.BusinessObjects;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
-using GALVONIX.Tag.BusinessObjects.Interfaces;
 using log4net;
-using Bitmap = GALVONIX.PictureDesign.BusinessObjects.Bitmap;
-using GALVONIX.PictureDesign.BusinessObjects.TypeList;
+using PictureElement = GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.DesignerModel.GALVONIXControls;
-using GALVONIX.PictureDesign.BusinessObjects.Collections;
 using GALVONIX.DesignerModel.ButtonKey;
 
 namespace GALVONIX.DesignerControler.Persistance

@@ -4,9 +4,6 @@ using System.Linq;
 using GALVONIX.Controls.Dialogs;
 using GALVONIX.GraphicEngine;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute;
-using GALVONIX.PictureDesign.BusinessObjects.Attribute.Common;
-using GALVONIX.PictureDesign.BusinessObjects.Graphics.Colors;
-using GALVONIX.PictureDesign.BusinessObjects.Graphics.Misc.RectangelStyle;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerModel.Group;
@@ -17,19 +14,11 @@ using GALVONIX.Designer.Common.Library;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using System.Drawing;
 using Svg;
-using GALVONIX.PictureDesign.BusinessObjects.PictureElement.Structure;
 using GALVONIX.TextItem.BusinessObjects;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute.Container;
+using PictureList = GALVONIX.PictureDesign.BusinessObjects.Attribute.Container.PictureList;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common;
-using GALVONIX.SystemControls.BusinessObjects.TxtMessage;
-using GALVONIX.SystemControls.BusinessObjects.TxtMessage.Compress;
-using GALVONIX.SystemControls.BusinessObjects.Wizard;
-using GALVONIX.Library.UILogicLayer.Configuration.Chart.Enum;
 using GALVONIX.SystemControls.BusinessObjects.HelpControl;
-using GALVONIX.SystemControls.BusinessObjects.ChatMessage;
-using GALVONIX.SystemControls.BusinessObjects.PieChart;
-using GALVONIX.SystemControls.BusinessObjects.CustomControl;
-using GALVONIX.SystemControls.BusinessObjects.TreeControl;
 using GALVONIX.DesignerModel.GALVONIXControls;
 using GALVONIX.DesignerModel.DynControl;
 
@@ -223,9 +212,9 @@ namespace GALVONIX.DesignerControler.Persistance
             // An item counts as a library item only while the library is open and its portal uses
             // the same connection object as the library data. The comparison is by reference on
             // the cast objects, not by connection string.
-            if (LibraryManager.Instance.LibIsOpen
+            if (Designer.Common.Library.LibraryManager.Instance.LibIsOpen
                 && (object)((GALVONIX.Common.BusinessObjects.Portal.PortalBaseInstType)dbItem.Portal).PersistPortal.DBConnection
-                == (object)LibraryManager.Instance.LibData.DbConnection)
+                == (object)Designer.Common.Library.LibraryManager.Instance.LibData.DbConnection)
             {
                 return true;
             }

@@ -1,4 +1,3 @@
-using GALVONIX.BusinessObjects.Contract.Interfaces;
 using GALVONIX.Common.BusinessObjects;
 using GALVONIX.Common.BusinessObjects.Interfaces;
 using GALVONIX.DesignerControler;
@@ -7,6 +6,7 @@ using GALVONIX.DesignerModel.DynControl;
 using GALVONIX.DesignerModel.GALVONIXControls;
 using GALVONIX.LogicLayer.Contract;
 using GALVONIX.PictureDesign.BusinessObjects;
+using InstancePortal = GALVONIX.PictureDesign.BusinessObjects.PictureElement.InstancePortal;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
@@ -20,7 +20,7 @@ namespace GALVONIX.DesignerControler.Persistance
     /// <summary>
     /// class: TypePersist
     /// </summary>
-    public partial class TypePersist : GALVONIX.DesignerModel.IBasePersist<DynamicGraphic, IBaseItemList<DynamicGraphic>>, ITypePersist
+    public partial class TypePersist : IBasePersist<DynamicGraphic, IBaseItemList<DynamicGraphic>>, ITypePersist
     {        
         private IPictureElement DynamicBarcodeCreate(DynamicGraphic DynamicType, IPictureElement DBType)
         {

@@ -10,7 +10,6 @@ using GALVONIXControls = GALVONIX.DesignerModel.GALVONIXControls;
 using Group = GALVONIX.DesignerModel.Group;
 using ButtonKey = GALVONIX.DesignerModel.ButtonKey;
 using System.Collections.Concurrent;
-using GALVONIX.DesignerModelBase;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

@@ -8,7 +8,6 @@ using GALVONIX.PictureDesign.BusinessObjects;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
-using GALVONIX.PictureDesign.BusinessObjects.SlideIns;
 using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.ProjectData.BusinessObjects.Bitmaps;
 using GALVONIX.ProjectData.BusinessObjects.Colors;

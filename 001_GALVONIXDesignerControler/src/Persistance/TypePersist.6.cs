@@ -4,14 +4,8 @@ namespace GALVONIX.DesignerControler.Persistance
     using System.Collections.Generic;
     using System.Drawing;
     using GALVONIX.Common.BusinessObjects.Reference;
-    using GALVONIX.DynamicEngine.BusinessObjects;
-    using GALVONIX.DynamicEngine.BusinessObjects.Style;
-    using GALVONIX.DynamicEngine.LogicLayer;
-    using GALVONIX.DynamicEngine.LogicLayer.Style;
     using GALVONIX.GraphicEngine;
-    using GALVONIX.GraphicEngine.GraphicsItem;
-    using GALVONIX.GraphicEngine.GraphicsItem.Animations;
-    using GALVONIX.GraphicEngine.GraphicsItem.Animations.Base;
+    using static GALVONIX.GraphicEngine.GraphicsItem;
     using GALVONIX.LogicLayer.Contract;
     using GALVONIX.PictureDesign.BusinessObjects;
     using GALVONIX.PictureDesign.BusinessObjects.Attribute;

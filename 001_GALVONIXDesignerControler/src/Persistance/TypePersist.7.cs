@@ -13,32 +13,21 @@ using GALVONIX.Controls.Dialogs;
 
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerModel.DynControl;
-using GALVONIX.DesignerModelBase;
 
 using GALVONIX.Data.BusinessObjects;
 
 using GALVONIX.GraphicEngine;
-using GALVONIX.GraphicEngine.GraphicsItem;
-using GALVONIX.GraphicEngine.ItemSets.Button;
-using GALVONIX.GraphicEngine.Template.Customization;
-using GALVONIX.GraphicEngine.ItemSets.Button.BlinkGroup;
-using GALVONIX.GraphicEngine.ItemSets.Button.HierarchyGroup;
-using GALVONIX.GraphicEngine.ItemSets.Button.MenuGroup;
+using static GALVONIX.GraphicEngine.GraphicsItem;
 
 using GALVONIX.LogicLayer.Contract;
 
 using GALVONIX.Library.LogicLayer;
-using GALVONIX.Library.LogicLayer.Data;
-using GALVONIX.Library.LogicLayer.Graphics;
-using GALVONIX.Library.LogicLayer.Symbols;
-using GALVONIX.Library.LogicLayer.Types;
-using GALVONIX.Library.LogicLayer.Menus;
-using GALVONIX.Library.UILogicLayer.Tags;
 
 using GALVONIX.PictureDesign.BusinessObjects;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
+using PictureElement = GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 
 using GALVONIX.Tag.BusinessObjects;
 using GALVONIX.Tag.BusinessObjects.Type;
@@ -47,14 +36,9 @@ using GALVONIX.Tag.BusinessObjects.Interface;
 using GALVONIX.ProjectData.LogicLayer;
 using GALVONIX.ProjectData.LogicLayer.StyleGuide;
 using GALVONIX.ProjectData.BusinessObjects;
-using GALVONIX.ProjectData.BusinessObjects.Base;
 using GALVONIX.ProjectData.BusinessObjects.Colors;
 using GALVONIX.ProjectData.BusinessObjects.ColorGradient;
-using GALVONIX.ProjectData.BusinessObjects.Logic;
 using GALVONIX.ProjectData.BusinessObjects.StyleGuide;
-using GALVONIX.ProjectData.BusinessObjects.Symbols;
-using GALVONIX.ProjectData.BusinessObjects.Graphics;
-using GALVONIX.ProjectData.BusinessObjects.Graphics.CalledObjects.Picture;
 
 #endregion
 

@@ -4,25 +4,19 @@ using System.Linq;
 
 using GALVONIX.Common.BusinessObjects;
 using GALVONIX.Common.BusinessObjects.Interfaces;
-using GALVONIX.Common.BusinessObjects.Attribute;
 using GALVONIX.Common.BusinessObjects.Reference;
+using Portal = GALVONIX.Common.BusinessObjects.Reference.Portal;
 using GALVONIX.Common.BusinessObjects.ProjectInfo;
 
 using GALVONIX.Picture.LogicLayer;
 using GALVONIX.PictureDesign;
 using GALVONIX.PictureDesign.BusinessObjects;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
-using GALVONIX.PictureDesign.BusinessObjects.Math;
-using GALVONIX.PictureDesign.BusinessObjects.Ref;
 using GALVONIX.PictureDesign.BusinessObjects.Symbol;
-using GALVONIX.PictureDesign.BusinessObjects.Lang;
 using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
-using GALVONIX.PictureDesign.BusinessObjects.Struct;
-using GALVONIX.PictureDesign.BusinessObjects.Code;
 
 using GALVONIX.LogicLayer.Contract;
 using GALVONIX.DesignerModel;
-using GALVONIX.DesignerControler.Persistance.Data;
 using GALVONIX.DesignerModel.GALVONIXControls;
 using GALVONIX.DesignerModel.DynControl;
 using GALVONIX.DesignerModel.ButtonKey;
@@ -332,6 +326,12 @@ namespace GALVONIX.DesignerControler.Persistance
             
             return DBType;
         }
+
+        private IPictureElement DynamicGroupCreate(DynamicGraphic DynamicType, IPictureElement DBType)
+        {
+            return CreateLogicStructBOType<IStructure, DesignerModel.Group.GroupSet>((Name, ID) => _TypePortal.CreateType(eTypes.Group, Name, ID),
+                (DesignerModel.Group.GroupSet)DynamicType, _Manager, setGroupData, setGroupData);
+        }
         
         private void setUIMap()
         {
@@ -446,6 +446,22 @@ namespace GALVONIX.DesignerControler.Persistance
             }
 
             return DynamicType.ID;
+        }
+
+        public Guid UpdateItem(DynamicGraphic Old, DynamicGraphic New)
+        {
+            // As SymbolPersist does: the new type takes over the old ID and stored object and gets a
+            // fresh connector to it.
+            IPictureElement DBType = _TypePortal.Get(Old.ID);
+            New.ID = Old.ID;
+            if (DBType == null)
+                return SaveItem(New, Guid.Empty);
+            DBType.Name = New.ItemName;
+            if (New.IsCollection && !(New.IsLayoutVariant))
+                New.Connector = new StructTypeConnector((IStrctBase)DBType, DBType, New, _Manager, false);
+            else
+                New.Connector = new TypeConnector(DBType, New, _Manager);
+            return New.ID;
         }
 
         private IPictureElement DynamicButtonKeyCreate(DynamicGraphic DynamicType, IPictureElement DBType)

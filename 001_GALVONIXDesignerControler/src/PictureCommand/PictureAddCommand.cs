@@ -4,6 +4,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler.PictureCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Command to create a new default picture
     /// </summary>

@@ -6,6 +6,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler.PictureCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Class for setting an attribute of a picture item
     /// </summary>

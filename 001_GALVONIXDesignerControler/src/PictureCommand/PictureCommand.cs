@@ -4,6 +4,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler.PictureCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Base class of commands for operation at Picture level
     /// </summary>

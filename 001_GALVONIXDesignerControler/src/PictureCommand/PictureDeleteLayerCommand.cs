@@ -5,6 +5,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler.PictureCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     class PictureDeleteLayerCommand : PictureLayerCommand
     {
         Dictionary<Guid, PictureItem> _Killed;

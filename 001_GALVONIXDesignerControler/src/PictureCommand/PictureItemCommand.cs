@@ -6,6 +6,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler.PictureCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Helper abstract class that provides the constructor and operations
     /// needed to implement command

@@ -6,6 +6,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerControler.SymbolCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Snapshot of an item's origin, scaling and rotation, so that placement can be restored after
     /// a replace.

@@ -1,5 +1,6 @@
 namespace GALVONIX.DesignerControler.SymbolCommand
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     using GALVONIX.DesignerControler.PictureCommand;
     using GALVONIX.DesignerModel;
     /// <summary>

@@ -1,0 +1,48 @@
+// Stand-in for the studio's message box: a header, a message and one button per choice.
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace GALVONIX.Controls.Dialogs
+{
+    public class GALVONIXMessageBox : Form
+    {
+        public int Result { get; set; } = -1;
+
+        public GALVONIXMessageBox(string header, string footer, string[] buttons, string caption = null)
+        {
+            Text = caption ?? header;
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            StartPosition = FormStartPosition.CenterParent;
+            MinimizeBox = MaximizeBox = false;
+            AutoSize = true;
+            AutoSizeMode = AutoSizeMode.GrowAndShrink;
+            var panel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Padding = new Padding(10) };
+            panel.Controls.Add(new Label { Text = header, AutoSize = true, Font = new Font(Font, FontStyle.Bold) });
+            panel.Controls.Add(new Label { Text = footer, AutoSize = true, MaximumSize = new Size(400, 0) });
+            var row = new FlowLayoutPanel { AutoSize = true };
+            for (int i = 0; i < (buttons?.Length ?? 0); i++)
+            {
+                int index = i;
+                var button = new Button { Text = buttons[i], AutoSize = true };
+                button.Click += (s, e) => { Result = index; DialogResult = DialogResult.OK; };
+                row.Controls.Add(button);
+            }
+            panel.Controls.Add(row);
+            Controls.Add(panel);
+        }
+
+        public static int Show(string header, string footer, string button)
+        {
+            return Show(header, footer, new[] { button });
+        }
+
+        public static int Show(string header, string footer, string[] buttons, string caption = null)
+        {
+            using (var box = new GALVONIXMessageBox(header, footer, buttons, caption))
+            {
+                box.ShowDialog();
+                return box.Result;
+            }
+        }
+    }
+}

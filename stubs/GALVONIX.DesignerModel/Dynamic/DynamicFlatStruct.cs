@@ -1,0 +1,34 @@
+// Stand-in for the studio's picture model: a dynamic type made of sub items (a structure type).
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Drawing;
+namespace GALVONIX.DesignerModel
+{
+    public class DynamicFlatStruct : DynamicGraphic
+    {
+        protected List<PictureItem> _SubItems = new List<PictureItem>();
+        public DynamicFlatStruct(string Name, Guid ID, Point Origin, DynamicType Type) : base(Name, ID, Origin, Type)
+        {
+        }
+        public ChangedPropertyInfo ChangedInfo { get; set; }
+        public override bool IsCollection => true;
+        public override ReadOnlyCollection<PictureItem> SubItems => _SubItems.AsReadOnly();
+        public override bool TypeUsed(DynamicGraphic Type) => base.TypeUsed(Type) || _SubItems.Exists(i => i is DynamicGraphic d && d.TypeUsed(Type));
+        public override void TypeUpdate(DynamicGraphic Type)
+        {
+            foreach (PictureItem item in _SubItems)
+                if (item is DynamicGraphic d && d.TypeUsed(Type))
+                    d.TypeUpdate(Type);
+            RefreshItem();
+        }
+        public override void StaticSymbolUpdate(StaticSymbol Updated) => _SubItems.ForEach(i => (i as DynamicGraphic)?.StaticSymbolUpdate(Updated));
+        public override PictureItem Clone()
+        {
+            DynamicFlatStruct c = (DynamicFlatStruct)base.Clone();
+            c._SubItems = _SubItems.ConvertAll(i => i.Clone());
+            return c;
+        }
+        public override void Draw(Graphics g) => _SubItems.ForEach(i => i.Draw(g));
+    }
+}

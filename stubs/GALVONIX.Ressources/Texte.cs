@@ -1,0 +1,80 @@
+// Stand-in for the studio's shared resource strings (dialog, status and undo texts).
+namespace GALVONIX.Ressources
+{
+    public static class Texte
+    {
+        public const string CommonError = "Error";
+        public const string Dialog_Cancel = "Cancel";
+        public const string Dialog_Ok = "OK";
+        public const string DlgDeletePictureItem_NoMessageAgain = "Do not show this message again";
+        public const string DlgDeletePictureItem_SingleTypeFooter = "The element is still used. Delete it anyway?";
+        public const string DlgDeletePictureItem_SingleTypeHeader = "Delete element";
+        public const string DlgDeletePictureItem_TypeFooter = "The elements are still used. Delete them anyway?";
+        public const string DlgDeletePictureItem_TypeHeader = "Delete elements";
+        public const string Dlg_CopyNameExist = "The name '{0}' already exists.";
+        public const string DynamicPictureTypeInst_HeaderMoreElements = "Several elements";
+        public const string DynamicPictureTypeInst_MoreInstances = "instances";
+        public const string DynamicPictureTypeInst_OneInstance = "instance";
+        public const string EditAO_Add_AddToAO = "Add to the class";
+        public const string EditAO_Add_ChangeInstances = "Change all instances";
+        public const string EditAO_Add_DoNotAdd = "Do not add";
+        public const string EditAO_Add_Footer = "How should the new element be added?";
+        public const string EditAO_Add_Header = "Add element to class";
+        public const string EditAO_Add_NewAO = "Create a new class";
+        public const string Error_NoPrinter = "The printer is not available.";
+        public const string Error_NoPrinterInstalled = "No printer is installed.";
+        public const string GroupNotAllowedHeader = "Grouping not allowed";
+        public const string GroupNotAllowed_MessageControl = "Controls cannot be grouped.";
+        public const string GroupNotAllowed_MessageGroup = "These items cannot be grouped.";
+        public const string Group_Instance_UndoCmd_Comment = "Group the instances";
+        public const string Group_Instance_UndoCmd_Name = "Group instances";
+        public const string Group_Type_UndoCmd_Comment = "Group the class elements";
+        public const string Group_Type_UndoCmd_Name = "Group class";
+        public const string ItemName_Exist = "An item with this name already exists.";
+        public const string Library_Status_Init = "Initialising library...";
+        public const string Library_Status_Prepare = "Preparing copy...";
+        public const string Library_Status_StartCopy = "Copying...";
+        public const string MultiClassChangeDialog_Header = "Change class";
+        public const string PictureCommad_CreateSymbol_Comment = "Create a symbol";
+        public const string PictureCommad_CreateSymbol_Name = "Create symbol";
+        public const string PictureCommad_MakeDynamic_Comment = "Make the item dynamic";
+        public const string PictureCommad_MakeDynamic_Name = "Make dynamic";
+        public const string PictureCommad_MirrorItem_Comment = "Mirror the items";
+        public const string PictureCommad_MirrorItem_Name = "Mirror";
+        public const string PictureCommad_MoveItem_Comment = "Move the items";
+        public const string PictureCommad_MoveItem_Name = "Move";
+        public const string PictureCommad_RotateItem_Comment = "Rotate the items";
+        public const string PictureCommad_RotateItem_Name = "Rotate";
+        public const string PictureCommad_ScaleItem_Comment = "Scale the items";
+        public const string PictureCommad_ScaleItem_Name = "Scale";
+        public const string PictureCommad_SizeItem_Comment = "Resize the items";
+        public const string PictureCommad_SizeItem_Name = "Size";
+        public const string PictureCommand_CreateDynamicType_Comment = "Create a dynamic type";
+        public const string PictureCommand_CreateDynamicType_Name = "Create dynamic type";
+        public const string PictureDesgin_Drop = "Drop";
+        public const string PictureDesign_Cancel = "Cancel";
+        public const string PictureDesign_ExitDrawMode = "Exit draw mode";
+        public const string PictureDesign_Save = "Save";
+        public const string PictureDesign_SaveSymbol = "Save symbol";
+        public const string PictureUI_DeleteInstance_ErrorDelete = "'{0}' cannot be deleted.";
+        public const string PictureUI_DeletePict_Footer = "The selected pictures will be deleted.";
+        public const string PictureUI_InstanceReferenced = "The instance is referenced";
+        public const string PictureUI_Layer_ChangeSettings = "Change layer settings";
+        public const string PictureUI_NewSymbol = "New symbol";
+        public const string PictureUI_OpenPict_Footer = "Select the pictures to open.";
+        public const string PictureUI_PictureElementSelection_Header = "Select element";
+        public const string PictureUI_SymbolSelection_Header = "Select symbol";
+        public const string Picture_AttriConv_Col_Detail_Value_Name = "Value";
+        public const string Picture_DlgClassNameExist = "The class name '{0}' already exists.";
+        public const string Picture_DlgClassNameUsed = "Class name used";
+        public const string Picture_DlgClose = "Close";
+        public const string Picture_DlgInformation = "Information";
+        public const string Picture_DlgTryNewClassName = "Please enter another class name.";
+        public const string Plugin_Picture = "Picture";
+        public const string ProjectData_MoreColors_Name = "More colors...";
+        public const string ProjectData_RecentColors_Name = "Recent colors";
+        public const string ProjectData_SystemColorGroup_Name = "System colors";
+        public const string ProjectData_UserColorGroup_Name = "User colors";
+        public const string Toolbox_Header_Reference = "Reference";
+    }
+}
