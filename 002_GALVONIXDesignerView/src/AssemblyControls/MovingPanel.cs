@@ -8,7 +8,6 @@ using System.Windows.Forms;
 
 using Microsoft.Win32;
 
-using GALVONIX.Control.Dialogs;
 
 using GALVONIX.Common;
 

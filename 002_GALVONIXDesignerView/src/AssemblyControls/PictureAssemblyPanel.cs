@@ -30,6 +30,7 @@ using OutRect = GALVONIX.GraphicEngine.GraphicOperation.OutRect;
 
 namespace GALVONIX.DesignerView.AssemblyControls
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Drawing panel for pictures
     /// </summary>
@@ -71,7 +72,7 @@ namespace GALVONIX.DesignerView.AssemblyControls
         private bool isInLibMode = false;
         #endregion
 
-        private IContainer components;               // components for disposal
+        private System.ComponentModel.IContainer components;               // components for disposal
         private DrawPanel pictureBox;                        // picture
         private Panel panelFrame;                   // border
 

@@ -16,6 +16,7 @@ using SelectionFlags = GALVONIX.DynamicEngine.DynEngine.SelectionFlags;
 
 namespace GALVONIX.DesignerView.AssemblyControls
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Carries a requested zoom step to listeners. The sign and unit of ZoomDelta are set by
     /// whoever raises the event.

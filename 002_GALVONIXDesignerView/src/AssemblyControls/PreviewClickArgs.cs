@@ -5,6 +5,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerView.AssemblyControls
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
   /// <summary>
   /// Immutable data for a click on a picture preview; every value is fixed by the constructor and
   /// only read afterwards.

@@ -52,6 +52,7 @@ using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTabControl;
 using log4net;
+using Panel = System.Windows.Forms.Panel;
 namespace GALVONIX.DesignerView.CommonDialogs
 {
     /// <summary>

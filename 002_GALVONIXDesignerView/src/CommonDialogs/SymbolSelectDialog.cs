@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using GALVONIX.Controls.Dialogs;
 using GALVONIX.DesignerControler;
-using GALVONIX.DesignerControler.Actions;
 using GALVONIX.DesignerModel;
 using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.Ressources;

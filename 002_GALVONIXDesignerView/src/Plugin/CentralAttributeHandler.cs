@@ -12,9 +12,8 @@ using GALVONIX.Library.UILogicLayer;
 using GALVONIX.Picture.LogicLayer.Portal;
 using GALVONIX.ProjectData.BusinessObjects.Item;
 using GALVONIX.DesignerControler;
-using GALVONIX.DesignerControler.Attribute;
 using GALVONIX.DesignerModel;
-using GALVONIX.DesignerModel.DynamicGraphic;
+using static GALVONIX.DesignerModel.DynamicGraphic;
 using GALVONIX.DesignerModel.PropertyHolders;
 using GALVONIX.DesignerView.PluginForm;
 using GALVONIX.GraphicEngine;
@@ -28,7 +27,6 @@ using GALVONIX.Common.BusinessObjects.Reference;
 using GALVONIX.DesignerModel.IOData;
 using GALVONIX.SystemControls.BusinessObjects.HelpControl;
 using GALVONIX.Controls.Dialogs;
-using GALVONIX.DesignerView.Dialogs;
 using GALVONIX.Controls.Grid;
 using GALVONIX.PictureDesign.BusinessObjects.PictureView;
 using GALVONIX.ProjectData.BusinessObjects.ColorGradient;
@@ -45,6 +43,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace GALVONIX.DesignerView.Plugin
 {

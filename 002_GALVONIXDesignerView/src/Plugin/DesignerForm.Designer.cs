@@ -33,12 +33,8 @@ using GALVONIX.Resources;
 using GALVONIX.SystemControls.BusinessObjects.DictionaryItem;
 using GALVONIX.DesignerView.AssemblyControls;
 using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
-using GALVONIX.DesignerView.AssemblyControls.ColorPicker;
-using GALVONIX.DesignerView.AssemblyControls.LinearGradientBrushDesign;
 using GALVONIX.DesignerView.Plugin.DesignerFormToolbar;
-using GALVONIX.DesignerView.Plugin.SystemPictures;
 using GALVONIX.DesignerView.PluginForm;
-using GALVONIX.DesignerView.PluginForm.AttributeControl;
 using GALVONIX.Controls.Dialogs.RecipeViewer;
 using GALVONIX.Controls.Grid.Model;
 using GALVONIX.SystemControls.BusinessObjects;
@@ -46,6 +42,7 @@ using GALVONIX.Library.DeviceAdmin.UILogicLayer;
 
 namespace GALVONIX.DesignerView.Plugin
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
 	public class DesignerForm : Form, INode
 	{
 		private static DesignerPageBase _ParentPage = null;

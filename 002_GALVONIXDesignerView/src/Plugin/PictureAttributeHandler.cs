@@ -8,6 +8,7 @@ using GALVONIX.DesignerControler;
 
 namespace GALVONIX.DesignerView.Plugin
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Maps picture attributes to checks that run before an update and to view refreshes that run
     /// after it.

@@ -16,11 +16,11 @@ using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.Resources;
 using GALVONIX.Ressources;
 using GALVONIX.DesignerModel.Interfaces;
-using GALVONIX.DesignerView.AssemblyControls.PageState;
 using GALVONIX.DesignerModel.GALVONIXControls;
 
 namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Base of the editor's interaction state machine. Each state hooks its own event handlers on
     /// the panel's picture box; creating a state unhooks the previous one, and PreviousState hooks

@@ -7,6 +7,7 @@ using GALVONIX.DynamicEngine;
 using GALVONIX.Resources;
 namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// State while items are selected. Mouse input either picks a handle and switches to moving,
     /// scaling, sizing or rotating, or changes the selection.

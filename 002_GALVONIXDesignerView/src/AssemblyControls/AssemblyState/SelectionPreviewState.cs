@@ -6,6 +6,7 @@ using GALVONIX.DesignerModel;
 
 namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Selection state used in preview mode. Selecting is possible, but dropping items and drawing
     /// do nothing here, and the selection goes to the preview selected state.

@@ -11,6 +11,7 @@ using GALVONIX.Resources;
 
 namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
 	/// <summary>
 	/// Default editing mode: a press starts a rubber band, and the release either selects what the
 	/// band covers or the single item under the cursor.

@@ -10,6 +10,7 @@ using GALVONIX.DesignerView.PluginForm;
 
 namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
 	/// <summary>
 	/// One-shot mode: the next click on the picture sets the grid origin to the cursor position,
 	/// and the previous mode then returns.

@@ -6,7 +6,7 @@ using GALVONIX.DesignerModel;
 using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
 using ADD = GALVONIX.DesignerControler;
 using GALVONIX.GraphicEngine;
-using GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
+using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
 using GALVONIX.Resources;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState

@@ -8,12 +8,13 @@ using GALVONIX.Resources;
 using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
 using GALVONIX.DesignerModel.DrawLib;
 using GALVONIX.DesignerModel;
-using GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
+using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
 using ADD = GALVONIX.DesignerControler;
 using GALVONIX.DesignerView.PluginForm.OutputAttributeDialog;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState
 {
+    using TextItem = GALVONIX.GraphicEngine.TextItem;
     /// <summary>
     /// Creates and Edits a TextItem
     /// </summary>

@@ -7,7 +7,7 @@ using ADD = GALVONIX.DesignerControler;
 using GALVONIX.GraphicEngine;
 using GALVONIX.PictureInterfaces;
 using GALVONIX.Resources;
-using GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
+using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
 using GALVONIX.DesignerView.PluginForm.OutputAttributeDialog;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState

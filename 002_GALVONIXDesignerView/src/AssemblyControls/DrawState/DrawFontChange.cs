@@ -4,7 +4,7 @@ using System.Drawing;
 using GALVONIX.DesignerControler;
 using GALVONIX.GraphicEngine;
 using ADD = GALVONIX.DesignerControler;
-using GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
+using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState
 {

@@ -13,7 +13,7 @@ using ADD = GALVONIX.DesignerControler;
 using GALVONIX.GraphicEngine;
 using GALVONIX.DesignerModel.Properties;
 using GALVONIX.Resources;
-using GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
+using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
 using GALVONIX.DesignerView.PluginForm.OutputAttributeDialog;
 using GALVONIX.DesignerView.Plugin;
 

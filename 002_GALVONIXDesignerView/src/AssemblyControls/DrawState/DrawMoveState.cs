@@ -3,7 +3,7 @@ using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
 using ADD = GALVONIX.DesignerControler;
 using GALVONIX.GraphicEngine;
 using GALVONIX.Resources;
-using GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
+using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState
 {

@@ -13,6 +13,7 @@ using GALVONIX.GraphicEngine;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState
 {
+    using TextItem = GALVONIX.GraphicEngine.TextItem;
     /// <summary>
     /// Text tool: a borderless TextBox is laid over the canvas at screen scale and copied into a
     /// TextItem in picture coordinates when the text is accepted.

@@ -13,6 +13,7 @@ using GALVONIX.Common.BusinessObjects.Dialog;
 
 namespace GALVONIX.DesignerView.CommonDialogs.Wrapper
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
    /// <summary>
    /// Summary description for <see cref="DynamicPictureTypeInstanceDialogWrapper"/>.
    /// </summary>

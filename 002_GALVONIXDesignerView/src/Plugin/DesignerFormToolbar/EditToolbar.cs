@@ -7,12 +7,8 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 {
     using GALVONIX.Dialogs;
     using GALVONIX.Controls.Dialogs;
-	using GALVONIX.ProjectData.BusinessObject;
 	using GALVONIX.DesignerControler;
 	using GALVONIX.DesignerModel;
-	using GALVONIX.DesignerControler.Exceptions;
-	using GALVONIX.SystemControls.BusinessObject;
-	using GALVONIX.TextItem.BusinessObject;
 	using GALVONIX.Controls.Grid;
 	using GALVONIX.Library.LogicLayer;
 	using GALVONIX.Library.UILogicLayer;

@@ -17,6 +17,7 @@ using GALVONIX.DesignerView.CommonDialogs;
 
 namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Toolbar actions for the drawing mode: entering it on a selected symbol, regrouping the drawn
     /// parts into a symbol or type, and leaving it again.

@@ -2,7 +2,6 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 {
   using GALVONIX.Controls.Dialogs;
   using GALVONIX.DesignerControler.Library;
-  using GALVONIX.DesignerControler.Library.Common;
   using GALVONIX.DesignerModel;
   using GALVONIX.DesignerView.CommonDialogs;
   using GALVONIX.Resources;

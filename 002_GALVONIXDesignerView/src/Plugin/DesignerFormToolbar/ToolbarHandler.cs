@@ -44,14 +44,14 @@ using GALVONIX.Ressources;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute;
 using GALVONIX.DesignerModel.GALVONIXControls;
-using GALVONIX.DesignerControler.PictureCommand.Helper;
 using Infragistics.Win.UltraWinToolbars;
 using GALVONIX.Common.BusinessObjects.ProjectInfo;
 using GALVONIX.Modules.Designer.UIData;
-using GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
+using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
 using log4net;
 using GALVONIX.DesignerModel.DynComponents;
 using GALVONIX.Ressources;
+using InstancePortal = GALVONIX.PictureDesign.BusinessObjects.PictureElement.InstancePortal;
 
 namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 {
@@ -1200,7 +1200,7 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
     {
       if (_Form.AssemblyPanel.State.SelectedItemLength > 0)
       {
-        IComponent comp = LibraryManager.Instance.Component;
+        IComponent comp = GALVONIX.Designer.Common.Library.LibraryManager.Instance.Component;
         // The progress bar starts at 5 steps but is advanced only once here before it is finished.
         comp.StatusLineMgr.ProgressBar.StartProgress(5);
         PictureItem[] items = _Form.AssemblyPanel.State.SelectedItems;
@@ -1288,7 +1288,7 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
       return !_Form.IsAnimationModeActive
           && !_Form.AssemblyPanel.State.DrawMode
           && (_Form.AssemblyPanel.Picture == null)
-          && LibraryManager.Instance.LibIsOpen;
+          && GALVONIX.Designer.Common.Library.LibraryManager.Instance.LibIsOpen;
     }
 
     /// <summary>

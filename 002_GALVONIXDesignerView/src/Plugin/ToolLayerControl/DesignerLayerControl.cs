@@ -19,7 +19,7 @@ using GALVONIX.Controls.Contract.ContextMenu;
 using GALVONIX.Controls.Grid.ColumnDefinition;
 using GALVONIX.Controls.Grid.TableDefinition;
 using GALVONIX.DesignerModel.ItemEvents;
-using GALVONIX.DesignerModel.Layer;
+using static GALVONIX.DesignerModel.Layer;
 
 namespace GALVONIX.DesignerView.Plugin.ToolLayerControl
 {

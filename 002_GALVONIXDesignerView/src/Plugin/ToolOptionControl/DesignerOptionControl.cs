@@ -10,7 +10,7 @@ using GALVONIX.Controls.Grid.TableDefinition;
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerModel.GALVONIXControls;
 using GALVONIX.DesignerModel.ItemEvents;
-using GALVONIX.DesignerModel.Layer;
+using static GALVONIX.DesignerModel.Layer;
 using GALVONIX.PictureDesign.BusinessObjects.PictureView;
 using GALVONIX.Resources;
 using GALVONIX.PictureDesign.UILogicLayer.Option;

@@ -130,7 +130,7 @@ namespace GALVONIX.DesignerView.PluginForm.OutputAttributeDialog
     // changed the configuration and invokes 'Invalidate' on the grid
     // Also, the cell editors have no ability to set readonly after
     // instantiation, this is added here
-    interface ICellEditorConfig
+    interface ICellEditorConfig : GALVONIX.Controls.Contract.Cell.IGTICellEditor
     {
         GALVONIX.Controls.Base.Cell.GALVONIXCellConfig Config { get; }
     }

@@ -7,6 +7,7 @@ using System.Drawing;
 
 namespace GALVONIX.DesignerView.PluginForm.OutputAttributeDialog
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Supplies the toolbar and attribute icons for the drawing items through a single shared
     /// instance.

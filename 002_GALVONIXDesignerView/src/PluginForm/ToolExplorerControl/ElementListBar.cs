@@ -22,6 +22,7 @@ using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.Common.BusinessObjects.Base;
 using GALVONIX.DesignerControler.Persistance;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace GALVONIX.DesignerView.PluginForm.ToolExplorerControl
 {

@@ -6,7 +6,7 @@ namespace GALVONIX.DesignerView.PluginForm.ToolExplorerControl {
    using System.IO;
    using System.Reflection;
 
-   using GALVONIX.DesignerModel.DynamicGraphic;
+   using static GALVONIX.DesignerModel.DynamicGraphic;
    using log4net;
 
 

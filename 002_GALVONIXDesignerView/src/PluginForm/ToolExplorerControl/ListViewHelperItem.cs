@@ -4,7 +4,7 @@ namespace GALVONIX.DesignerView.PluginForm.ToolExplorerControl {
 
    using GALVONIX.DesignerControler;
    using GALVONIX.DesignerModel;
-   using GALVONIX.DesignerModel.DynamicGraphic;
+   using static GALVONIX.DesignerModel.DynamicGraphic;
    using GALVONIX.DesignerModel.DynControl;
    using GALVONIX.DesignerView.AssemblyControls;
    using GALVONIX.DesignerView.Plugin;
