@@ -124,7 +124,7 @@ namespace GALVONIX.DesignerControler
 		/// Snaps color to the palette colour and gives its reference ID when one exists; the return
 		/// value is always false.
 		/// </summary>
-		public bool	CreateColorReference(ref Color color, out Guid refID)
+		public bool	CreateColorReference(ref Color color, ref Guid refID)
 		{
 			bool refcreated = false;
 			refID = Guid.Empty;

@@ -31,7 +31,8 @@ namespace GALVONIX.DesignerControler
         /// <summary>
         /// Draw on position of Mouse-Pointer.
         /// </summary>
-        Mouse
+        Mouse,
+        Delayed
     }
 
     /// <summary>
@@ -73,11 +74,16 @@ namespace GALVONIX.DesignerControler
     public enum PictureInDrawMode
     {
         /// <summary>
-        /// Values are set explicitly, 0 to 2, so the numbers stay fixed if members are reordered.
+        /// Values are set explicitly, so the numbers stay fixed if members are reordered.
         /// </summary>
         Shown = 0,
         Transparent = 1,
-        Hidden = 2
+        Hidden = 2,
+        SymbolTemplate = 3,
+        Clear = 4,
+        DisplayAll = 5,
+        Semitransparent = 6,
+        PartialDraw = 7
     }
 
     /// <summary>

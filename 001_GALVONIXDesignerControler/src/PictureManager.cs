@@ -307,9 +307,15 @@ namespace GALVONIX.DesignerControler
         // Re-lists a picture from its header only; it is loaded from the store when used.
         public bool DiscardAdd(PictureHeader Header)
         {
-            _Pictures.Add(Picture.CreateNew(Header.Name, Header.ID, Header.Number, Point.Empty, Header.Size, Color.Empty, Header.PictureType));
+            _Pictures.Add(HeaderPicture(Header));
             _Pictures.Discard(Header.ID);
             return true;
+        }
+
+        // An empty picture carrying the header data only.
+        static Picture HeaderPicture(PictureHeader Header)
+        {
+            return Picture.CreateNew(Header.Name, Header.ID, Header.Number, Point.Empty, Header.Size, Color.Empty, Header.PictureType);
         }
 
         public void Save(Picture Used)
@@ -507,14 +513,9 @@ namespace GALVONIX.DesignerControler
 
         public bool Delete(Guid ID)
         {
-            bool Discarded;
-            Picture Pic = GetPicture(ID, out Discarded, true);
             if (IsReferenced(ID))
-            {
-                if (Discarded)
-                    _Pictures.Discard(ID);
                 return false;
-            }
+            Picture Pic = HeaderPicture(GetHeaderData(ID));
             if (Pic.IsTemplatePicture)
                 return UndoRedo.ExecuteCommand(new TemplateRemoveCommand(Pic));
             return UndoRedo.ExecuteCommand(new PictureRemoveCommand(Pic));

@@ -42,7 +42,7 @@ namespace GALVONIX.DesignerModel
         public int StaticLayerIndex => (int)LayerType.Static;
         public int TopLayerIndex => _Layers.Length == 0 ? StaticLayerIndex : _Layers.Max(l => l.LayerID);
         public List<int> AllLayerIDs() => _Layers.Select(l => l.LayerID).ToList();
-        public int[] AllLayers => _Layers.Where(l => l.Visible).Select(l => l.LayerID).ToArray();
+        public int AllLayers => -1;
         public bool HasLayer(int LayerID) => _Layers.Any(l => l.LayerID == LayerID);
         public bool ValidLayer(int LayerID) => HasLayer(LayerID);
         public string GetName(int LayerID) => _Layers.FirstOrDefault(l => l.LayerID == LayerID)?.Name;

@@ -88,6 +88,13 @@ namespace GALVONIX.DesignerModel
         public bool IsTemplatePicture => (PictureType & PictureTypes.TemplatePicture) != 0;
         public bool IsSystemPicture => (PictureType & PictureTypes.SystemPicture) != 0;
         public PictureItem[] Items => _Items.ToArray();
+        public Picture Clone(string Name, Guid ID, int Number)
+        {
+            Picture c = CreateNew(Name, ID, Number, Origin, Size, BackColor, PictureType);
+            c.SetValue(ItemAttributsID.AttrPicture, BackImage);
+            c._Items.AddRange(_Items.Select(i => i.Clone()));
+            return c;
+        }
         public PictureItem GetItem(Guid ID) => FindItem(_Items, ID);
         public PictureItem GetItem(string Name) => _Items.Find(x => x.ItemName == Name);
         internal static PictureItem FindItem(IEnumerable<PictureItem> items, Guid ID)

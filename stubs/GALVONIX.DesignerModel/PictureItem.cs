@@ -103,6 +103,41 @@ namespace GALVONIX.DesignerModel
                     SetAttribute(AttrID.Item_Size, value.ItemSize);
             }
         }
+        public int CornerSize
+        {
+            get => Graphic?.CornerSize ?? 0;
+            set
+            {
+                if (Graphic != null)
+                    Graphic.CornerSize = value;
+                RefreshItem();
+            }
+        }
+        public int PenWidth
+        {
+            get => Graphic?.PenWidth ?? 0;
+            set
+            {
+                for (int i = 0; Graphic != null && i < Graphic.Length; i++)
+                    if (Graphic[i].Pen != null)
+                        Graphic[i].Pen.Width = value;
+                RefreshItem();
+            }
+        }
+        public override Image Image
+        {
+            get
+            {
+                Rectangle r = Bounds;
+                Bitmap bmp = new Bitmap(Math.Max(r.Width, 1) + 1, Math.Max(r.Height, 1) + 1);
+                using (Graphics g = Graphics.FromImage(bmp))
+                {
+                    g.TranslateTransform(-r.X, -r.Y);
+                    Draw(g);
+                }
+                return bmp;
+            }
+        }
         public Size ItemSize
         {
             get => CValue<Size>(AttrID.Item_Size);
@@ -205,6 +240,8 @@ namespace GALVONIX.DesignerModel
         public Guid TypeID { get; set; }
         public object CloneBO { get; set; }
         public Guid BOCloneParentID { get; set; }
+        public bool IsBOTypeClone => BOCloneParentID != Guid.Empty;
+        public virtual bool IsRenderContainer => IsContainer;
         public bool UseAsTemplate
         {
             get => CValue<bool>(AttrID.UseAsTemplate);

@@ -2,8 +2,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using GALVONIX.DesignerModel.ItemEvents;
 namespace GALVONIX.DesignerModel
 {
+    public enum ePropertyType
+    {
+        VisuItemList = 21
+    }
     public class PictureList : VisuItem
     {
         private readonly Dictionary<string, PictureHeader> _Headers = new Dictionary<string, PictureHeader>();
@@ -14,12 +19,17 @@ namespace GALVONIX.DesignerModel
         {
             _Headers[Picture.ItemName] = new PictureHeader(Picture.ItemName, Picture.Number, Picture.PictureType, Picture.Size, Picture.ID);
             _Loaded[Picture.ItemName] = Picture;
+            Events.AfterSetChanged(this, (int)ePropertyType.VisuItemList, SetAction.Create, Picture);
             OnPropertyChanged("Pictures");
         }
         public bool Remove(string Name)
         {
             _Loaded.Remove(Name);
-            return _Headers.Remove(Name);
+            if (!_Headers.TryGetValue(Name, out PictureHeader h))
+                return false;
+            _Headers.Remove(Name);
+            Events.AfterSetChanged(this, (int)ePropertyType.VisuItemList, SetAction.Remove, h);
+            return true;
         }
         public void Discard(Guid ID)
         {
@@ -44,6 +54,7 @@ namespace GALVONIX.DesignerModel
                 p.PictureType = Header.PictureType;
                 p.Size = Header.Size;
             }
+            Events.AfterSetChanged(this, (int)ePropertyType.VisuItemList, SetAction.Update, Header);
             OnPropertyChanged("Pictures");
         }
         public void SetDrawMode(Picture Picture, bool On)

@@ -81,6 +81,7 @@ namespace GALVONIX.DesignerModel
             c._Data = _Data.ConvertAll(a => new AttributeValue(a?.Value is ICloneable v && !(v is string) ? v.Clone() : a?.Value));
             return c;
         }
+        public virtual System.Drawing.Image Image => null;
         public override string ToString() => ItemName;
     }
 }

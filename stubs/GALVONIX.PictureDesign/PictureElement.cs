@@ -162,7 +162,7 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureElement
             OnCreatedInstance?.Invoke(e, new InstanceEventArgs());
             return e;
         }
-        public IPictureElement CreateInstance(IPictureElement type, string name, Guid id)
+        public IPictureElement CreateInstance(IPictureElement type, string name, Guid id = default(Guid))
         {
             var t = (PictureElementBase)type;
             PictureElementBase e = t.CloneElement(name, id);

@@ -36,6 +36,12 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
         bool ContainsContainer();
         void MarkAsStartUpPicture();
         void PatchClonedLayouts();
+        ReferenceObject GetReferenceObject();
+    }
+    public class PictureViewPortalBase : PicturePortalBase
+    {
+        public IPictureView Get(Guid id) => GetIStateBase(id) as IPictureView;
+        public List<Guid> GetIDs(string name) => Items.Values.OfType<IPictureView>().Where(v => v.Name == name).Select(v => v.ID).ToList();
     }
     public class PictureViewTypeEventArgs : EventArgs
     {
@@ -103,10 +109,9 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
             return c;
         }
     }
-    public class TypePortal : PicturePortalBase
+    public class TypePortal : PictureViewPortalBase
     {
         public event PictureViewTypeEventHandler OnChangedLayerEntryProperty;
-        public IPictureView Get(Guid id) => GetIStateBase(id) as IPictureView;
         public IPictureView CreatePicture(ePictures kind, string name, Guid id = default(Guid))
         {
             var v = new PictureView { ID = id == Guid.Empty ? Guid.NewGuid() : id, IsType = true };
@@ -114,7 +119,7 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
             v.EnumPicture = kind;
             return Added(v);
         }
-        public IPictureView ClonePicture(IPictureView source, string name, Guid id) => Added(((PictureView)source).CloneView(name, source.Number, id));
+        public IPictureView ClonePicture(IPictureView source, string name, Guid id = default(Guid)) => Added(((PictureView)source).CloneView(name, source.Number, id));
         public IPictureView GetDefault() => Items.Values.OfType<IPictureView>().FirstOrDefault(v => v.IsDefault) ?? Default();
         private IPictureView Default()
         {
@@ -129,13 +134,12 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
             return v;
         }
     }
-    public class InstancePortal : PicturePortalBase
+    public class InstancePortal : PictureViewPortalBase
     {
         public event PictureViewInstanceEventHandler OnChangedAttributeInstanceProperty;
         public PictureElement.TypePortal PictureTypePortal => PortalRegister.GetPortal<PictureElement.TypePortal>();
         public List<PropertyOwnerBase> GetInstancesOf(PropertyOwnerBase type) => type.GetInstancesOfType();
-        public IPictureView Get(Guid id) => GetIStateBase(id) as IPictureView;
-        public IPictureView CreatePicture(IPictureView type, string name, long number, Guid id)
+        public IPictureView CreatePicture(IPictureView type, string name, long number, Guid id = default(Guid))
         {
             var t = (PictureView)type;
             PictureView v = t.CloneView(name, number, id);

@@ -10,7 +10,7 @@ using GALVONIX.GraphicEngine;
 using GALVONIX.PictureDesign.BusinessObjects.Portal;
 namespace GALVONIX.PictureDesign.BusinessObjects.Symbol
 {
-    public interface ISymbol : IReferenceable
+    public interface ISymbol : IReferenceable, GALVONIX.Common.BusinessObjects.Property.IPropertyOwner
     {
         string Name { get; set; }
         bool IsDefault { get; }

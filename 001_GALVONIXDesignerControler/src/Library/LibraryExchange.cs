@@ -55,7 +55,8 @@ namespace GALVONIX.DesignerControler.Library
             /// <summary>
             /// As this : The object will be duplicate.
             /// </summary>
-            Add
+            Add,
+            Query
         }
         #endregion
 

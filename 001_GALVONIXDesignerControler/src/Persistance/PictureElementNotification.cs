@@ -3,6 +3,7 @@ using GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.ProjectData.BusinessObjects;
 
 using GALVONIX.DesignerModel;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Interfaces.ISymbol;
 
 
 namespace GALVONIX.DesignerControler.Persistance

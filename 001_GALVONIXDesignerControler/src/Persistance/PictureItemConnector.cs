@@ -15,6 +15,7 @@ using PictureElement = GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using DynControl = GALVONIX.DesignerModel.DynControl;
 using ButtonKey = GALVONIX.DesignerModel.ButtonKey;
 using GALVONIXControls = GALVONIX.DesignerModel.GALVONIXControls;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Interfaces.ISymbol;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

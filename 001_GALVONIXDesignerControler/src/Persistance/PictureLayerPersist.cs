@@ -23,6 +23,7 @@ using GALVONIX.ProjectData.LogicLayer;
 using Layer = GALVONIX.PictureDesign.BusinessObjects.Layer.Layer;
 using TypePortal = GALVONIX.PictureDesign.BusinessObjects.PictureElement.TypePortal;
 using InstancePortal = GALVONIX.PictureDesign.BusinessObjects.PictureElement.InstancePortal;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Interfaces.ISymbol;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

@@ -15,6 +15,7 @@ using log4net;
 using PictureElement = GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 using GALVONIX.DesignerModel.GALVONIXControls;
 using GALVONIX.DesignerModel.ButtonKey;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Interfaces.ISymbol;
 
 namespace GALVONIX.DesignerControler.Persistance
 {

@@ -14,6 +14,7 @@ using GALVONIX.PictureDesign.BusinessObjects.PictureView;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Interfaces.ISymbol;
 
 namespace GALVONIX.DesignerControler.Persistance 
 {

@@ -20,6 +20,7 @@ using GALVONIX.Controls.Dialogs.Interfaces;
 
 using GALVONIX.Common.BusinessObjects.Base;
 using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Symbol.ISymbol;
 
 namespace GALVONIX.DesignerView.AssemblyControls
 {

@@ -17,6 +17,7 @@ using GALVONIX.Library.UILogicLayer.Helper;
 using GALVONIX.PictureDesign.UILogicLayer.MultiClassChange;
 using GALVONIX.Controls.Dialogs.Selection;
 using GALVONIX.DesignerControler;
+using PictureElement = GALVONIX.PictureDesign.BusinessObjects.PictureElement;
 
 namespace GALVONIX.DesignerView.CommonDialogs
 {

@@ -8,6 +8,7 @@ using GALVONIX.PictureDesign.BusinessObjects.Symbol;
 using GALVONIX.Ressources;
 using Infragistics.Win.UltraWinListView;
 using GALVONIX.Controls.Dialogs.Wrapper;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Symbol.ISymbol;
 
 namespace GALVONIX.DesignerView.CommonDialogs
 {

@@ -5,6 +5,7 @@ using GALVONIX.DesignerModel;
 using GALVONIX.DesignerModel.ItemEvents;
 using GALVONIX.Controls.Dialogs;
 using GALVONIX.Resources;
+using ItemEvents = GALVONIX.DesignerModel.ItemEvents;
 
 namespace GALVONIX.DesignerView.Plugin
 {

@@ -6,7 +6,7 @@ namespace GALVONIX.DesignerView.PluginForm
     /// <summary>
     /// base class for the handlers
     /// </summary>
-    public abstract class BaseHandler : Interfaces.IBaseHandler
+    public abstract class BaseHandler : IBaseHandler
     {
         /// <summary>
         /// addition of the handler

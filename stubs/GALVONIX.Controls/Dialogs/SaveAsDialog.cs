@@ -5,25 +5,20 @@ using GALVONIX.Controls.Dialogs.Interfaces;
 
 namespace GALVONIX.Controls.Dialogs
 {
-    public class SaveAsDialog : Form, ISaveAsDialog
+    public class SaveAsDialog : GALVONIXDialogBase, ISaveAsDialog
     {
-        protected GroupBox box_Box = new GroupBox { Dock = DockStyle.Fill };
-        protected Label lbl_Header = new Label { Text = "Save as", Dock = DockStyle.Top };
-        private readonly TextBox _OldName = new TextBox { ReadOnly = true, Dock = DockStyle.Top };
-        private readonly TextBox _NewName = new TextBox { Dock = DockStyle.Top };
+        private readonly TextBox _OldName = new TextBox { ReadOnly = true };
+        private readonly TextBox _NewName = new TextBox();
 
         public SaveAsDialog() : this(350) { }
 
         public SaveAsDialog(int width)
         {
-            Text = "Save as";
-            ClientSize = new Size(width, 140);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
-            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Dock = DockStyle.Bottom };
-            box_Box.Controls.AddRange(new System.Windows.Forms.Control[] { _NewName, _OldName });
-            Controls.AddRange(new System.Windows.Forms.Control[] { box_Box, lbl_Header, ok, cancel });
+            Text = HeaderText = "Save as";
+            ClientSize = new Size(width, 200);
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
+            var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            box_Box.Controls.AddRange(new Control[] { cancel, ok, _NewName, _OldName });
             AcceptButton = ok;
             CancelButton = cancel;
         }

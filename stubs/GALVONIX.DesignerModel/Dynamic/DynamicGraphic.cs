@@ -30,6 +30,7 @@ namespace GALVONIX.DesignerModel
             SetValue(AttrID.Item_Size, new Size(100, 30));
         }
         public DynamicType DynType { get; protected set; }
+        public bool IsType => TypeID != Guid.Empty && TypeID == ID;
         public override bool IsDynamic => true;
         public override bool IsLayoutVariant => DynType == DynamicType.LayoutVariant;
         protected virtual int SizeIndex => -1;

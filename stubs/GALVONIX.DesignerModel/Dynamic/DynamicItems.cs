@@ -41,6 +41,15 @@ namespace GALVONIX.DesignerModel
         public BrushAttribute Brush => D<BrushAttribute>(1);
         public StringAlignment TextAlign => D<StringAlignment>(2);
         public bool Multiline => D<bool>(5);
+        public string Text
+        {
+            get => D<string>(4);
+            set
+            {
+                SetD(4, value);
+                RefreshItem();
+            }
+        }
         protected override void DrawContent(Graphics g, Rectangle r)
         {
             using (Font f = (Font ?? new SolidFontAttribute("Arial", 12, FontStyle.Regular)).SolidFont)
@@ -53,7 +62,7 @@ namespace GALVONIX.DesignerModel
     {
         public enum NumberSystems
         {
-            Metric, Binary, Octal, Hex, Scientific, Time, TimeSubsecond
+            Metric, Binary, Octal, Hex, Scientific, Time, TimeSubsecond, NumberFixedPoint
         }
         private double _Value;
         private NumberSystems _System;

@@ -879,7 +879,7 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 			if (PictureHasSelection())
 			{
 				PictureItem[] selectionList = this._Form.AssemblyPanel.State.SelectedItems;
-				PictureManager.Instance.LayerReorderCommand(this._Form.AssemblyPanel.Picture, selectionList, GALVONIX.DesignerControler.PictureCommand.OrderDirection.One_Up);
+				PictureManager.Instance.LayerReorderCommand(this._Form.AssemblyPanel.Picture, selectionList, GALVONIX.DesignerControler.PictureCommand.OrderDirection.OneUp);
 				_Form.AssemblyPanel.Refresh();
 				_Form.AssemblyPanel.StateHandler.ChangeSelection(selectionList);
 			}
@@ -894,7 +894,7 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 			{
 				PictureItem[] selectionList = this._Form.AssemblyPanel.State.SelectedItems;
 
-				PictureManager.Instance.LayerReorderCommand(this._Form.AssemblyPanel.Picture, selectionList, GALVONIX.DesignerControler.PictureCommand.OrderDirection.One_Down);
+				PictureManager.Instance.LayerReorderCommand(this._Form.AssemblyPanel.Picture, selectionList, GALVONIX.DesignerControler.PictureCommand.OrderDirection.OneDown);
 				_Form.AssemblyPanel.Refresh();
 				_Form.AssemblyPanel.StateHandler.ChangeSelection(selectionList);
 			}
@@ -909,7 +909,7 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 			{
                 PictureItem[] selectionList = this._Form.AssemblyPanel.State.SelectedItems;
 
-				PictureManager.Instance.LayerReorderCommand(this._Form.AssemblyPanel.Picture, selectionList, GALVONIX.DesignerControler.PictureCommand.OrderDirection.To_Top);
+				PictureManager.Instance.LayerReorderCommand(this._Form.AssemblyPanel.Picture, selectionList, GALVONIX.DesignerControler.PictureCommand.OrderDirection.ToTop);
 				_Form.AssemblyPanel.Refresh();
 				_Form.AssemblyPanel.StateHandler.ChangeSelection(selectionList);
 			}
@@ -924,7 +924,7 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 			{
                 PictureItem[] selectionList = this._Form.AssemblyPanel.State.SelectedItems;
 
-				PictureManager.Instance.LayerReorderCommand(this._Form.AssemblyPanel.Picture, selectionList, GALVONIX.DesignerControler.PictureCommand.OrderDirection.To_Bottom);
+				PictureManager.Instance.LayerReorderCommand(this._Form.AssemblyPanel.Picture, selectionList, GALVONIX.DesignerControler.PictureCommand.OrderDirection.ToBottom);
 				_Form.AssemblyPanel.Refresh();
 				_Form.AssemblyPanel.StateHandler.ChangeSelection(selectionList);
 			}

@@ -12,6 +12,8 @@ using GALVONIX.DesignerView.Properties;
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerView.PluginForm.OutputAttributeDialog;
 using GALVONIX.DesignerControler;
+using ItemEvents = GALVONIX.DesignerModel.ItemEvents;
+using Panel = System.Windows.Forms.Panel;
 
 namespace GALVONIX.DesignerView.PluginForm.DesignerFormStateLine
 {

@@ -23,6 +23,7 @@ using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.Common.BusinessObjects.Base;
 using GALVONIX.DesignerControler.Persistance;
 using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
+using ISymbol = GALVONIX.PictureDesign.BusinessObjects.Symbol.ISymbol;
 
 namespace GALVONIX.DesignerView.PluginForm.ToolExplorerControl
 {

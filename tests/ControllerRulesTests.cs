@@ -1,0 +1,49 @@
+using System;
+using System.Drawing;
+using GALVONIX.DesignerControler;
+using GALVONIX.ProjectData.BusinessObjects.Colors;
+using Xunit;
+using CommandPortal = GALVONIX.Common.BusinessObjects.Command.Portal;
+
+namespace GALVONIX.Designer.Tests
+{
+    public class ControllerRulesTests
+    {
+        class CountCommand : DesignerCommand
+        {
+            public int Value;
+            protected override bool DoExecute() { Value++; return true; }
+            protected override bool RedoExecute() { Value++; return true; }
+            protected override bool UndoExecute() { Value--; return true; }
+        }
+
+        [Fact]
+        public void UndoRedo_RecordsAnExecutedCommandForUndoAndRedo_AndMarksChanges()
+        {
+            var stack = new CommandPortal();
+            UndoRedo.SetStack(stack);
+            UndoRedo.Instance.ResetChanges();
+            var cmd = new CountCommand();
+
+            Assert.True(UndoRedo.ExecuteCommand(cmd));
+            Assert.Equal(1, cmd.Value);
+            stack.Undo();
+            Assert.Equal(0, cmd.Value);
+            stack.Redo();
+            Assert.Equal(1, cmd.Value);
+
+            Assert.True(UndoRedo.Instance.ChangesDone);
+        }
+
+        [Fact]
+        public void ColorPalette_ReferenceOfAColourResolvesBackToIt_AndEmptyIdIsTransparent()
+        {
+            var palette = ColorPalette.CreateInstance(new ColorPortal());
+            var reference = palette.CreateReferenceObject(Color.FromArgb(12, 34, 56));
+
+            Assert.Equal(Color.FromArgb(12, 34, 56).ToArgb(), palette.GetColor(reference.ID).ToArgb());
+            Assert.Equal(reference.ID, palette.GetColorID(Color.FromArgb(12, 34, 56)));
+            Assert.Equal(Color.Transparent, palette.GetColor(Guid.Empty));
+        }
+    }
+}
