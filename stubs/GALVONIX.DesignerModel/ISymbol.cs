@@ -3,6 +3,20 @@ using System.Drawing;
 using GALVONIX.GraphicEngine;
 namespace GALVONIX.DesignerModel
 {
+    public interface ISymbol
+    {
+        Point Origin { get; set; }
+        float ScalingX { get; set; }
+        float ScalingY { get; set; }
+        float Rotation { get; set; }
+        Size ItemSize { get; set; }
+        int Layer { get; set; }
+        int CornerSize { get; set; }
+        int PenWidth { get; set; }
+        VisuSymbolEx Graphic { get; }
+        Image Image { get; }
+        PictureItem.ItemAction CanDo { get; }
+    }
     public static class ItemCans
     {
         public const PictureItem.ItemAction CAN_PLACE = PictureItem.ItemAction.Movement;

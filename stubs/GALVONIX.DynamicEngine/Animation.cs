@@ -25,10 +25,14 @@ namespace GALVONIX.DynamicEngine
     public interface ISimulation
     {
         IAnimationData GetCommonSimulation();
+        void Enter(DesignerModel.Picture picture, Action<DesignerModel.PictureItem[]> redraw, DesignerModel.Picture template);
+        void Exit(DesignerModel.Picture picture, DesignerModel.Picture template);
     }
     internal class Simulation : ISimulation, IAnimationData
     {
         private readonly Dictionary<AnimationType, AnimationFlag> _Flags = new Dictionary<AnimationType, AnimationFlag>();
+        private DesignerModel.Picture _Picture;
+        private Action<DesignerModel.PictureItem[]> _Redraw;
         public event EventHandler ValuesChanged;
         public bool BoolValue { get; set; }
         public double NumValue { get; set; }
@@ -37,6 +41,24 @@ namespace GALVONIX.DynamicEngine
         public IAnimationData GetCommonSimulation() => this;
         public void SetAnimate(AnimationType type, AnimationFlag flag) => _Flags[type] = flag;
         public AnimationFlag GetAnimate(AnimationType type) => _Flags.TryGetValue(type, out AnimationFlag f) ? f : AnimationFlag.None;
-        public void SetValuesToItems() => ValuesChanged?.Invoke(this, EventArgs.Empty);
+        public void SetValuesToItems()
+        {
+            ValuesChanged?.Invoke(this, EventArgs.Empty);
+            if (_Picture != null)
+                _Redraw?.Invoke(_Picture.Items);
+        }
+        public void Enter(DesignerModel.Picture picture, Action<DesignerModel.PictureItem[]> redraw, DesignerModel.Picture template)
+        {
+            _Picture = picture;
+            _Redraw = redraw;
+        }
+        public void Exit(DesignerModel.Picture picture, DesignerModel.Picture template)
+        {
+            if (_Picture == picture)
+            {
+                _Picture = null;
+                _Redraw = null;
+            }
+        }
     }
 }

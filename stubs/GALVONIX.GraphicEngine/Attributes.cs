@@ -232,5 +232,6 @@ namespace GALVONIX.GraphicEngine
         public bool Solid { get; }
         public HatchStyle Style { get; }
         public BrushAttribute.Textures Texture { get; }
+        public bool IsEqual(BrushInfo other) => other != null && other.Solid == Solid && other.Style == Style && other.Texture == Texture;
     }
 }

@@ -264,7 +264,7 @@ namespace GALVONIX.DesignerView.AssemblyControls
     /// Falls back to the current cursor when the position is over no handle or the handle has no
     /// cursor of its own.
     /// </summary>
-    public Cursor TrackPointCursor(Point Pos, Cursor Current)
+    public Cursor TrackPointCursor(Point Pos, Cursor Current = null)
     {
       MouseTrackPoint track = TrackPoint(Pos);
       if (track != null)

@@ -55,6 +55,7 @@ using log4net;
 using Panel = System.Windows.Forms.Panel;
 namespace GALVONIX.DesignerView.CommonDialogs
 {
+    using Resources = GALVONIX.DesignerView.Properties.Resources;
     /// <summary>
     /// Interactions for the dynamic picture type instance dialog.
     /// </summary>

@@ -5,6 +5,7 @@ using Infragistics.Win.UltraWinGrid;
 
 namespace GALVONIX.DesignerView.CommonDialogs
 {
+    using Resources = GALVONIX.DesignerView.Properties.Resources;
     /// <summary>
     /// Static helper that applies a common display layout to the first band of an UltraGrid:
     /// captions, filtering, column order, sort and row selectors.

@@ -47,6 +47,7 @@ using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace GALVONIX.DesignerView.Plugin
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Handler for all property changes which will not changed by pressing the right button
     /// e.g.: new picture list, change symbol entry, type, invaildate picture

@@ -122,7 +122,7 @@ namespace GALVONIX.Controls.Dialogs
         protected GALVONIX.Controls.Dialogs.Wrapper.GALVONIXSelectionDialogWrapper _SelectionWrapper;
         protected Panel _Buttons = new Panel { Dock = DockStyle.Bottom, Height = 36 };
         protected Panel _MainPanel = new Panel { Dock = DockStyle.Fill };
-        protected SplitContainer _SplitterHorizontal = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal };
+        protected SplitContainer _SplitterHorizontal = new SplitContainer { Dock = DockStyle.Fill, Orientation = Orientation.Horizontal, FixedPanel = FixedPanel.Panel1, SplitterDistance = 26 };
         protected SplitContainer _SplitterVertikal = new SplitContainer { Dock = DockStyle.Fill };
         private readonly Button _BtnOk = new Button { Text = "OK", Anchor = AnchorStyles.Top | AnchorStyles.Right };
         private readonly Button _BtnCancel = new Button { Text = "Cancel", Anchor = AnchorStyles.Top | AnchorStyles.Right };

@@ -1,4 +1,4 @@
-// Stand-in for the studio's message box: a header, a message and one button per choice.
+// Stand-in for the studio's message box: a header, a message and one button (with an optional image) per choice.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -8,9 +8,9 @@ namespace GALVONIX.Controls.Dialogs
     {
         public int Result { get; set; } = -1;
 
-        public GALVONIXMessageBox(string header, string footer, string[] buttons, string caption = null)
+        public GALVONIXMessageBox(string header, string footer, string[] buttons, Image[] images = null)
         {
-            Text = caption ?? header;
+            Text = header;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MinimizeBox = MaximizeBox = false;
@@ -23,7 +23,9 @@ namespace GALVONIX.Controls.Dialogs
             for (int i = 0; i < (buttons?.Length ?? 0); i++)
             {
                 int index = i;
-                var button = new Button { Text = buttons[i], AutoSize = true };
+                var button = new Button { Text = buttons[i], AutoSize = true, TextImageRelation = TextImageRelation.ImageBeforeText };
+                if (images != null && i < images.Length)
+                    button.Image = images[i];
                 button.Click += (s, e) => { Result = index; DialogResult = DialogResult.OK; };
                 row.Controls.Add(button);
             }
@@ -38,7 +40,7 @@ namespace GALVONIX.Controls.Dialogs
 
         public static int Show(string header, string footer, string[] buttons, string caption = null)
         {
-            using (var box = new GALVONIXMessageBox(header, footer, buttons, caption))
+            using (var box = new GALVONIXMessageBox(header, footer, buttons) { Text = caption ?? header })
             {
                 box.ShowDialog();
                 return box.Result;

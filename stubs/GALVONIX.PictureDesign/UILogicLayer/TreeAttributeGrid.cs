@@ -111,12 +111,12 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Controls
             Controls.Add(_MenuBar);
             _Tree.AfterSelect += (s, e) =>
             {
-                if (!_Selecting && e.Node?.Tag is ITreeGridItem item)
+                if (!_Selecting && e.Action != TreeViewAction.Unknown && e.Node?.Tag is ITreeGridItem item)
                     SelectItems(new List<ITreeGridItem> { item });
             };
             OverViewGrid.GridView.SelectionChanged += (s, e) =>
             {
-                if (!_Selecting && OverViewGrid.GridView.CurrentRow?.Tag is IGTIRow row && _OverviewRows.TryGetValue(row, out ITreeGridItem item))
+                if (!_Selecting && OverViewGrid.GridView.Focused && OverViewGrid.GridView.CurrentRow?.Tag is IGTIRow row && _OverviewRows.TryGetValue(row, out ITreeGridItem item))
                     SelectItems(new List<ITreeGridItem> { item });
             };
             KeyEventHandler escape = (s, e) =>

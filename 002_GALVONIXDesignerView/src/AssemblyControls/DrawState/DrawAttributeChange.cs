@@ -6,6 +6,7 @@ using GALVONIX.GraphicEngine;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState
 {
+    using TextItem = GALVONIX.GraphicEngine.TextItem;
   /// <summary>
   /// Keeps the drawing defaults in step with the selected items, in both directions.
   /// </summary>

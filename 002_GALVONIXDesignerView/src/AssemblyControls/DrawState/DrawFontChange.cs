@@ -8,6 +8,7 @@ using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssembl
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState
 {
+    using TextItem = GALVONIX.GraphicEngine.TextItem;
     /// <summary>
     /// Font Attribute Changes while drawing
     /// </summary>

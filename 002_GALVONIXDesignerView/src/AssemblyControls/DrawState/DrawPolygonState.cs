@@ -7,6 +7,7 @@ using GALVONIX.DesignerView.PluginForm;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState
 {	
+    using OutputAttributeDialog = GALVONIX.DesignerView.PluginForm.OutputAttributeDialog;
 	/// <summary>
 	/// Polygon drawing reuses the polyline mouse flow and swaps in a filled polygon item built from
 	/// the shared rectangle pen and brush settings.

@@ -6,6 +6,7 @@ using GALVONIX.DesignerView.PluginForm;
 
 namespace GALVONIX.DesignerView.AssemblyControls.DrawState
 {
+    using OutputAttributeDialog = GALVONIX.DesignerView.PluginForm.OutputAttributeDialog;
   /// <summary>
 	/// A state to draw a rounded rectangle.
 	/// </summary>

@@ -649,6 +649,7 @@ namespace GALVONIX.Resources
 
     #region Cursor 
 
+    public enum IndexImageListDrawingItemSmall {Empty, Selected, Selection, Origin, ItemSize, Move, Rotate, Scale, GridOrigin, Context}
     public enum Cursors {Rotate, Cross, CrossRect, CrossRRect, CrossCircle, CrossCircleArc, CrossElipse, CrossElipseArc, CrossPolyLine, CrossPolygon, CrossText, CrossPicture}
 
     /// <summary>

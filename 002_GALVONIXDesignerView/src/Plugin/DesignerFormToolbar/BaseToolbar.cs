@@ -15,6 +15,7 @@ using GALVONIX.Common.BusinessObjects.MetaDaten;
 
 namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 {
+    using Picture = GALVONIX.DesignerModel.Picture;
     /// <summary>
     /// Base class for a toolbar
     /// </summary>
@@ -163,12 +164,12 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 
         private static string RaisDeletedPictureEventBefore(GALVONIX.DesignerModel.PictureHeader header)
         {
-            return GALVONIX.DesignerView.DesignerForm.RaisDeletedPictureEventBefore(header);
+            return GALVONIX.DesignerView.Plugin.DesignerForm.RaisDeletedPictureEventBefore(header);
         }
 
         private static void RaisDeletedPictureEventAfter(GALVONIX.DesignerModel.PictureHeader picture, string key)
         {
-            GALVONIX.DesignerView.DesignerForm.RaisDeletedPictureEventAfter(picture, key);
+            GALVONIX.DesignerView.Plugin.DesignerForm.RaisDeletedPictureEventAfter(picture, key);
         }
         /// <summary>
         /// Shows the type of the selected instance

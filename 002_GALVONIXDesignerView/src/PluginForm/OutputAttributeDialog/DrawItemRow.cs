@@ -180,7 +180,7 @@ namespace GALVONIX.DesignerView.PluginForm.OutputAttributeDialog
         public GALVONIXCellConfig Config { get { return _Config; } }
 
         // Base config with no options
-        protected CellEditNum(eNumericEditorTypes Type, bool Readonly)
+        protected CellEditNum(eNumericEditorTypes Type, bool Readonly = false)
             : base(Type)
         {
             _Config = null;

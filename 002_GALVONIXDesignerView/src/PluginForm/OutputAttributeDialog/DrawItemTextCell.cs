@@ -6,6 +6,7 @@ using GALVONIX.GraphicEngine;
 
 namespace GALVONIX.DesignerView.PluginForm.OutputAttributeDialog
 {
+    using TextItem = GALVONIX.GraphicEngine.TextItem;
     /// <summary>
     /// Editable text cell whose value is read and written through an IValue adapter: a local
     /// default, a symbol's text item, or the symbol's layer name.

@@ -9,6 +9,7 @@ using GALVONIX.Designer.Common;
 
 namespace GALVONIX.DesignerView.PluginForm.ToolSimControl
 {
+    using Resources = GALVONIX.DesignerView.Properties.Resources;
     /// <summary>
     /// the dialog to show the AnimationSettingsGrid and configure the animations with it
     /// </summary>

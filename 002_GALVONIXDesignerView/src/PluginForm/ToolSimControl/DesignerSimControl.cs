@@ -16,6 +16,7 @@ using Resources = GALVONIX.DesignerView.Properties.Resources;
 
 namespace GALVONIX.DesignerView.PluginForm.ToolSimControl
 {
+    using Resources = GALVONIX.DesignerView.Properties.Resources;
     public class DesignerSimControl : UserControl
     {
         private const string c_DesignerSimControlXMLFile = "\\GlobalAnimationSettings.xml";
