@@ -37,6 +37,7 @@ namespace GALVONIX.Controls.Dialogs
         protected UltraLabel lbl_Header = new UltraLabel { Name = "lbl_Header", Font = new Font(SystemFonts.DialogFont.FontFamily, 11f, FontStyle.Bold) };
         protected GALVONIXDialogBox box_Box = new GALVONIXDialogBox { Name = "box_Box", BorderStyle = BorderStyle.FixedSingle };
         protected UltraLabel lbl_Footer = new UltraLabel { Name = "lbl_Footer", AutoSize = true };
+        protected static GALVONIX.Designer.Common.IComponent Component => GALVONIX.Designer.Common.Library.LibraryManager.Instance.Component;
         public GALVONIXDialogBase()
         {
             FormBorderStyle = FormBorderStyle.Sizable;
