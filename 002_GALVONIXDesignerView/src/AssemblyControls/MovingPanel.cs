@@ -19,8 +19,6 @@ using GALVONIX.DesignerView.CommonDialogs.Wrapper;
 
 using GALVONIX.PictureDesign.UILogicLayer;
 using GALVONIX.PictureDesign.BusinessObjects;
-using GALVONIX.PictureDesign.BusinessObjects.Elements;
-using GALVONIX.PictureDesign.LogicLayer;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.Tag.BusinessObjects;
 

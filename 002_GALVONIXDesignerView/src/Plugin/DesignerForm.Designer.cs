@@ -10,11 +10,9 @@ using GALVONIX.Common.BusinessObjects;
 using GALVONIX.Common.BusinessObjects.Base;
 using GALVONIX.Common.BusinessObjects.Dialog;
 using GALVONIX.Common.BusinessObjects.Folder;
-using GALVONIX.Common.BusinessObjects.PortalRegistry;
 using GALVONIX.Common.BusinessObjects.ProjectInfo;
 using GALVONIX.Common.Utilities;
 using GALVONIX.Controls.Contract;
-using GALVONIX.Controls.Contract.INetButtonBar;
 using GALVONIX.Controls.Dialogs;
 using GALVONIX.Designer.Common;
 using GALVONIX.DesignerControler;
@@ -27,18 +25,13 @@ using GALVONIX.DynamicEngine;
 using GALVONIX.FramePluginLibrary;
 using GALVONIX.GraphicEngine;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
-using GALVONIX.PictureDesign.BusinessObjects.Standard;
 using GALVONIX.PictureDesign.BusinessObjects.PictureView;
 using GALVONIX.Resources;
-using GALVONIX.SystemControls.BusinessObjects.DictionaryItem;
 using GALVONIX.DesignerView.AssemblyControls;
 using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
 using GALVONIX.DesignerView.Plugin.DesignerFormToolbar;
 using GALVONIX.DesignerView.PluginForm;
-using GALVONIX.Controls.Dialogs.RecipeViewer;
-using GALVONIX.Controls.Grid.Model;
 using GALVONIX.SystemControls.BusinessObjects;
-using GALVONIX.Library.DeviceAdmin.UILogicLayer;
 
 namespace GALVONIX.DesignerView.Plugin
 {

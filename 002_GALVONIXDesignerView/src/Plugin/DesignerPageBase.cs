@@ -2,7 +2,6 @@ using System;
 using GALVONIX.Designer.Common;
 using GALVONIX.DynamicEngine;
 using GALVONIX.DesignerControler;
-using GALVONIX.Common.BusinessObjects.Manager;
 using GALVONIX.DesignerView.PluginForm.OutputAttributeDialog;
 using System.Drawing;
 using GALVONIX.DesignerView.PluginForm.ToolSimControl;
@@ -14,7 +13,6 @@ using GALVONIX.DesignerView.Properties;
 using System.Windows.Forms;
 using GALVONIX.Common.BusinessObjects.Command;
 using GALVONIX.Common.BusinessObjects.ProjectInfo;
-using GALVONIX.DesignerModelBase.Managers;
 using GALVONIX.PictureDesign.BusinessObjects;
 
 namespace GALVONIX.DesignerView.Plugin

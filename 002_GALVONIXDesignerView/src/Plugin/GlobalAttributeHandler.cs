@@ -1,7 +1,6 @@
 using System;
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerModel.ItemEvents;
-using GALVONIX.DesignerModel.PictureModel;
 
 namespace GALVONIX.DesignerView.Plugin
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerModel.ItemEvents;
-using GALVONIX.DesignerModel.PictureModel;
 using System.Drawing;
 using GALVONIX.DesignerControler;
 

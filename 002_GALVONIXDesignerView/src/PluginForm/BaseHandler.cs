@@ -1,4 +1,3 @@
-using GALVONIX.Designer.Common.Interfaces;
 using GALVONIX.DesignerView.Plugin;
 
 namespace GALVONIX.DesignerView.PluginForm

@@ -15,7 +15,6 @@ using GALVONIX.GraphicEngine;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.Resources;
 using GALVONIX.Ressources;
-using GALVONIX.DesignerModel.Interfaces;
 using GALVONIX.DesignerModel.GALVONIXControls;
 
 namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState

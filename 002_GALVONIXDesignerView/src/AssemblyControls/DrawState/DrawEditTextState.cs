@@ -6,7 +6,6 @@ using System.Drawing;
 using GALVONIX.PictureInterfaces;
 using GALVONIX.Resources;
 using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
-using GALVONIX.DesignerModel.DrawLib;
 using GALVONIX.DesignerModel;
 using static GALVONIX.DesignerView.AssemblyControls.AssemblyState.PictureAssemblyState;
 using ADD = GALVONIX.DesignerControler;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using GALVONIX.DesignerControler;
 using GALVONIX.DesignerModel;
-using GALVONIX.DesignerModel.DrawLib;
 using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
 using ADD = GALVONIX.DesignerControler;
 using GALVONIX.GraphicEngine;

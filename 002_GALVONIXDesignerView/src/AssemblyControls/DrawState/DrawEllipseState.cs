@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using System.Drawing;
 using GALVONIX.DesignerModel;
-using GALVONIX.DesignerModel.DrawLib;
 using GALVONIX.DesignerView.AssemblyControls.AssemblyState;
 using ADD = GALVONIX.DesignerControler;
 using GALVONIX.GraphicEngine;

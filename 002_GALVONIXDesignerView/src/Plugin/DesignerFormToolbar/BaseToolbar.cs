@@ -8,7 +8,6 @@ using GALVONIX.Controls.Dialogs;
 using GALVONIX.Dialogs.PictureInterfaces;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute;
-using GALVONIX.FramePluginLibrary.PluginLibrary;
 using GALVONIX.Common.BusinessObjects.Dialog;
 using GALVONIX.Common.BusinessObjects.MetaDaten;
 

@@ -12,7 +12,6 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 	using GALVONIX.Controls.Grid;
 	using GALVONIX.Library.LogicLayer;
 	using GALVONIX.Library.UILogicLayer;
-    using GALVONIX.PictureDesign.BusinessObject;
     using GALVONIX.PictureDesign.UILogicLayer;
     using GALVONIX.DynamicEngine;
     using GALVONIX.GraphicEngine;

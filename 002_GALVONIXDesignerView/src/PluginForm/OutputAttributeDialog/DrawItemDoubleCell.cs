@@ -3,7 +3,6 @@ using System;
 using GALVONIX.Controls.Base.Cell;
 using GALVONIX.Controls.Contract.Cell;
 using GALVONIX.Controls.Contract.Row;
-using GALVONIX.Controls.Grid.Cell;
 using GALVONIX.DesignerModel;
 using GALVONIX.GraphicEngine;
 
