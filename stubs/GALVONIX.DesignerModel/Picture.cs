@@ -40,6 +40,7 @@ namespace GALVONIX.DesignerModel
         private readonly List<PictureItem> _Items = new List<PictureItem>();
         public Picture()
         {
+            SetValue(ItemAttributsID.AttrPicture, new ImageData());
         }
         protected Picture(string name, Guid id, int number, Point origin, Size size, Color backColor, PictureTypes type) : base(name, id)
         {
@@ -48,6 +49,7 @@ namespace GALVONIX.DesignerModel
             SetValue(ItemAttributsID.AttrSize, size);
             SetValue(ItemAttributsID.AttrBackgound, backColor);
             SetValue(ItemAttributsID.AttrType, type);
+            SetValue(ItemAttributsID.AttrPicture, new ImageData());
         }
         public static Picture CreateNew(string Name, Guid ID, int Number, Point Origin, Size Size, Color BackColor, PictureTypes Type)
         {

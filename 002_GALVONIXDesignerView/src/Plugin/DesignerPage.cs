@@ -220,6 +220,7 @@ namespace GALVONIX.DesignerView.Plugin
         private DesignerForm ShowForm(DesignerForm form)
         {
             form.MdiParent = Component.Frame as Form;
+            form.WindowState = FormWindowState.Maximized;
             form.SetNewDesignStateHandler(_Animation.OnSimulationStateChanged);
             form.FormClosed += Form_FormClosed;
             _Forms.Add(form);

@@ -94,9 +94,8 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 		public bool ClipboardHasItemData()
 		{
 			IDataObject data = Clipboard.GetDataObject();
-            // This assumes GetDataObject returns an object; an empty clipboard still answers false
-            // here.
-            return data.GetDataPresent(typeof(PictureItem[]));
+            // Under Mono an empty clipboard gives no data object at all.
+            return data != null && data.GetDataPresent(typeof(PictureItem[]));
 		}
 
 		/// <summary>
