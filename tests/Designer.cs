@@ -1,0 +1,55 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using GALVONIX.Common.BusinessObjects.Dialog;
+using GALVONIX.Designer.Common;
+using GALVONIX.DesignerView.Plugin;
+using GALVONIX.PictureDesign.BusinessObjects.PictureView;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace GALVONIX.Designer.Tests
+{
+    // The designer started once per test process as the example starts it: the form's toolbars and
+    // the layer table are process-wide, so every job test works in this one host.
+    internal static class Designer
+    {
+        public static HostComponent Host;
+        public static DesignerPage Page;
+        public static Form Frame;
+        public static Exception Failure;
+
+        public static void Start()
+        {
+            if (Page != null)
+                return;
+            Application.ThreadException += (s, e) => Failure = Failure ?? e.Exception;
+            Host = new HostComponent(new ProjectDataAccess());
+            Page = new DesignerPage(Host);
+            Frame = (Form)Host.Frame;
+            Page.Open();
+            Frame.Show();
+            Page.CreateNewForm(ePictures.StandardPicture);
+            Application.DoEvents();
+        }
+
+        // Opens a new picture form, makes it the current one and returns it.
+        public static DesignerForm NewPicture()
+        {
+            Start();
+            Page.CreateNewForm(ePictures.StandardPicture);
+            Application.DoEvents();
+            return Page.MainForm;
+        }
+
+        // Clicks a host tool by key, as a user does; fails on any exception the click raised.
+        public static void Click(string key)
+        {
+            Failure = null;
+            ((GALVONIX.FramePluginLibrary.FrameToolbarsManager)GALVONIX.FramePluginLibrary.Frame.ToolbarManager).PerformToolClick(key);
+            Application.DoEvents();
+            Assert.Null(Failure);
+        }
+    }
+}
