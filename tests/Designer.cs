@@ -25,7 +25,7 @@ namespace GALVONIX.Designer.Tests
             if (Page != null)
                 return;
             Application.ThreadException += (s, e) => Failure = Failure ?? e.Exception;
-            Host = new HostComponent(new ProjectDataAccess());
+            Host = new HostComponent(new ProjectDataAccess(), new ProjectDataAccess());
             Page = new DesignerPage(Host);
             Frame = (Form)Host.Frame;
             Page.Open();

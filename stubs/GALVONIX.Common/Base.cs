@@ -62,6 +62,8 @@ namespace GALVONIX.Common.BusinessObjects.Base
         public virtual bool SetProperty(int property, object value)
         {
             object old = GetProperty(property);
+            if (Properties.ContainsKey(property) && Equals(old, value))
+                return true;
             var before = new PropertyBeforeChangedEventArgs(property, old, value);
             BeforePropertyChanged?.Invoke(this, before);
             if (before.Canceled)

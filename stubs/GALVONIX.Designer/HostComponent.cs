@@ -14,6 +14,9 @@ namespace GALVONIX.Designer.Common
             Library.LibraryManager.Instance.PrjData = prjData;
             Library.LibraryManager.Instance.LibData = libData;
             Frame = new HostFrame(this);
+            prjData.DialogReg.Register(new PictureDesign.UILogicLayer.Dialogs.PictureSelectionDialogWrapper(prjData));
+            libData?.DialogReg.Register(new PictureDesign.UILogicLayer.Dialogs.PictureSelectionDialogWrapper(libData));
+            prjData.DialogReg.Register(new Controls.Dialogs.Selection.BitmapSelectionDialogWrapper(prjData));
         }
 
         public IProjectData PrjData { get; }

@@ -211,7 +211,8 @@ namespace GALVONIX.DesignerModel
         }
         public bool HitTest(Point p) => Bounds.Contains(p);
         public virtual void RefreshItem() => OnPropertyChanged("Graphic");
-        public DynamicGraphic.DynamicType DropType => this is DynamicGraphic d ? d.DynType : Graphic?.HasBitmap == true ? DynamicGraphic.DynamicType.BitmapItem : DynamicGraphic.DynamicType.Symbol;
+        // Every item drops onto the picture's bitmap; none needs a container parent.
+        public DynamicGraphic.DynamicType DropType => DynamicGraphic.DynamicType.BitmapItem;
         public virtual bool IsDynamic => false;
         public virtual bool IsControl => false;
         public virtual bool IsGroup => false;

@@ -6,7 +6,7 @@ namespace GALVONIX.DesignerModel
     public class StaticSymbolList : ItemList<StaticSymbol>
     {
         public static StaticSymbolList CreateInstance() => new StaticSymbolList();
-        public StaticSymbol FromGraphic(Guid ID) => this[ID];
+        public StaticSymbol FromGraphic(Guid ID) => _List.Find(x => x.Graphic?.ID == ID) ?? this[ID];
         public void RebuildImages()
         {
             foreach (StaticSymbol symbol in _List)

@@ -1,6 +1,7 @@
 // Stand-in for the studio's picture element kinds: one business object class per element interface.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GALVONIX.Common.BusinessObjects.Reference;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.Layer;
@@ -54,7 +55,23 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureElement
     public class TreeControlElement : PictureElementBase, ITreeControl { }
     public class WebBrowserElement : PictureElementBase, IWebBrowser { }
     public class WizardElement : PictureElementBase, IWizard { }
-    public class StaticSymbolElement : PictureElementBase, IStaticSymbol { public ReferenceObject Symbol { get; set; } }
+    public class StaticSymbolElement : PictureElementBase, IStaticSymbol
+    {
+        private ReferenceObject _Symbol;
+        // An instance refers to its symbol in the reference store, so a symbol in use counts as referenced.
+        public ReferenceObject Symbol
+        {
+            get => _Symbol;
+            set
+            {
+                foreach (Guid r in ReferencePortal.GetAllReferencesFrom(this).Where(r => ReferencePortal.Get(r).Target.ID == _Symbol?.ID))
+                    ReferencePortal.Delete(r);
+                _Symbol = value;
+                if (value?.RealObject != null && !IsType)
+                    ReferencePortal.Create(GetReferenceObject(), value);
+            }
+        }
+    }
     public class StructureElement : PictureElementBase, IStructure
     {
         public StructureElement()

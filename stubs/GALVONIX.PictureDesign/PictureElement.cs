@@ -191,6 +191,7 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureElement
                 return false;
             (e?.TypeObject as PropertyOwnerBase)?.Instances.Remove(e);
             (e?.Entry.ParentBO as Layer.Layer)?.DeleteEntry(e.Entry);
+            e?.ReferencePortal.GetAllReferencesFrom(e).ForEach(r => e.ReferencePortal.Delete(r));
             e?.MarkDeleted();
             OnDeletedInstance?.Invoke(e, new InstanceEventArgs());
             return true;

@@ -12,13 +12,13 @@ namespace GALVONIX.DesignerModel
             None, Error, Symbol, SymbolSet, SlideIn, Panel, Text, Digit, Label, Bar, CheckBox, RadioButton, ComboBox, Slider, Group, ButtonKey, SlideSwitch,
             DataGrid, Chart, ReportViewer, WebBrowser, Container, PictureArea, LayoutVariant, Wizard, HelpControl, Barcode, QRCode, PieChart, ImageView,
             CustomControl, TreeControl, ActiveObject, Anchor, BackgroundImage, BackgroundPart, BarCode, Bargraph, BitmapItem, BoundPolyline, Button,
-            ButtonKeyEx, C, Custom, ContainerBitmap, ContainerView, DynamicText, Dynamic_Graphic_BarGraph, ForegroundImage, ForegroundPart, Help, Image,
+            ButtonKeyEx, C, Custom, ContainerView, DynamicText, Dynamic_Graphic_BarGraph, ForegroundImage, ForegroundPart, Help, Image,
             ImageAnimation, InvBackgroundImage, InvBackgroundPart, Numeric, Picture, QrCode, RadioBox, SharedBlinkingPicture, SysOfflineBarcode,
             SysOfflineChart, SysOfflineCustomControl, SysOfflineHelpControl, SysOfflineReport, SysOfflineWebBrowser, SysOnlineContainer, SysOnlineDataGrid,
             SysOnlinePieChart, SysOnlineTreeControl, SysOnlineWizard, SysQRCode, TextField, Tree, TreeView, UserControl, BUTTON_KEY, CHECK_BOX, COMBO_BOX,
             RADIO_BUTTON, TRACK_BAR, CONTROL_APPLICATION_MENU, CONTROL_CALENDAR, CONTROL_CDV, CONTROL_CHART_CONTROL, CONTROL_CHECKBOX, CONTROL_COLORBAR,
             CONTROL_COLORFILLING, CONTROL_CURVE, CONTROL_GAUGE, CONTROL_GRIDS, CONTROL_LISTBOX, CONTROL_MENUBUTTON, CONTROL_RADIOBUTTON, CONTROL_SLIDER,
-            CONTROL_TEXT, CONTROL_TEXT_CONTROL, CONTROL_TOGGLESWITCH
+            CONTROL_TEXT, CONTROL_TEXT_CONTROL, CONTROL_TOGGLESWITCH, ContainerBitmap = BitmapItem
         }
         public delegate T CreateDynamic<T>(string Name, Guid ID, Point Origin);
         public delegate T CreateDynamicEx<T>(string Name, Guid ID, Point Origin, StaticText Text);
@@ -28,6 +28,7 @@ namespace GALVONIX.DesignerModel
             DynType = Type;
             SetD(DataCount - 1, null);
             SetValue(AttrID.Item_Size, new Size(100, 30));
+            SetValue(AttrID.Graphic, new GraphicEngine.VisuSymbolEx());
         }
         public DynamicType DynType { get; protected set; }
         public bool IsType => TypeID != Guid.Empty && TypeID == ID;
@@ -79,7 +80,7 @@ namespace GALVONIX.DesignerModel
         public override void Draw(Graphics g)
         {
             base.Draw(g);
-            if (Graphic != null)
+            if (Graphic != null && Graphic.Length > 0)
                 return;
             GraphicsState state = g.Save();
             using (Matrix m = ItemTranslation())

@@ -278,10 +278,9 @@ namespace GALVONIX.DesignerView.PluginForm.ToolSimControl
                 foreach (AnimationTypeValue val in settings.AnimationTypeValues)
                 {
                     _animation.SetAnimate(val.Type, val.Flag);
-                    // Throws KeyNotFoundException for a saved type with no panel control, such as
-                    // Text; that lands in InitAllAnimationFlags, not in the load catch.
-                    IRadioButtonGroup control = _AnimationTypToControlMap[val.Type];
-                    control.Value = val.Flag;
+                    // A saved type with no panel control (CounterFillCW, Pan, ...) is set in the engine only.
+                    if (_AnimationTypToControlMap.TryGetValue(val.Type, out IRadioButtonGroup control))
+                        control.Value = val.Flag;
                 }
             }
         }
