@@ -38,7 +38,7 @@ namespace GALVONIX.DynamicEngine
             g.TranslateTransform(offset.X, offset.Y);
             foreach (PictureItem item in picture.Items)
             {
-                if ((layer >= 0 && item.Layer != layer) || !IsVisible(item) || !item.Bounds.IntersectsWith(clip))
+                if ((layer >= 0 && item.Layer != layer) || !IsVisible(item) || !item.Bounds.IntersectsWith(clip) || Layer.Instance.Layers.Any(l => l.LayerID == item.Layer && !l.Visible))
                     continue;
                 item.Draw(g);
                 if (DrawSpecial)

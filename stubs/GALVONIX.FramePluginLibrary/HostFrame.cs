@@ -49,7 +49,9 @@ namespace GALVONIX.FramePluginLibrary
             var bars = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
             foreach (string bar in ToolBars)
                 bars.Controls.Add(CreateBar(bar));
-            ((ToolStrip)bars.Controls[0]).Items.AddRange(new ToolStripItem[] { new ToolStripButton("Undo", null, (s, e) => component.UndoRedoMgr.Undo()), new ToolStripButton("Redo", null, (s, e) => component.UndoRedoMgr.Redo()) });
+            // The plug-in's own edit tools, keyed without a bar prefix.
+            foreach (string key in new[] { "Undo", "Redo", "ViewStack", "LayerOneUp", "LayerOneDown", "LayerToTop", "TLayeroBottom" })
+                ((ToolStrip)bars.Controls[0]).Items.Add(Register(_Toolbars.AddTool(new ToolBase(key)), new ToolStripButton(key, null, (s, e) => _Toolbars.PerformToolClick(key)) { ToolTipText = key }, () => { }));
             component.NodeMgr.Tree.Dock = DockStyle.Left;
             component.NodeMgr.Tree.Width = 220;
             var status = new StatusStrip();

@@ -30,11 +30,14 @@ namespace GALVONIX.PictureDesign.BusinessObjects
     {
         public GenericProperty<bool> WinStandard { get; } = new GenericProperty<bool>();
         public RefProperty TextButton { get; } = new RefProperty();
-        public RefProperty FncIcon { get; } = new RefProperty();
+        public RefProperty FncIcon { get; } = new RefProperty { Value = DefaultBitmap() };
+        // New controls own their caption texts and show the empty default bitmap.
+        internal static ReferenceObject NewText() => new ReferenceObject(new global::GALVONIX.TextItem.BusinessObjects.TextItem());
+        internal static ReferenceObject DefaultBitmap() => new ReferenceObject(new ProjectData.BusinessObjects.Bitmaps.ProjectBitmap { ID = ProjectData.BusinessObjects.Resources.DefaultIDs.DefaultBitmap, IsDefault = true, BitmapData = new Bitmap(16, 16) });
     }
     public class CheckBoxDisplayObject : ControlsDisplayObject
     {
-        public RefProperty DisplayValue { get; } = new RefProperty();
+        public RefProperty DisplayValue { get; } = new RefProperty { Value = NewText() };
         public GenericProperty<bool> Frame { get; } = new GenericProperty<bool>();
     }
     public class RadioButtonDisplayObject : CheckBoxDisplayObject { }
@@ -53,8 +56,8 @@ namespace GALVONIX.PictureDesign.BusinessObjects
         public ColorProperty BackColorOn { get; } = new ColorProperty();
         public ColorProperty BackColorOff { get; } = new ColorProperty();
         public GenericProperty<bool> InnerShadow { get; } = new GenericProperty<bool>();
-        public RefProperty TextOn { get; } = new RefProperty();
-        public RefProperty TextOff { get; } = new RefProperty();
+        public RefProperty TextOn { get; } = new RefProperty { Value = NewText() };
+        public RefProperty TextOff { get; } = new RefProperty { Value = NewText() };
     }
     public class ButtonKeyDisplayObject : ControlsDisplayObject
     {
@@ -70,7 +73,8 @@ namespace GALVONIX.PictureDesign.BusinessObjects
     }
     public class BarDisplayObject : DisplayObjectBase
     {
-        public RefProperty ColorGradient { get; } = new RefProperty();
+        // No gradient: the reference is there but points nowhere.
+        public RefProperty ColorGradient { get; } = new RefProperty { Value = new ReferenceObject(null) };
         public GenericProperty<int> FrameType { get; } = new GenericProperty<int>();
         public GenericProperty<int> FrameDistance { get; } = new GenericProperty<int>(5);
         public ColorProperty FrameInnerColor { get; } = new ColorProperty();
@@ -116,7 +120,7 @@ namespace GALVONIX.PictureDesign.BusinessObjects
     public class ImageViewObject : DisplayObjectBase
     {
         public GenericProperty<int> Mode { get; } = new GenericProperty<int>();
-        public RefProperty Bitmap { get; } = new RefProperty();
+        public RefProperty Bitmap { get; } = new RefProperty { Value = ControlsDisplayObject.DefaultBitmap() };
         public GenericProperty<RefList> ImageList { get; } = new GenericProperty<RefList>(new RefList());
     }
     public class LayoutDisplayObject : DisplayObjectBase

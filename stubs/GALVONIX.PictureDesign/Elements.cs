@@ -26,7 +26,12 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureElement
     public class ChartElement : PictureElementBase, IChart { }
     public class CheckBoxElement : PictureElementBase, ICheckBox { public CheckBoxDisplayObject Object { get; } = new CheckBoxDisplayObject(); public InputAttribute Input { get; } = new InputAttribute(); }
     public class ComboBoxElement : PictureElementBase, IComboBox { public ComboBoxDisplayObject Object { get; } = new ComboBoxDisplayObject(); public InputAttribute Input { get; } = new InputAttribute(); }
-    public class ConstStringDisplayElement : PictureElementBase, IConstStringDisplay { public TagDisplayObjectConst Object { get; } = new TagDisplayObjectConst(); }
+    public class ConstStringDisplayElement : PictureElementBase, IConstStringDisplay
+    {
+        // A constant display owns the text item it shows.
+        public ConstStringDisplayElement() => Object.Display.Value = new Common.BusinessObjects.Reference.ReferenceObject(new global::GALVONIX.TextItem.BusinessObjects.TextItem());
+        public TagDisplayObjectConst Object { get; } = new TagDisplayObjectConst();
+    }
     public class ContainerElement : PictureElementBase, IContainer { public ContainerDisplayObject ContainerDisplayObject { get; } = new ContainerDisplayObject(); }
     public class CustomControlElement : PictureElementBase, ICustomControl { public CustomControlDisplayObject ControlDisplayObject { get; } = new CustomControlDisplayObject(); }
     public class DataGridElement : PictureElementBase, IDataGrid { public InputAttribute GridProperties { get; } = new InputAttribute(); }

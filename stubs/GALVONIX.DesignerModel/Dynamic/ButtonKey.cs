@@ -22,6 +22,7 @@ namespace GALVONIX.DesignerModel.ButtonKey
     {
         protected ButtonKey(string Name, Guid ID, Point Origin) : base(Name, ID, Origin, DynamicType.ButtonKey)
         {
+            SetD(4, new ImageData());
         }
         public static ButtonKey CreateNew(string Name, Guid ID, Point Origin) => new ButtonKey(Name, ID, Origin) { Text = CreateBaseText("Button", true) };
         public static ButtonKey CreateNew(string Name, Guid ID, Point Origin, StaticText Text) => new ButtonKey(Name, ID, Origin) { Text = Text };
