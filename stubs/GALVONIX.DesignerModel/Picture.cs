@@ -130,6 +130,7 @@ namespace GALVONIX.DesignerModel
                 return false;
             _Items.Insert(Math.Max(0, Math.Min(Index, _Items.Count)), Item);
             Events.AfterSetChanged(this, ItemAttributsID.AttrItems, SetAction.Inserted, Item);
+            OnPropertyChanged("PictureItem");
             return true;
         }
         public bool AddRange(PictureItem[] Items)
@@ -152,6 +153,7 @@ namespace GALVONIX.DesignerModel
                 return false;
             _Items.Remove(Item);
             Events.AfterSetChanged(this, ItemAttributsID.AttrItems, SetAction.Removed, Item);
+            OnPropertyChanged("PictureItem");
             return true;
         }
         public bool RemoveRange(PictureItem[] Items)

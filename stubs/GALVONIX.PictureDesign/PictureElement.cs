@@ -154,6 +154,30 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureElement
     }
     public class InstancePortal : ElementPortalBase
     {
+        // Undo puts a deleted instance back into the portal and at its place in its layer.
+        private class DeleteCommand : GALVONIX.Common.BusinessObjects.Command.Base
+        {
+            private readonly InstancePortal _Portal;
+            private readonly PictureElementBase _Element;
+            private readonly Layer.Layer _Layer;
+            private readonly int _Index;
+            public DeleteCommand(InstancePortal portal, PictureElementBase element, Layer.Layer layer, int index) : base(GALVONIX.Common.BusinessObjects.Command.CommandType.CMD)
+            {
+                _Portal = portal;
+                _Element = element;
+                _Layer = layer;
+                _Index = index;
+                Name = "delete " + element.Name;
+            }
+            public override void Undo()
+            {
+                _Portal.Add(_Element);
+                _Element.IsDeleted = false;
+                (_Element.TypeObject as PropertyOwnerBase)?.Instances.Add(_Element);
+                _Layer?.Insert(Math.Max(0, Math.Min(_Index, _Layer.Count)), _Element.Entry);
+            }
+            public override void Redo() => _Portal.Delete(_Element.ID);
+        }
         public event InstanceEventHandler OnCreatedInstance;
         public event InstanceEventHandler OnDeletedInstance;
         private IPictureElement Created(IPictureElement e)
@@ -190,7 +214,10 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureElement
             if (!base.Delete(id))
                 return false;
             (e?.TypeObject as PropertyOwnerBase)?.Instances.Remove(e);
-            (e?.Entry.ParentBO as Layer.Layer)?.DeleteEntry(e.Entry);
+            var layer = e?.Entry.ParentBO as Layer.Layer;
+            if (e != null && PortalRegister.GetPortal<CommonPicturePortal>().Enable)
+                GetCommandPortal.AddCommand(new DeleteCommand(this, e, layer, layer?.IndexOf(e.Entry) ?? -1));
+            layer?.DeleteEntry(e.Entry);
             e?.ReferencePortal.GetAllReferencesFrom(e).ForEach(r => e.ReferencePortal.Delete(r));
             e?.MarkDeleted();
             OnDeletedInstance?.Invoke(e, new InstanceEventArgs());

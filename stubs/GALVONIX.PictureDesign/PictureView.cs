@@ -85,6 +85,8 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
         public List<AttributeBase> Attributes => new List<AttributeBase> { Dimension, PictureAttributes };
         public Language.Portal LanguagePortal => Register?.GetPortal<Language.Portal>() ?? (Portal as PicturePortalBase)?.PortalRegister.GetPortal<Language.Portal>() ?? new Language.Portal();
         public object GetProperty(int property, Language.Language language) => GetProperty(property);
+        public override object GetProperty(int property) => base.GetProperty(property)
+            ?? (property == (int)eTypeProps.PropBackPicture ? (Register?.GetPortal<GALVONIX.ProjectData.BusinessObjects.Bitmaps.BitmapPortal>()?.GetDefault() as PropertyOwnerBase)?.GetReferenceObject() : null);
         public bool ContainsContainer() => AllEntries().Any(e => e.ReferenceElement is IContainerBase);
         public List<ILayoutVariant> GetVariants() => InstanceElements.OfType<LayerList>().SelectMany(l => l.GetVariants()).Concat(InstanceElements.GetVariants()).ToList();
         public bool ContainsVariant() => GetVariants().Count > 0;

@@ -987,6 +987,7 @@ namespace GALVONIX.DesignerView.Plugin
 		protected override void OnClosed(EventArgs e)
 		{
 			_OnClosed = true;
+			_UpdateTimer.Stop();
 			if (IsPrimaryWindow)
 			{
 				CloseSecondaryWindow();

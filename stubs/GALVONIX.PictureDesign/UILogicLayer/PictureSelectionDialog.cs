@@ -32,7 +32,7 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Dialogs
         protected override void DoBtnOk_Click()
         {
             _SelectionWrapper.Selection.RefObjects = _List.SelectedItems.Cast<ListViewItem>().Select(i => ((IPictureView)i.Tag).GetReferenceObject()).ToList();
-            base.DoBtnOk_Click();
+            DialogResult = _MyDialogResult = DialogResult.OK;
         }
     }
 }

@@ -1,0 +1,221 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using GALVONIX.DesignerControler;
+using GALVONIX.DesignerView.Plugin;
+using GALVONIX.DesignerView.Plugin.DesignerFormToolbar;
+using GALVONIX.DesignerView.PluginForm.ToolSimControl;
+using GALVONIX.DynamicEngine;
+using GALVONIX.FramePluginLibrary;
+using Infragistics.Win.UltraWinToolbars;
+using Xunit;
+
+namespace GALVONIX.Designer.Tests
+{
+    using DesignerForm = GALVONIX.DesignerView.Plugin.DesignerForm;
+
+    public class Issue14Tests
+    {
+        // Runs act; each modal form it opens is handed to drive (which must close it); returns them.
+        internal static List<Form> WithDialogs(Action act, Action<Form> drive)
+        {
+            var seen = new List<Form>();
+            var t = new Timer { Interval = 100 };
+            t.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Modal && !seen.Contains(x));
+                if (f != null) { seen.Add(f); drive(f); }
+            };
+            t.Start();
+            try { act(); } finally { t.Stop(); t.Dispose(); }
+            return seen;
+        }
+
+        // Lets the form's update timer set the tools' enabled states as it does for a user.
+        static void Idle()
+        {
+            for (var end = DateTime.Now.AddMilliseconds(500); DateTime.Now < end; System.Threading.Thread.Sleep(10))
+                Application.DoEvents();
+        }
+
+        static object Field(object o, string name) => o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+
+        static void Mouse(DesignerForm form, string ev, int x, int y)
+        {
+            typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(form.AssemblyPanel.PictureBox, new object[] { new MouseEventArgs(ev == "Move" ? MouseButtons.None : MouseButtons.Left, 1, x, y, 0) });
+            Application.DoEvents();
+        }
+
+        [Fact]
+        public void GridToolsShowAndSnapTheGridAndAClickSetsItsOrigin()
+        {
+            var form = Designer.NewPicture();
+            var grid = DesignState.Instance.Default.Grid;
+            bool shown = grid.GridDisplay, snap = grid.SnapToGrid;
+            Designer.Click("Tool.Picture.ShowGrid");
+            Designer.Click("Tool.Picture.ActivateGrid");
+            Assert.Equal(!shown, grid.GridDisplay);
+            Assert.Equal(!snap, grid.SnapToGrid);
+            Designer.Click("Tool.Picture.ShowGrid");
+            Designer.Click("Tool.Picture.ActivateGrid");
+            Assert.Equal(shown, grid.GridDisplay);
+            Assert.Equal(snap, grid.SnapToGrid);
+
+            Designer.Click("Tool.Picture.SetupGrid");
+            Mouse(form, "Move", 47, 33);
+            Mouse(form, "Click", 47, 33);
+            Assert.Equal(form.AssemblyPanel.State.NormalCursorPosition, grid.GridOrigin);
+            Assert.NotEqual(Point.Empty, grid.GridOrigin);
+            Mouse(form, "Move", 80, 80);
+            Mouse(form, "Click", 80, 80);
+            Assert.Equal(form.AssemblyPanel.State.NormalCursorPosition == grid.GridOrigin, false);
+        }
+
+        [Fact]
+        public void StatusLineZoomScalesThePictureAndItsButtonsSetFixedValues()
+        {
+            var form = Designer.NewPicture();
+            var line = Field(form, "_StateLine");
+            var zoom = (NumericUpDown)line.GetType().GetProperty("Zoom").GetValue(line);
+            var box = form.AssemblyPanel.PictureBox;
+            Size at100 = box.Size;
+            zoom.Value = 200;
+            Assert.InRange(box.Width, at100.Width * 2 - 2, at100.Width * 2 + 2);
+            ((Button)Field(line, "_LargeScale")).PerformClick();
+            Assert.Equal(400, zoom.Value);
+            ((Button)Field(line, "_Unscaled")).PerformClick();
+            Assert.Equal(100, zoom.Value);
+            Assert.Equal(at100, box.Size);
+            ((Button)Field(line, "_FitToPage")).PerformClick();
+            Assert.Equal(form.AssemblyPanel.GetFitToPageScaling(), (int)zoom.Value);
+        }
+
+        [Fact]
+        public void ShowPictureInDrawModeToolSetsThePanelsPaintOption()
+        {
+            var form = Designer.NewPicture();
+            var tool = (ComboBoxTool)Frame.ToolbarManager.GetTool("Tool.Picture.ShowPicInDrawMode");
+            tool.Value = (int)PictureInDrawMode.Transparent;
+            Assert.Equal(PictureInDrawMode.Transparent, DesignState.Instance.Default.Drawing.PictureInDrawMode);
+            Assert.NotEqual(PictureInDrawMode.Transparent, form.AssemblyPanel.State.PaintPictureOption);
+            Designer.Click("Tool.Picture.ModeDrawing");
+            Assert.Equal(PictureInDrawMode.Transparent, form.AssemblyPanel.State.PaintPictureOption);
+            tool.Value = (int)PictureInDrawMode.Hidden;
+            Assert.Equal(PictureInDrawMode.Hidden, form.AssemblyPanel.State.PaintPictureOption);
+            Designer.Click("Tool.Picture.ModeDrawing");
+        }
+
+        [Fact]
+        public void AnimationModeShowsTheAnimationWindowsAndDrivesTheSimulation()
+        {
+            var form = Designer.NewPicture();
+            var units = Designer.Page.ToolWindows;
+            Designer.Click("Tool.Picture.ModeAnimation");
+            Assert.True(form.IsAnimationModeActive);
+            Assert.True(units["ToolSim"].IsVisible);
+            Assert.False(units["ToolDesign"].IsVisible);
+            var sim = DynEngine.Instance.Simulation.GetCommonSimulation();
+            Assert.Equal(AnimationFlag.IdentOne, sim.GetAnimate(AnimationType.Show));
+            var value = Field(Designer.Page.GlobalSimExplorerControl, "numericValue");
+            value.GetType().GetProperty("Value").SetValue(value, 41);
+            value.GetType().GetProperty("Value").SetValue(value, 42);
+            Assert.Equal(42, sim.NumValue);
+
+            Idle();
+            var dialogs = WithDialogs(() => Designer.Click("Tool.Picture.SimulationSettings"), d => d.Close());
+            Assert.IsType<AnimationSettingsDialog>(Assert.Single(dialogs));
+
+            Designer.Click("Tool.Picture.ModeAnimation");
+            Assert.False(form.IsAnimationModeActive);
+            Assert.False(units["ToolSim"].IsVisible);
+            Assert.True(units["ToolDesign"].IsVisible);
+        }
+
+        [Fact]
+        public void SavedAnimationSettingsComeBackOnEntryAlsoForTypesWithoutAControl()
+        {
+            Designer.NewPicture();
+            Designer.Click("Tool.Picture.ModeAnimation");
+            var sim = DynEngine.Instance.Simulation.GetCommonSimulation();
+            sim.SetAnimate(AnimationType.CounterFillCW, AnimationFlag.Blink);
+            Designer.Click("Tool.Picture.ModeAnimation");
+            sim.SetAnimate(AnimationType.CounterFillCW, AnimationFlag.Normal);
+            typeof(DesignerSimControl).GetField("_init", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Designer.Page.GlobalSimExplorerControl, false);
+            Designer.NewPicture();
+            Designer.Click("Tool.Picture.ModeAnimation");
+            Assert.Equal(AnimationFlag.Blink, sim.GetAnimate(AnimationType.CounterFillCW));
+            Designer.Click("Tool.Picture.ModeAnimation");
+        }
+
+        [Fact]
+        public void PrintAndPreviewWithoutPrinterAnswerWithAMessageAndLeaveThePicture()
+        {
+            var form = Designer.NewPicture();
+            foreach (var key in new[] { "Tool.Common.Print", "Tool.Common.PrintPreview" })
+            {
+                var dialogs = WithDialogs(() => Designer.Click(key), d => d.Close());
+                Assert.Equal("Error", Assert.Single(dialogs).Text);
+            }
+            Assert.Empty(form.AssemblyPanel.Picture.Items);
+        }
+
+        [Fact]
+        public void ShowInWindowMovesThePictureToItsOwnWindowAndFullscreenTogglesIt()
+        {
+            var form = Designer.NewPicture();
+            Designer.Click("Tool.Picture.ShowInWindow");
+            Assert.True(form.IsSecondaryWindowOpen);
+            var second = (DesignerForm)Field(form, "_secondaryWindow");
+            Assert.True(second.Visible);
+            Idle();
+            Assert.Equal(form.AssemblyPanel.Picture.ItemName, second.AssemblyPanel.Picture.ItemName);
+            Designer.Click("Tool.Picture.ToggleFullscreen");
+            Assert.Equal(FormBorderStyle.None, second.FormBorderStyle);
+            Designer.Click("Tool.Picture.ToggleFullscreen");
+            Assert.Equal(FormBorderStyle.Sizable, second.FormBorderStyle);
+            Designer.Click("Tool.Picture.FullscreenOnSecondScreen");
+            Assert.Equal(Screen.AllScreens.Length > 1, second.FormBorderStyle == FormBorderStyle.None);
+            Designer.Click("Tool.Picture.ShowInWindow");
+            Assert.False(form.IsSecondaryWindowOpen);
+            Assert.False(second.Visible);
+        }
+
+        static ListView List(Control c) => c as ListView ?? c.Controls.Cast<Control>().Select(List).FirstOrDefault(l => l != null);
+
+        [Fact]
+        public void BitmapDialogsListTheProjectBitmapsAndAPlacedBitmapIsShownAndMadeTransparent()
+        {
+            var form = Designer.NewPicture();
+            var red = Designer.Host.PrjData.PortalReg.GetPortal<GALVONIX.ProjectData.BusinessObjects.Bitmaps.BitmapPortal>().CreateBitmap(new Bitmap(30, 20), "Red" + Guid.NewGuid());
+            ListViewItem Red(Form d) => List(d).Items.Cast<ListViewItem>().Single(i => i.Text == red.Name);
+            WithDialogs(() => Designer.Click("Tool.Picture.BitmapManagement"), d => { Assert.False(Red(d).Selected); Assert.False(((Button)d.AcceptButton).Enabled); d.Close(); });
+
+            Designer.Click("Tool.Picture.ModeDrawing");
+            ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Picture");
+            Application.DoEvents();
+            WithDialogs(() => { Mouse(form, "Move", 40, 40); Mouse(form, "Down", 40, 40); Mouse(form, "Up", 40, 40); }, d => { Red(d).Selected = true; d.AcceptButton.PerformClick(); });
+            var bitmap = (GALVONIX.GraphicEngine.BitmapItem)Assert.Single(form.AssemblyPanel.State.SelectedItems).Graphic[0];
+            Assert.Equal(red.ID, bitmap.ID);
+
+            var handler = (ToolbarHandler)Field(form, "_ToolBarWorkflow");
+            bool shown = false;
+            WithDialogs(() => handler.CallHandler(ToolbarHandler.ShowBitmap), d => { shown = Red(d).Selected; d.Close(); });
+            Assert.True(shown);
+            handler.CallHandler(ToolbarHandler.TransparentBitmap);
+            Assert.True(bitmap.TransparentFlag);
+            Assert.Equal(GALVONIX.GraphicEngine.FillStyle.Transparent, DesignState.Instance.Default.Drawing.FillArt);
+            handler.CallHandler(ToolbarHandler.TransparentBitmap);
+            Assert.False(bitmap.TransparentFlag);
+            WithDialogs(() => Designer.Click("Tool.Picture.ModeDrawing"), d => Buttons(d).Single(b => b.Text == "Drop").PerformClick());
+            Assert.False(form.AssemblyPanel.State.DrawMode);
+            Assert.Empty(form.AssemblyPanel.Picture.Items);
+        }
+
+        static IEnumerable<Button> Buttons(Control c) => c.Controls.OfType<Button>().Concat(c.Controls.Cast<Control>().SelectMany(Buttons));
+    }
+}
