@@ -21,18 +21,26 @@ namespace GALVONIX.Designer.Tests
         public void UndoRedo_RecordsAnExecutedCommandForUndoAndRedo_AndMarksChanges()
         {
             var stack = new CommandPortal();
+            var pageStack = UndoRedo.Instance.UndoRedoStack;
             UndoRedo.SetStack(stack);
-            UndoRedo.Instance.ResetChanges();
-            var cmd = new CountCommand();
+            try
+            {
+                UndoRedo.Instance.ResetChanges();
+                var cmd = new CountCommand();
 
-            Assert.True(UndoRedo.ExecuteCommand(cmd));
-            Assert.Equal(1, cmd.Value);
-            stack.Undo();
-            Assert.Equal(0, cmd.Value);
-            stack.Redo();
-            Assert.Equal(1, cmd.Value);
+                Assert.True(UndoRedo.ExecuteCommand(cmd));
+                Assert.Equal(1, cmd.Value);
+                stack.Undo();
+                Assert.Equal(0, cmd.Value);
+                stack.Redo();
+                Assert.Equal(1, cmd.Value);
 
-            Assert.True(UndoRedo.Instance.ChangesDone);
+                Assert.True(UndoRedo.Instance.ChangesDone);
+            }
+            finally
+            {
+                UndoRedo.SetStack(pageStack);
+            }
         }
 
         [Fact]

@@ -43,10 +43,13 @@ namespace GALVONIX.Designer.Tests
             return Page.MainForm;
         }
 
-        // Clicks a host tool by key, as a user does; fails on any exception the click raised.
+        // Clicks a host tool by key, as a user does once the form's update timer has set the tools' states;
+        // fails on any exception the click raised.
         public static void Click(string key)
         {
             Failure = null;
+            if (Page.MainForm != null && !Page.MainForm.IsDisposed)
+                typeof(DesignerForm).GetMethod("_UpdateTimer_Tick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(Page.MainForm, new object[] { null, EventArgs.Empty });
             ((GALVONIX.FramePluginLibrary.FrameToolbarsManager)GALVONIX.FramePluginLibrary.Frame.ToolbarManager).PerformToolClick(key);
             Application.DoEvents();
             Assert.Null(Failure);

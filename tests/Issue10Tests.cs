@@ -15,8 +15,6 @@ namespace GALVONIX.Designer.Tests
 {
     public class Issue10Tests
     {
-        // Passes alone; after other tests in the one shared designer the undo stack is not where it expects.
-        const string Shared = "fails after other tests in the shared designer (undo stack state)";
         static void Mouse(DesignerForm form, string ev, MouseButtons b, int x, int y)
         {
             typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
@@ -65,7 +63,7 @@ namespace GALVONIX.Designer.Tests
             Designer.Click(key);
         }
 
-        [Fact(Skip = Shared)]
+        [Fact]
         public void UndoAndRedoToolsTakeBackAndRedoAnAddedItem()
         {
             var form = PictureWithRectangle();
@@ -79,7 +77,7 @@ namespace GALVONIX.Designer.Tests
             Assert.False(Enabled(form, "Redo"));
         }
 
-        [Fact(Skip = Shared)]
+        [Fact]
         public void UndoBringsBackADeletedItemAndRedoDeletesItAgain()
         {
             var form = PictureWithRectangle();
@@ -98,7 +96,7 @@ namespace GALVONIX.Designer.Tests
             Assert.Null(store.Get(item.ID));
         }
 
-        [Fact(Skip = Shared)]
+        [Fact]
         public void ViewStackListsTheDoneAndUndoneCommands()
         {
             var form = PictureWithRectangle();
@@ -123,7 +121,7 @@ namespace GALVONIX.Designer.Tests
             Click(form, "Redo");
         }
 
-        [Fact(Skip = Shared)]
+        [Fact]
         public void HidingALayerInTheLayerWindowHidesItsItemsOnTheCanvas()
         {
             var form = PictureWithRectangle();

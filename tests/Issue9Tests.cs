@@ -49,7 +49,7 @@ namespace GALVONIX.Designer.Tests
             Mouse(form, "Up", MouseButtons.Left, x, y);
         }
 
-        [Fact(Skip = "passes alone; fails after some other tests in the one shared designer")]
+        [Fact]
         public void Select_ClickBandAndMarkAllSelect_ClickOnEmptyCanvasClears()
         {
             var form = Designer.NewPicture();
@@ -66,7 +66,8 @@ namespace GALVONIX.Designer.Tests
             Drag(form, 10, 10, 200, 200);
             Assert.Equal(new[] { a, b }, state.SelectedItems.OrderBy(i => i.Origin.X));
             Click(form, 250, 200);
-            form.AssemblyPanel.Focus();
+            Designer.Frame.Activate();
+            Assert.True(form.AssemblyPanel.Focus());
             Designer.Click("Tool.Common.MarkAll");
             Assert.Equal(3, state.SelectedItems.Length);
             Assert.Contains(c, state.SelectedItems);

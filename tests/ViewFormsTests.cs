@@ -12,8 +12,10 @@ namespace GALVONIX.Designer.Tests
         public void EveryFormControlAndDialogOfTheViewIsBuiltFromItsResources()
         {
             Designer.Start();
+            // The page's layer and option windows stay registered with the process-wide layer; the page built them.
+            var page = new[] { Designer.Page.LayerControl.GetType(), typeof(GALVONIX.DesignerView.Plugin.ToolOptionControl.DesignerOptionControl) };
             var failures = typeof(DesignerPage).Assembly.GetTypes()
-                .Where(t => typeof(Control).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                .Where(t => typeof(Control).IsAssignableFrom(t) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null && !page.Contains(t))
                 .Select(t =>
                 {
                     try { using ((Control)Activator.CreateInstance(t)) { } return null; }
