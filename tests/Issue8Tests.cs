@@ -18,7 +18,7 @@ namespace GALVONIX.Designer.Tests
     {
         static readonly Point Drop = new Point(40, 50);
 
-        // Presses the named button of the next modal dialog (the type dialog) once it shows.
+        // Presses the named button of the next modal dialog (the type dialog) once it shows; closes any other dialog.
         static void OnDialog(string button)
         {
             var t = new Timer { Interval = 50 };
@@ -28,7 +28,10 @@ namespace GALVONIX.Designer.Tests
                 if (f == null)
                     return;
                 t.Dispose();
-                ((Button)f.Controls.Find(button, true).Single()).PerformClick();
+                if (f.Controls.Find(button, true).FirstOrDefault() is Button b)
+                    b.PerformClick();
+                else
+                    f.Close();
             };
             t.Start();
         }
@@ -46,6 +49,11 @@ namespace GALVONIX.Designer.Tests
         static bool Has(StoreLayer layer, Guid id) => layer.Any(e => e.ReferenceElement?.ID == id || e is StoreLayer l && Has(l, id));
 
         [Theory]
+        [InlineData("Control.DynamicSymbol", typeof(DynamicSymbol))]
+        [InlineData("Control.DynamicSlideIn", typeof(DynamicSlideIn))]
+        [InlineData("Control.SlideButton", typeof(GALVONIX.DesignerModel.GALVONIXControls.SlideSwitch))]
+        [InlineData("Control.ExtendedButton", typeof(GALVONIX.DesignerModel.ButtonKey.ButtonKey))]
+        [InlineData("Control.Slider", typeof(GALVONIX.DesignerModel.DynControl.DynamicSlider))]
         [InlineData("SysControl.ImageView", typeof(DynamicImage))]
         [InlineData("Control.NumericFields.NumDigit", typeof(DynamicDigit))]
         [InlineData("Control.NumericFields.BoolDigit", typeof(DynamicDigit))]
@@ -111,11 +119,22 @@ namespace GALVONIX.Designer.Tests
             return text;
         }
 
-        // Clicks the canvas context menu entry that carries the command key.
+        // Opens the canvas context menu (and its submenu) as a user does and clicks the entry that carries the
+        // command key; a key the menu does not offer goes through the toolbar handler, as a host tool does.
         static void ContextCommand(DesignerView.Plugin.DesignerForm form, string key)
         {
-            var menu = (ContextMenuStrip)typeof(PictureAssemblyPanel).GetField("contextMenuStripItems", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form.AssemblyPanel);
-            menu.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>().Prepend(m)).Single(m => key.Equals(m.Tag)).PerformClick();
+            const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            var menu = (ContextMenuStrip)typeof(PictureAssemblyPanel).GetField("contextMenuStripItems", Any).GetValue(form.AssemblyPanel);
+            typeof(PictureAssemblyPanel).GetMethod("contextMenuStripItems_Opening", Any).Invoke(form.AssemblyPanel, new object[] { menu, new System.ComponentModel.CancelEventArgs() });
+            typeof(PictureAssemblyPanel).GetMethod("promoteToolStripMenuItem_DropDownOpening", Any).Invoke(form.AssemblyPanel, new object[] { menu, EventArgs.Empty });
+            var entry = menu.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>().Prepend(m)).SingleOrDefault(m => key.Equals(m.Tag));
+            if (entry == null)
+                ((DesignerView.Plugin.DesignerFormToolbar.ToolbarHandler)typeof(DesignerView.Plugin.DesignerForm).GetField("_ToolBarWorkflow", Any).GetValue(form)).CallHandler(key);
+            else
+            {
+                Assert.True(entry.Enabled, key);
+                entry.PerformClick();
+            }
             Application.DoEvents();
         }
 
@@ -124,11 +143,20 @@ namespace GALVONIX.Designer.Tests
         [InlineData("ConstantText", typeof(DynamicText))]
         [InlineData("DynamicNumericDigit", typeof(DynamicDigit))]
         [InlineData("DynamicBar", typeof(DynamicBar))]
-        public void PromotingASelectedDrawnTextReplacesItByAStoredDynamicElement(string key, Type kind)
+        [InlineData("DynamicSymbol", typeof(DynamicSymbol))]
+        [InlineData("DynSlideIn", typeof(DynamicSlideIn))]
+        [InlineData("DynamicBooleanDigit", typeof(DynamicDigit))]
+        [InlineData("Checkbox", typeof(GALVONIX.DesignerModel.DynControl.DynamicCheckBox))]
+        [InlineData("RadioButton", typeof(GALVONIX.DesignerModel.DynControl.DynamicRadioButton))]
+        [InlineData("Combobox", typeof(GALVONIX.DesignerModel.DynControl.DynamicComboBox))]
+        [InlineData("Trackbar", typeof(GALVONIX.DesignerModel.DynControl.DynamicSlider))]
+        public void PromotingASelectedDrawnItemReplacesItByAStoredDynamicElement(string key, Type kind)
         {
             var form = Montage();
             var pic = form.AssemblyPanel.Picture;
-            var text = DrawnText(form, new Point(30, 30));
+            // Symbols and bars are made from a drawn shape, the others from a drawn text.
+            StaticSymbol text = key == "DynamicSymbol" || key == "DynSlideIn" || key == "DynamicBar" ? DrawnRectangle(form, new Point(30, 30)) : DrawnText(form, new Point(30, 30));
+            form.AssemblyPanel.StateHandler.SelectPictureItem(text);
             OnDialog("_BtnOk");
             ContextCommand(form, key);
 
@@ -139,5 +167,71 @@ namespace GALVONIX.Designer.Tests
             Assert.True(Stored(pic, item));
             Assert.False(Stored(pic, text));
         }
-    }
+
+        // Answers every modal dialog: types the name into a name dialog and confirms it.
+        static Timer Answer(string name)
+        {
+            var t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                foreach (var f in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).ToArray())
+                {
+                    f.GetType().GetProperty("NewName")?.SetValue(f, name);
+                    if ((f.AcceptButton as Control ?? f.Controls.Find("buttonOK", true).FirstOrDefault() ?? f.Controls.Find("_BtnOk", true).FirstOrDefault()) is Button b)
+                        b.PerformClick();
+                    else
+                        f.Close();
+                }
+            };
+            t.Start();
+            return t;
+        }
+
+        // A drawn rectangle kept as a symbol and placed in the picture, as leaving draw mode leaves it.
+        static StaticSymbol DrawnRectangle(DesignerView.Plugin.DesignerForm form, Point at)
+        {
+            var g = new VisuSymbolEx();
+            g.Add(new RectangleItem(new SolidPenAttribute(), new BrushAttribute(Color.Red), at, new Size(40, 20)));
+            var sym = StaticSymbol.CreateNew("R" + Guid.NewGuid().ToString("N"), Guid.NewGuid(), at);
+            sym.Graphic = g;
+            Assert.True(SymbolManager.Instance.AddItem(sym));
+            var item = StaticSymbol.CreateNew(sym.ItemName, Guid.NewGuid(), at);
+            item.Graphic = g;
+            Assert.True(PictureManager.Instance.AddItem(form.AssemblyPanel.Picture, item));
+            return item;
+        }
+
+        // Places two dynamic texts, selects them and groups them with the context menu entry of the key.
+        static string GroupTwoTexts(DesignerView.Plugin.DesignerForm form, string key, out PictureItem[] parts)
+        {
+            foreach (int x in new[] { 30, 90 })
+            {
+                DesignState.Instance.Default.Drawing.Origin = new Point(x, 30);
+                OnDialog("_BtnOk");
+                Designer.Click("Tool.Picture.Control.TextFields.DynamicText");
+            }
+            parts = form.AssemblyPanel.Picture.Items.ToArray();
+            form.AssemblyPanel.StateHandler.SelectAll();
+            string name = "G" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (Answer(name))
+                ContextCommand(form, key);
+            return name;
+        }
+
+        [Theory]
+        [InlineData("CreateAO")]
+        [InlineData("Arrange")]
+        public void GroupingSelectedElementsMakesANamedGroupTypeAndPutsOneInstanceInTheirPlace(string key)
+        {
+            var form = Montage();
+            var pic = form.AssemblyPanel.Picture;
+            string name = GroupTwoTexts(form, key, out var parts);
+
+            var grp = Assert.IsType<GALVONIX.DesignerModel.Group.GroupSet>(Assert.Single(pic.Items));
+            Assert.Equal(2, grp.SubItems.Count);
+            Assert.Equal(name, DynamicTypeManager.Instance.GetItem(grp.TypeID).ItemName);
+            Assert.True(Stored(pic, grp));
+            Assert.DoesNotContain(parts, p => Stored(pic, p));
+        }
+}
 }

@@ -143,7 +143,7 @@ namespace GALVONIX.DesignerControler
             public LayerCommand(Information[] Old, Information[] New)
             {
                 // Copies both arrays so later changes to the caller's arrays do not alter undo or
-                // redo; the Information entries themselves are shared.
+                // redo; the Information entries are values and are copied with them.
                 _Old = Old.Clone() as Information[];
                 _New = New.Clone() as Information[];
 

@@ -129,13 +129,15 @@ namespace GALVONIX.DesignerControler
                 _Persist.UpdateEntry(Used, Item, Change);
         }
 
-        // Each old instance is replaced by a copy of NewItem placed like it; returns the items now in the picture.
+        // Each old instance is replaced by a copy of NewItem placed like it and keeping the old instance's ID
+        // (NewItem is a class, whose ID no instance may carry); returns the items now in the picture.
         public List<PictureItem> ClassChange(Picture Used, PictureItem[] OldInstances, PictureItem NewItem)
         {
             List<PictureItem> Parts = new List<PictureItem>();
             foreach (PictureItem Old in OldInstances)
             {
                 PictureItem New = NewItem.Clone();
+                New.ID = Old.ID;
                 New.Origin = Old.Origin;
                 New.ScalingX = Old.ScalingX;
                 New.ScalingY = Old.ScalingY;

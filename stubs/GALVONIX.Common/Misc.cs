@@ -33,5 +33,8 @@ namespace GALVONIX.Common.BusinessObjects.MetaDaten
 {
     public interface IMetaDatenOwner : GALVONIX.Common.BusinessObjects.Interfaces.IStateBase
     {
+        string Name { get; }
+        // The owner's descriptive data: name/value pairs.
+        System.Collections.Generic.Dictionary<string, string> MetaDaten { get; }
     }
 }

@@ -21,5 +21,11 @@ namespace GALVONIX.Common.BusinessObjects.ReferenceList
                 _Elements.Add(new Reference.Reference { Source = owner as ReferenceObject ?? new ReferenceObject(owner as GALVONIX.Common.BusinessObjects.Base.PropertyOwnerBase), Target = element });
         }
         public bool DeleteElement(Guid id) => _Elements.RemoveAll(e => e.Target.ID == id) > 0;
+        public ReferenceList Copy()
+        {
+            ReferenceList copy = new ReferenceList();
+            copy._Elements.AddRange(_Elements);
+            return copy;
+        }
     }
 }

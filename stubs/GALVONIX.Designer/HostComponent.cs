@@ -17,6 +17,10 @@ namespace GALVONIX.Designer.Common
             prjData.DialogReg.Register(new PictureDesign.UILogicLayer.Dialogs.PictureSelectionDialogWrapper(prjData));
             libData?.DialogReg.Register(new PictureDesign.UILogicLayer.Dialogs.PictureSelectionDialogWrapper(libData));
             prjData.DialogReg.Register(new Controls.Dialogs.Selection.BitmapSelectionDialogWrapper(prjData));
+            prjData.DialogReg.Register(new PictureDesign.UILogicLayer.Dialogs.LayoutSelectionDialogWrapper(prjData));
+            prjData.DialogReg.Register(new Controls.Dialogs.Interfaces.MetaDatenDialog());
+            prjData.DialogReg.Register(new Controls.Dialogs.Interfaces.ColorSelectDialog());
+            prjData.DialogReg.Register(new Controls.Dialogs.GradientSelectDialog(prjData));
         }
 
         public IProjectData PrjData { get; }

@@ -15,16 +15,19 @@ namespace GALVONIX.DesignerModel
         {
             Information = 20
         }
-        public class Information
+        // A value: arrays of it are copied with their entries, so an undo keeps the old names and flags.
+        public struct Information
         {
             public Information(string Name, int LayerID)
+                : this()
             {
                 this.Name = Name;
                 this.LayerID = LayerID;
+                Visible = true;
             }
             public string Name { get; set; }
             public int LayerID { get; set; }
-            public bool Visible { get; set; } = true;
+            public bool Visible { get; set; }
             public bool Locked { get; set; }
         }
         private Information[] _Layers = new Information[0];
@@ -45,7 +48,7 @@ namespace GALVONIX.DesignerModel
         public int AllLayers => -1;
         public bool HasLayer(int LayerID) => _Layers.Any(l => l.LayerID == LayerID);
         public bool ValidLayer(int LayerID) => HasLayer(LayerID);
-        public string GetName(int LayerID) => _Layers.FirstOrDefault(l => l.LayerID == LayerID)?.Name;
+        public string GetName(int LayerID) => _Layers.Where(l => l.LayerID == LayerID).Select(l => l.Name).FirstOrDefault();
         public bool Equal(Information[] Other) => Other != null && _Layers.SequenceEqual(Other);
         public void AddPictureLayer(LayerType Type, string Name) => AddPictureLayer((int)Type, Name);
         public void AddPictureLayer(int LayerID, string Name)

@@ -128,6 +128,9 @@ namespace GALVONIX.DesignerModel
         {
             if (Item == null || _Items.Contains(Item) || !Events.BeforeSetChanged(this, ItemAttributsID.AttrItems, SetAction.Inserted, Item))
                 return false;
+            // An item that comes in under a name the picture already uses (a pasted copy) gets a name of its own.
+            if (_Items.Any(x => x.ItemName == Item.ItemName))
+                Item.ItemName = GetUniqueItemName(Item.ItemName.TrimEnd("0123456789".ToCharArray()));
             _Items.Insert(Math.Max(0, Math.Min(Index, _Items.Count)), Item);
             Events.AfterSetChanged(this, ItemAttributsID.AttrItems, SetAction.Inserted, Item);
             OnPropertyChanged("PictureItem");

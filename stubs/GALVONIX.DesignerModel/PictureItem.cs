@@ -47,6 +47,7 @@ namespace GALVONIX.DesignerModel
         protected PictureItem()
         {
             SetValue(AttrID.Grafic_Scale, new PointF(1, 1));
+            SetValue(AttrID.Opacity, 100);
         }
         protected PictureItem(string name, Guid id, Point origin) : this()
         {
@@ -61,7 +62,12 @@ namespace GALVONIX.DesignerModel
         public int Layer
         {
             get => CValue<int>(AttrID.Layer);
-            set => SetAttribute(AttrID.Layer, value);
+            // The layer places the item, it is no announced attribute: the commands set it without the attribute checks.
+            set
+            {
+                SetValue(AttrID.Layer, value);
+                OnPropertyChanged("Attribute" + AttrID.Layer);
+            }
         }
         public Point Origin
         {
@@ -219,7 +225,8 @@ namespace GALVONIX.DesignerModel
         public virtual bool IsCollection => false;
         public virtual bool IsContainer => false;
         public virtual bool IsLayoutVariant => false;
-        public virtual bool CanBeAOSubElement => false;
+        // Dynamic elements other than controls and groups may become parts of a structure (assembly object).
+        public virtual bool CanBeAOSubElement => IsDynamic && !IsControl && !IsGroup;
         public bool IsEmpty { get; set; }
         public bool IsCollectionItem => CollectionItemParent != null;
         public PictureItem CollectionItemParent { get; set; }
@@ -250,7 +257,13 @@ namespace GALVONIX.DesignerModel
         }
         public virtual void UpdateCollectionByItem(PictureItem Item) => RefreshItem();
         public CultureInfo Localize { get; set; }
-        public virtual PictureItem Clone() => (PictureItem)CloneBase();
+        // A copy is an item of its own: it gets a new ID.
+        public virtual PictureItem Clone()
+        {
+            PictureItem c = (PictureItem)CloneBase();
+            c.ID = Guid.NewGuid();
+            return c;
+        }
         public void GroupFromStatic(PictureItem[] Items)
         {
             VisuSymbolEx all = new VisuSymbolEx();
@@ -272,7 +285,13 @@ namespace GALVONIX.DesignerModel
             List<PictureItem> list = new List<PictureItem>();
             for (int i = 0; Graphic != null && i < Graphic.Length; i++)
             {
-                VisuSymbolEx g = Graphic[i] as VisuSymbolEx ?? new VisuSymbolEx();
+                VisuSymbolEx g = Graphic[i] as VisuSymbolEx;
+                if (g == null)
+                {
+                    // A drawn primitive of the symbol becomes a symbol of its own with a copy of it.
+                    g = new VisuSymbolEx();
+                    g.Add((GraphicsObject)Graphic[i].Clone());
+                }
                 Rectangle r = g.Border;
                 StaticSymbol item = StaticSymbol.CreateNew(ItemName + i, Guid.NewGuid(), new Point(Origin.X + r.X - own.X, Origin.Y + r.Y - own.Y));
                 item.Graphic = g;

@@ -61,14 +61,15 @@ namespace GALVONIX.DynamicEngine
         {
             if (!IsVisible(item) || !Rectangle.Inflate(item.Bounds, HandleSpace, HandleSpace).Contains(p))
                 return false;
-            if (item.Graphic == null || item.Graphic.Length == 0)
+            // Outline selection hits the item's outer bounds, not only its drawn shape.
+            if (item.Graphic == null || item.Graphic.Length == 0 || (flags & SelectionFlags.OutlineSelect) != 0)
                 return true;
             using (GraphicsPath path = item.Graphic.GetPath())
             using (Matrix m = item.ItemTranslation())
             using (Pen pen = new Pen(Color.Black, HandleSpace * 2 + item.Graphic.PenWidth))
             {
                 path.Transform(m);
-                return path.IsOutlineVisible(p, pen) || ((flags & SelectionFlags.OutlineSelect) == 0 && path.IsVisible(p));
+                return path.IsOutlineVisible(p, pen) || path.IsVisible(p);
             }
         }
         public PictureItem SubSelectionHitTest(PictureItem item, ref Point position, SelectionFlags flags)

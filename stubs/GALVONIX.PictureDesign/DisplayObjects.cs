@@ -18,8 +18,9 @@ namespace GALVONIX.PictureDesign.BusinessObjects
         public ColorProperty BackColor { get; } = new ColorProperty();
         public ColorProperty FrameColor { get; } = new ColorProperty();
         public GenericProperty<int> FrameWidth { get; } = new GenericProperty<int>(1);
-        public RefProperty StyleGuide { get; } = new RefProperty();
-        public object DefaultStyleElement { get; set; }
+        // No style guide chosen: the reference points nowhere and the element's default style applies.
+        public RefProperty StyleGuide { get; } = new RefProperty { Value = new ReferenceObject(null) };
+        public object DefaultStyleElement { get; set; } = new ProjectData.BusinessObjects.StyleGuide.StyleElement();
         public GenericProperty<int> VisualType { get; } = new GenericProperty<int>();
         public GenericProperty<int> Alignment { get; } = new GenericProperty<int>();
         public GenericProperty<bool> Transparent { get; } = new GenericProperty<bool>();
@@ -29,7 +30,7 @@ namespace GALVONIX.PictureDesign.BusinessObjects
     public class ControlsDisplayObject : DisplayObjectBase
     {
         public GenericProperty<bool> WinStandard { get; } = new GenericProperty<bool>();
-        public RefProperty TextButton { get; } = new RefProperty();
+        public RefProperty TextButton { get; } = new RefProperty { Value = NewText() };
         public RefProperty FncIcon { get; } = new RefProperty { Value = DefaultBitmap() };
         // New controls own their caption texts and show the empty default bitmap.
         internal static ReferenceObject NewText() => new ReferenceObject(new global::GALVONIX.TextItem.BusinessObjects.TextItem());
@@ -62,14 +63,14 @@ namespace GALVONIX.PictureDesign.BusinessObjects
     public class ButtonKeyDisplayObject : ControlsDisplayObject
     {
         public GenericProperty<int> DisplayType { get; } = new GenericProperty<int>();
-        public RefProperty Bitmap { get; } = new RefProperty();
-        public RefProperty FncBitmap { get; } = new RefProperty();
+        public RefProperty Bitmap { get; } = new RefProperty { Value = DefaultBitmap() };
+        public RefProperty FncBitmap { get; } = new RefProperty { Value = DefaultBitmap() };
         public GenericProperty<int> FncBitmapAlignment { get; } = new GenericProperty<int>();
         public GenericProperty<Size> FncBitmapMargin { get; } = new GenericProperty<Size>();
         public GenericProperty<int> FollowBorder { get; } = new GenericProperty<int>();
         public GenericProperty<bool> NoBorderFrame { get; } = new GenericProperty<bool>();
-        public RefProperty Text1 { get; } = new RefProperty();
-        public RefProperty Text2 { get; } = new RefProperty();
+        public RefProperty Text1 { get; } = new RefProperty { Value = NewText() };
+        public RefProperty Text2 { get; } = new RefProperty { Value = NewText() };
     }
     public class BarDisplayObject : DisplayObjectBase
     {
@@ -139,13 +140,14 @@ namespace GALVONIX.PictureDesign.BusinessObjects
         public GenericProperty<RefList> SymbolList { get; } = new GenericProperty<RefList>(new RefList());
         public ReferenceObject StartSymbol => Symbol1.Symbol;
         public SymbolXContainer Symbol1 { get; } = new SymbolXContainer();
-        public SymbolXContainer Symbol2 { get; } = new SymbolXContainer();
-        public SymbolXContainer Symbol3 { get; } = new SymbolXContainer();
-        public SymbolXContainer Symbol4 { get; } = new SymbolXContainer();
-        public SymbolXContainer Symbol5 { get; } = new SymbolXContainer();
-        public SymbolXContainer Symbol6 { get; } = new SymbolXContainer();
-        public SymbolXContainer Symbol7 { get; } = new SymbolXContainer();
-        public SymbolXContainer Symbol8 { get; } = new SymbolXContainer();
+        // The slots are filled in order; an unused slot is absent.
+        public SymbolXContainer Symbol2 { get; set; }
+        public SymbolXContainer Symbol3 { get; set; }
+        public SymbolXContainer Symbol4 { get; set; }
+        public SymbolXContainer Symbol5 { get; set; }
+        public SymbolXContainer Symbol6 { get; set; }
+        public SymbolXContainer Symbol7 { get; set; }
+        public SymbolXContainer Symbol8 { get; set; }
     }
     public class InputAttribute : AttributeBase { }
     public class ButtonKeyFunction : AttributeBase { }
@@ -154,10 +156,11 @@ namespace GALVONIX.PictureDesign.BusinessObjects
         public GenericProperty<BitmapDynamic> Action { get; } = new GenericProperty<BitmapDynamic>();
         public ColorProperty ForeColor { get; } = new ColorProperty();
         public ColorProperty BackColor { get; } = new ColorProperty();
-        public RefProperty Bitmap { get; } = new RefProperty();
-        public RefProperty FncBitmap { get; } = new RefProperty();
-        public RefProperty Text1 { get; } = new RefProperty();
-        public RefProperty Text2 { get; } = new RefProperty();
+        // Each state owns its texts and shows the empty default bitmap.
+        public RefProperty Bitmap { get; } = new RefProperty { Value = ControlsDisplayObject.DefaultBitmap() };
+        public RefProperty FncBitmap { get; } = new RefProperty { Value = ControlsDisplayObject.DefaultBitmap() };
+        public RefProperty Text1 { get; } = new RefProperty { Value = ControlsDisplayObject.NewText() };
+        public RefProperty Text2 { get; } = new RefProperty { Value = ControlsDisplayObject.NewText() };
     }
     public class ButtonKeyInput : ButtonKeyState { }
     public class LEDColor : PropertyBase

@@ -33,8 +33,9 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureElement
     public delegate void TypeEventHandler(IPictureElement item, TypeEventArgs args);
     public class InstanceEventArgs : EventArgs { }
     public delegate void InstanceEventHandler(IPictureElement item, InstanceEventArgs args);
-    public class PictureElementBase : PropertyOwnerBase, IPictureElement
+    public class PictureElementBase : PropertyOwnerBase, IPictureElement, GALVONIX.Common.BusinessObjects.MetaDaten.IMetaDatenOwner
     {
+        public Dictionary<string, string> MetaDaten { get; } = new Dictionary<string, string>();
         public static bool WhenDoneDisabled;
         private EntryBase _Entry;
         public PictureElementBase()
@@ -110,6 +111,10 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureElement
             e.Name = name;
             e.ID = id;
             e.IsType = true;
+            // A new symbol or slide-in type starts with the project's default symbol.
+            SymbolXContainer start = (e as SymbolElement)?.Symbolchange.Symbol1 ?? (e as SlideInElement)?.SlideSymbol.Symbol1;
+            if (start != null)
+                start.Symbol = PortalRegister.GetPortal<Symbol.Portal>().GetDefault().GetReferenceObject();
             return Created(e);
         }
         public IPictureElement CloneType(object source, string name, Guid id) => CloneType(false, source, name, id);

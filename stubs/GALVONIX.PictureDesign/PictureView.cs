@@ -63,8 +63,9 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
     }
     public delegate void PictureViewTypeEventHandler(IPictureView item, PictureViewTypeEventArgs args);
     public delegate void PictureViewInstanceEventHandler(IPictureView item, PictureViewInstanceEventArgs args);
-    public class PictureView : PropertyOwnerBase, IPictureView
+    public class PictureView : PropertyOwnerBase, IPictureView, GALVONIX.Common.BusinessObjects.MetaDaten.IMetaDatenOwner
     {
+        public Dictionary<string, string> MetaDaten { get; } = new Dictionary<string, string>();
         public PictureView()
         {
             Dimension = new Dimensions(this);
@@ -76,6 +77,8 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
         public long Number { get => GetProperty((int)eTypeProps.PropPictNumber) is long n ? n : 0; set => SetProperty((int)eTypeProps.PropPictNumber, value); }
         public ePictures EnumPicture { get => GetProperty((int)eTypeProps.PropPictPages) is ePictures p ? p : ePictures.StandardPicture; set => SetProperty((int)eTypeProps.PropPictPages, value); }
         public bool IsInLoadMode { get; set; }
+        // A type made for one picture (created without an ID of its own): it is no class and the type store does not list it.
+        public bool IsPictureOwnType { get; set; }
         public bool IsStartUpPicture { get; set; }
         public bool IsStartLayoutPicture => EnumPicture == ePictures.Globe;
         public bool IsNavigationPicture => EnumPicture == ePictures.NavigationPicture;
@@ -110,18 +113,39 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
             c.Number = number;
             return c;
         }
+        // A stored clone carries this view's layers; the elements placed in them are copied as new instances.
+        internal PictureView WithLayersOf(PictureView source)
+        {
+            var elements = ((PicturePortalBase)Portal).PortalRegister.GetPortal<PictureElement.InstancePortal>();
+            foreach (EntryBase entry in source.InstanceElements)
+                InstanceElements.Add(CopyEntry(entry, elements));
+            return this;
+        }
+        private static EntryBase CopyEntry(EntryBase entry, PictureElement.InstancePortal elements)
+        {
+            var copy = (EntryBase)Activator.CreateInstance(entry.GetType());
+            copy.Name = entry.Name;
+            foreach (var p in entry.Properties)
+                copy.Properties[p.Key] = p.Value;
+            copy.ReferenceElement = entry.ReferenceElement is PictureElementBase element && !element.IsType ? elements.CloneInstance(element, element.Name, Guid.NewGuid()) : entry.ReferenceElement;
+            if (entry is LayerList layer)
+                foreach (EntryBase child in layer)
+                    ((LayerList)copy).Add(CopyEntry(child, elements));
+            return copy;
+        }
     }
     public class TypePortal : PictureViewPortalBase
     {
         public event PictureViewTypeEventHandler OnChangedLayerEntryProperty;
         public IPictureView CreatePicture(ePictures kind, string name, Guid id = default(Guid))
         {
-            var v = new PictureView { ID = id == Guid.Empty ? Guid.NewGuid() : id, IsType = true };
+            var v = new PictureView { ID = id == Guid.Empty ? Guid.NewGuid() : id, IsType = true, IsPictureOwnType = id == Guid.Empty };
             v.Name = name;
             v.EnumPicture = kind;
             return Added(v);
         }
-        public IPictureView ClonePicture(IPictureView source, string name, Guid id = default(Guid)) => Added(((PictureView)source).CloneView(name, source.Number, id));
+        public IPictureView ClonePicture(IPictureView source, string name, Guid id = default(Guid)) => ((PictureView)Added(((PictureView)source).CloneView(name, source.Number, id))).WithLayersOf((PictureView)source);
+        public override List<Guid> GetIDs() => Items.Values.Where(v => !(v is PictureView p && p.IsPictureOwnType)).Select(v => v.ID).ToList();
         public IPictureView GetDefault() => Items.Values.OfType<IPictureView>().FirstOrDefault(v => v.IsDefault) ?? Default();
         private IPictureView Default()
         {
@@ -150,7 +174,7 @@ namespace GALVONIX.PictureDesign.BusinessObjects.PictureView
             t.Instances.Add(v);
             return Added(v);
         }
-        public IPictureView ClonePicture(IPictureView source, string name, long number, Guid id) => Added(((PictureView)source).CloneView(name, number, id));
+        public IPictureView ClonePicture(IPictureView source, string name, long number, Guid id) => ((PictureView)Added(((PictureView)source).CloneView(name, number, id))).WithLayersOf((PictureView)source);
         public IPictureView GetDefault() => Items.Values.OfType<IPictureView>().FirstOrDefault(v => v.IsDefault)
             ?? Default(PortalRegister.GetPortal<TypePortal>().GetDefault());
         private IPictureView Default(IPictureView type)

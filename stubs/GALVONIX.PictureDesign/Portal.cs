@@ -20,7 +20,7 @@ namespace GALVONIX.PictureDesign.BusinessObjects.Portal
         public GALVONIX.Common.BusinessObjects.Command.Portal GetCommandPortal => PortalRegister.GetPortal<GALVONIX.Common.BusinessObjects.Command.Portal>();
         public bool IsInLoadMode { get; set; }
         public bool IsUndoCommandEnabled => GetCommandPortal.Enabled;
-        public List<Guid> GetIDs() => Items.Keys.ToList();
+        public virtual List<Guid> GetIDs() => Items.Keys.ToList();
         public int GetCount() => Items.Count;
         public bool Delete(IStateBase item) => item != null && Delete(item.ID);
     }

@@ -81,8 +81,9 @@ namespace GALVONIX.PictureDesign.BusinessObjects.Symbol
             ISymbol d = Items.Values.OfType<ISymbol>().FirstOrDefault(s => s.IsDefault);
             if (d == null)
             {
-                d = Create("Default", null, null, 0, 0, null, null, null, Guid.NewGuid(), false);
-                ((Symbol)d).IsDefault = true;
+                // The store's built-in default symbol: kept in the portal, never announced as a project symbol.
+                d = new Symbol { ID = Guid.NewGuid(), Name = "Default", IsDefault = true };
+                Add(d);
             }
             return d;
         }

@@ -89,7 +89,8 @@ namespace GALVONIX.ProjectData.BusinessObjects.Colors
             if (id.HasValue)
                 xc.ID = id.Value;
             Add(xc);
-            OnChangedColorPalette?.Invoke(CurrentPalette, new ColorPaletteEventArgs(0));
+            // A colour added to the palette changes no colour in use: the event carries no property (-1).
+            OnChangedColorPalette?.Invoke(CurrentPalette, new ColorPaletteEventArgs(-1));
             return xc;
         }
         public ExtendedColor GetColor(Guid id) => GetIStateBase(id) as ExtendedColor;

@@ -158,14 +158,13 @@ namespace GALVONIX.DesignerControler.Persistance
         /// <returns>a new created layer</returns>
         public static Layer PictureLayer(int layerIndex, IPictureView PictureView)
         {
-            // layerIndex is 1-based here. The layer is created only when the count is below the
-            // index, and then it is read at layerIndex - 1. Example: with 0 layers, index 1
-            // creates one layer and reads element 0.
-            if (PictureView.InstanceElements.Count < layerIndex)
+            // layerIndex counts from the static layer at 0, as StaticLayer reads it. The layer is
+            // created only when the count does not reach the index.
+            if (PictureView.InstanceElements.Count <= layerIndex)
             {
                 CreatePictureLayer(DesignerModel.Layer.Instance.GetName(layerIndex), PictureView);
             }
-            Layer layer = PictureView.InstanceElements[layerIndex - 1] as Layer;
+            Layer layer = PictureView.InstanceElements[layerIndex] as Layer;
             // Registers the layer with the designer's layer list, so the designer knows it even
             // when it already existed.
             DesignerModel.Layer.Instance.AddPictureLayer(layerIndex, layer.Name);

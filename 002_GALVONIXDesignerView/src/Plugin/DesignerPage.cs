@@ -111,6 +111,7 @@ namespace GALVONIX.DesignerView.Plugin
         private void CreateControls()
         {
             _Layer = new DesignerLayerControl(this);
+            LayerGridMenu.Attach(_Layer);
             _Option = new DesignerOptionControl(this);
             _Symbols = new ExplorerControl(this, false);
             _Symbols.Init();

@@ -35,12 +35,13 @@ namespace GALVONIX.Controls.Grid
         public delegate void GALVONIXGridEvent(object sender, object args);
         private bool _AlternatingRows;
         private eSelectionMode _SelectionMode;
+        private bool _Showing;
         public GALVONIXGrid()
         {
             GridView.Dock = DockStyle.Fill;
             Controls.Add(GridView);
             GridView.MouseDown += (s, e) => OnMouseDown?.Invoke(this, e);
-            GridView.CellParsing += GridView_CellParsing;
+            GridView.CellValueChanged += GridView_CellValueChanged;
             GridView.CellDoubleClick += GridView_CellDoubleClick;
         }
         public event GALVONIXGridEvent AfterCellUpdate;
@@ -112,7 +113,9 @@ namespace GALVONIX.Controls.Grid
                 return;
             DataGridViewCell target = display.Cells[column];
             object value = cell.Value;
+            _Showing = true;
             target.Value = value is Color ? "" : cell.Editor.Format(value);
+            _Showing = false;
             target.Style.BackColor = value is Color color ? color : Color.Empty;
             target.ReadOnly = cell.Editor.IsReadonly;
         }
@@ -133,20 +136,20 @@ namespace GALVONIX.Controls.Grid
             AfterCellUpdate?.Invoke(this, cell);
         }
         private IGTICell CellAt(int row, int column) => row >= 0 && column >= 0 && GridView.Rows[row].Tag is IGTIRow r ? r.GetCell(column) : null;
-        private void GridView_CellParsing(object sender, DataGridViewCellParsingEventArgs e)
+        // An edited text is committed when the user leaves the cell: the cell parses it and takes it as its value,
+        // then the row shows the value the cell holds (the old one when the value was refused).
+        private void GridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
-            IGTICell cell = CellAt(e.RowIndex, e.ColumnIndex);
-            if (cell == null)
+            IGTICell cell = _Showing ? null : CellAt(e.RowIndex, e.ColumnIndex);
+            if (cell == null || cell.Editor.IsReadonly)
                 return;
             try
             {
-                cell.Value = cell.Editor.Parse(Convert.ToString(e.Value));
+                cell.Value = cell.Editor.Parse(Convert.ToString(GridView.Rows[e.RowIndex].Cells[e.ColumnIndex].Value));
             }
             catch (FormatException)
             {
             }
-            e.Value = cell.Editor.Format(cell.Value);
-            e.ParsingApplied = true;
             BeginInvoke((Action)(() => CellChanged(cell)));
         }
         private void GridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)

@@ -24,7 +24,20 @@ namespace GALVONIX.DesignerModel.ButtonKey
         {
             SetD(4, new ImageData());
         }
-        public static ButtonKey CreateNew(string Name, Guid ID, Point Origin) => new ButtonKey(Name, ID, Origin) { Text = CreateBaseText("Button", true) };
-        public static ButtonKey CreateNew(string Name, Guid ID, Point Origin, StaticText Text) => new ButtonKey(Name, ID, Origin) { Text = Text };
+        public static ButtonKey CreateNew(string Name, Guid ID, Point Origin) => CreateNew(Name, ID, Origin, CreateBaseText("Button", true));
+        // The caption's text item gives the button's first text (slot 1); the second text (slot 2) starts empty.
+        public static ButtonKey CreateNew(string Name, Guid ID, Point Origin, StaticText Text)
+        {
+            ButtonKey k = new ButtonKey(Name, ID, Origin) { Text = Text };
+            if (Text?.Graphic != null && Text.Graphic.Length > 0 && Text.Graphic[0] is GraphicEngine.GDIPTextItem t)
+            {
+                GraphicEngine.RectTextItem r = new GraphicEngine.RectTextItem(t.Font, t.Brush, new Rectangle(Point.Empty, k.ItemSize), t.TextAlign, t.LineAlign, true);
+                r.AllText(t.Text);
+                k.SetD(1, r.Clone());
+                r.AllText("");
+                k.SetD(2, r.Clone());
+            }
+            return k;
+        }
     }
 }

@@ -57,7 +57,8 @@ namespace GALVONIX.DesignerModel.DynControl
             get => _Text;
             set
             {
-                _Text = value;
+                // The control keeps its own caption: a text taken from the picture stays the picture's.
+                _Text = (StaticText)value?.Clone();
                 RefreshItem();
             }
         }

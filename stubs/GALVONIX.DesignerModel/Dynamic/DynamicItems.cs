@@ -184,8 +184,13 @@ namespace GALVONIX.DesignerModel
             set
             {
                 _First = value;
+                // The look follows the first symbol: derived data, not an attribute change the designer may refuse.
                 if (value?.Graphic != null)
-                    Graphic = (VisuSymbolEx)value.Graphic.Clone();
+                {
+                    SetValue(AttrID.Graphic, value.Graphic.Clone());
+                    if (value.Graphic.Length > 0)
+                        SetAttribute(AttrID.Item_Size, value.Graphic.ItemSize);
+                }
             }
         }
         public Guid[] UsedSymbols() => new[] { _First?.ID ?? Guid.Empty }.Concat(SymbolID ?? new Guid[0]).Where(i => i != Guid.Empty).Distinct().ToArray();

@@ -40,6 +40,14 @@ namespace GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common
             get => _Owner == null ? _Value : _Owner.GetProperty(_ID) is T v ? v : default(T);
             set { if (_Owner == null) _Value = value; else _Owner.SetProperty(_ID, value); }
         }
+        // A clone owns its own reference list (a copied layout variant does not share the original's containers).
+        public override PropertyBase Clone()
+        {
+            var c = (GenericProperty<T>)base.Clone();
+            if (_Value is GALVONIX.Common.BusinessObjects.ReferenceList.ReferenceList list)
+                c._Value = (T)(object)list.Copy();
+            return c;
+        }
     }
     public class ColorProperty : GenericProperty<GALVONIX.Common.BusinessObjects.Reference.ReferenceObject>
     {

@@ -40,12 +40,12 @@ namespace GALVONIX.PictureDesign.UILogicLayer
             row.Cells.Add(new DelegateCell(row, 1, get, set, editor));
             return row;
         }
-        public static bool IsSimple(Type t) => t == typeof(string) || t == typeof(bool) || t == typeof(int) || t == typeof(float) || t == typeof(double) || t == typeof(Color) || t.IsEnum;
-        public static GALVONIXRow PropertyRow(GALVONIXRow parent, object target, PropertyInfo property, Action changed = null)
+        public static bool IsSimple(Type t) => t == typeof(string) || t == typeof(bool) || t == typeof(int) || t == typeof(long) || t == typeof(float) || t == typeof(double) || t == typeof(Color) || t.IsEnum;
+        public static GALVONIXRow PropertyRow(GALVONIXRow parent, object target, PropertyInfo property, Action changed = null, string name = null)
         {
             Type t = property.PropertyType;
             bool writable = property.GetSetMethod() != null && t != typeof(Color);
-            IGTICellEditor editor = t == typeof(int) || t == typeof(float) || t == typeof(double) ? new GALVONIXCellNumericEditor(t == typeof(int) ? eNumericEditorTypes.eNInt : eNumericEditorTypes.eNFloat) { IsReadonly = !writable } : null;
+            IGTICellEditor editor = t == typeof(int) || t == typeof(long) || t == typeof(float) || t == typeof(double) ? new GALVONIXCellNumericEditor(t == typeof(int) || t == typeof(long) ? eNumericEditorTypes.eNInt : eNumericEditorTypes.eNFloat) { IsReadonly = !writable } : null;
             Action<object> set = null;
             if (writable)
                 set = v =>
@@ -53,7 +53,7 @@ namespace GALVONIX.PictureDesign.UILogicLayer
                     property.SetValue(target, t.IsEnum ? Enum.Parse(t, Convert.ToString(v)) : Convert.ChangeType(v, t, CultureInfo.CurrentCulture));
                     changed?.Invoke();
                 };
-            return ValueRow(parent, property.Name, () => property.GetValue(target), set, editor);
+            return ValueRow(parent, name ?? property.Name, () => property.GetValue(target), set, editor);
         }
     }
 }

@@ -21,11 +21,22 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Layer
         public static List<IGTIRow> CreateRows(Information[] layers, Action changed)
         {
             var rows = new List<IGTIRow>();
-            foreach (Information layer in layers)
+            for (int i = 0; i < layers.Length; i++)
             {
-                var row = GridRows.Row(null, layer.LayerID.ToString(), "");
+                int index = i;
+                var row = GridRows.Row(null, layers[i].LayerID.ToString(), "");
                 foreach (string name in new[] { nameof(Information.Name), nameof(Information.Visible), nameof(Information.Locked) })
-                    GridRows.PropertyRow(row, layer, typeof(Information).GetProperty(name), changed);
+                {
+                    var property = typeof(Information).GetProperty(name);
+                    // The edited entry is written back into the caller's array, which the callback then hands on.
+                    GridRows.ValueRow(row, name, () => property.GetValue(layers[index]), v =>
+                    {
+                        object entry = layers[index];
+                        property.SetValue(entry, Convert.ChangeType(v, property.PropertyType));
+                        layers[index] = (Information)entry;
+                        changed();
+                    });
+                }
                 rows.Add(row);
             }
             return rows;

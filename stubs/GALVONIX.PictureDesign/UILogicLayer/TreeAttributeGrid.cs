@@ -13,6 +13,7 @@ using GALVONIX.Controls.Grid.TableDefinition;
 using GALVONIX.Controls.Tree;
 using GALVONIX.Dialogs.PictureInterfaces.Instance;
 using GALVONIX.PictureDesign.BusinessObjects.Attribute;
+using GALVONIX.PictureDesign.BusinessObjects.Attribute.Property.Common;
 using GALVONIX.PictureDesign.BusinessObjects.Interfaces;
 using GALVONIX.PictureDesign.BusinessObjects.Layer;
 using GALVONIX.PictureDesign.UILogicLayer.TreeGridItems;
@@ -62,8 +63,15 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Controls
                 foreach (AttributeBase attribute in owner.Attributes ?? new List<AttributeBase>())
                 {
                     GALVONIXRow group = GridRows.Row(root, attribute.Name ?? attribute.GetType().Name, "");
-                    foreach (var p in attribute.GetType().GetProperties().Where(p => p.DeclaringType != typeof(AttributeBase) && GridRows.IsSimple(p.PropertyType) && p.GetIndexParameters().Length == 0))
-                        GridRows.PropertyRow(group, attribute, p);
+                    foreach (var p in attribute.GetType().GetProperties().Where(p => p.DeclaringType != typeof(AttributeBase) && p.GetIndexParameters().Length == 0))
+                    {
+                        if (GridRows.IsSimple(p.PropertyType))
+                            GridRows.PropertyRow(group, attribute, p);
+                        else if (p.GetValue(attribute) is ColorProperty color)
+                            GridRows.ValueRow(group, p.Name, () => color.ColorValue.Color, v => color.Value = new GALVONIX.ProjectData.BusinessObjects.Colors.ExtendedColor((Color)v, Guid.Empty).GetReferenceObject(), new ColorCellEditor());
+                        else if (p.GetValue(attribute) is PropertyBase value && value.GetType().GetProperty("Value") is var v && v != null && GridRows.IsSimple(v.PropertyType))
+                            GridRows.PropertyRow(group, value, v, null, p.Name);
+                    }
                 }
             }
             if (entry != null)
@@ -79,6 +87,20 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Controls
         }
         public IAttributeOwner Owner { get; }
         public EntryBase Entry { get; }
+    }
+    // Opens the studio's colour dialog on a colour cell and gives the cell the chosen colour.
+    internal class ColorCellEditor : GALVONIX.Controls.Base.Cell.GALVONIXCellButtonEditor
+    {
+        public static IProjectData ProjectData;
+        public override void Clicked(GALVONIX.Controls.Contract.Cell.IGTICell cellsource)
+        {
+            if (ProjectData?.DialogReg.GetDialogByDbKey("ColorSelectDialog") is GALVONIX.Controls.Dialogs.Interfaces.IColorSelectDialog dialog)
+            {
+                dialog.SelectedColorValue = (Color)cellsource.Value;
+                if (dialog.ShowDialog() == DialogResult.OK)
+                    cellsource.Value = dialog.SelectedColorValue;
+            }
+        }
     }
     public class TreeAttributeGrid : UserControl
     {
@@ -152,7 +174,7 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Controls
                 OverViewGrid.Visible = value != AttributeDisplayType.TreeView;
             }
         }
-        public void Init(IProjectData projectData) => ProjectData = projectData;
+        public void Init(IProjectData projectData) => ProjectData = ColorCellEditor.ProjectData = projectData;
         public void UnInit()
         {
             Clear();

@@ -13,8 +13,10 @@ namespace GALVONIX.Controls.Dialogs.Interfaces
         DialogResult ShowDialog();
     }
 
-    public class ColorSelectDialog : IColorSelectDialog
+    public class ColorSelectDialog : IColorSelectDialog, GALVONIX.Common.BusinessObjects.Dialog.IDialogWrapper
     {
+        public string DbKey => "ColorSelectDialog";
+
         public ExtendedColor SelectedColor { get; set; }
 
         public Color SelectedColorValue
@@ -23,13 +25,19 @@ namespace GALVONIX.Controls.Dialogs.Interfaces
             set { SelectedColor = new ExtendedColor(value, SelectedColor?.GroupID ?? Guid.Empty); }
         }
 
+        // A colour is chosen by its name or typed as #RRGGBB.
         public DialogResult ShowDialog()
         {
-            using (var dialog = new ColorDialog { Color = SelectedColorValue, FullOpen = true })
+            using (var form = new Form { Text = "Colour", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(240, 60), MinimizeBox = false, MaximizeBox = false })
             {
-                DialogResult result = dialog.ShowDialog();
+                var colour = new ComboBox { Dock = DockStyle.Top, Text = ColorTranslator.ToHtml(SelectedColorValue) };
+                colour.Items.AddRange(Enum.GetNames(typeof(KnownColor)));
+                var ok = new Button { Text = "OK", Dock = DockStyle.Bottom, DialogResult = DialogResult.OK };
+                form.Controls.AddRange(new Control[] { ok, colour });
+                form.AcceptButton = ok;
+                DialogResult result = form.ShowDialog();
                 if (result == DialogResult.OK)
-                    SelectedColorValue = dialog.Color;
+                    SelectedColorValue = ColorTranslator.FromHtml(colour.Text);
                 return result;
             }
         }
