@@ -1,4 +1,4 @@
-// Stand-in for the studio's colour selection dialog: its contract and a plain implementation on the system colour dialog.
+// Stand-in for the studio's colour selection dialog: its contract and a plain dialog where a colour is picked by name or typed as #RRGGBB.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
