@@ -252,6 +252,11 @@ namespace GALVONIX.Designer.Tests
         public void BrowseTypeSelectsTheElementsTypeInTheExplorer()
         {
             var item = PlacedText(out var form);
+            // The user browses with the explorer in view (the code does nothing while it is hidden).
+            for (Control c = Designer.Page.SymbolControl; c != null; c = c.Parent)
+                if (c is TabPage tab) ((TabControl)tab.Parent).SelectedTab = tab;
+            Application.DoEvents();
+            Assert.True(Designer.Page.SymbolControl.elementListBar.Visible);
             form.ToolBarWorkflow.CallHandler("BrowseType");
             Assert.Null(Designer.Failure);
             var list = (Infragistics.Win.UltraWinListView.UltraListView)typeof(GALVONIX.DesignerView.PluginForm.ToolExplorerControl.ElementListBar).GetField("_ListView", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Designer.Page.SymbolControl.elementListBar);
