@@ -43,6 +43,14 @@ namespace GALVONIX.Designer.Tests
             return Page.MainForm;
         }
 
+        // Sends a mouse event to the form's canvas, as the user's mouse does.
+        public static void Mouse(DesignerForm form, string ev, MouseButtons b, int x, int y)
+        {
+            typeof(Control).GetMethod("OnMouse" + ev, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(form.AssemblyPanel.PictureBox, new object[] { new MouseEventArgs(b, 1, x, y, 0) });
+            Application.DoEvents();
+        }
+
         // Clicks a host tool by key, as a user does once the form's update timer has set the tools' states;
         // fails on any exception the click raised.
         public static void Click(string key)

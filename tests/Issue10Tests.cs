@@ -18,13 +18,6 @@ namespace GALVONIX.Designer.Tests
 {
     public class Issue10Tests
     {
-        static void Mouse(DesignerForm form, string ev, MouseButtons b, int x, int y)
-        {
-            typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form.AssemblyPanel.PictureBox, new object[] { new MouseEventArgs(b, 1, x, y, 0) });
-            Application.DoEvents();
-        }
-
         // Draws a rectangle and leaves draw mode saving it as a symbol: the picture gets one item.
         static DesignerForm PictureWithRectangle(Action<Form> onDialog = null)
         {
@@ -42,10 +35,10 @@ namespace GALVONIX.Designer.Tests
             t.Start();
             Designer.Click("Tool.Picture.ModeDrawing");
             ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Rectangle");
-            Mouse(form, "Move", MouseButtons.None, 20, 30);
-            Mouse(form, "Down", MouseButtons.Left, 20, 30);
-            Mouse(form, "Move", MouseButtons.Left, 120, 90);
-            Mouse(form, "Up", MouseButtons.Left, 120, 90);
+            Designer.Mouse(form, "Move", MouseButtons.None, 20, 30);
+            Designer.Mouse(form, "Down", MouseButtons.Left, 20, 30);
+            Designer.Mouse(form, "Move", MouseButtons.Left, 120, 90);
+            Designer.Mouse(form, "Up", MouseButtons.Left, 120, 90);
             Designer.Click("Tool.Picture.ModeDrawing");
             Designer.Click("Tool.Picture.ModeMontage");
             t.Dispose();

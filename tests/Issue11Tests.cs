@@ -12,13 +12,6 @@ namespace GALVONIX.Designer.Tests
 {
     public class Issue11Tests
     {
-        static void Mouse(DesignerForm form, string ev, MouseButtons b, int x, int y)
-        {
-            typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form.AssemblyPanel.PictureBox, new object[] { new MouseEventArgs(b, 1, x, y, 0) });
-            Application.DoEvents();
-        }
-
         // The attribute grid's rows as "name=value" texts.
         static string[] Rows() => Designer.Page.AttributeControl.View.GridView.GridView.Rows.Cast<DataGridViewRow>()
             .Select(r => r.Cells[0].Value + "=" + r.Cells[1].Value).ToArray();
@@ -71,10 +64,10 @@ namespace GALVONIX.Designer.Tests
         {
             Designer.Click("Tool.Picture.ModeDrawing");
             ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Rectangle");
-            Mouse(form, "Move", MouseButtons.None, 20, 30);
-            Mouse(form, "Down", MouseButtons.Left, 20, 30);
-            Mouse(form, "Move", MouseButtons.Left, 120, 90);
-            Mouse(form, "Up", MouseButtons.Left, 120, 90);
+            Designer.Mouse(form, "Move", MouseButtons.None, 20, 30);
+            Designer.Mouse(form, "Down", MouseButtons.Left, 20, 30);
+            Designer.Mouse(form, "Move", MouseButtons.Left, 120, 90);
+            Designer.Mouse(form, "Up", MouseButtons.Left, 120, 90);
         }
 
         [Fact]
@@ -150,9 +143,9 @@ namespace GALVONIX.Designer.Tests
             {
                 Designer.Click("Tool.Picture.ModeDrawing");
                 ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Text");
-                Mouse(form, "Move", MouseButtons.None, 40, 50);
-                Mouse(form, "Down", MouseButtons.Left, 40, 50);
-                Mouse(form, "Up", MouseButtons.Left, 40, 50);
+                Designer.Mouse(form, "Move", MouseButtons.None, 40, 50);
+                Designer.Mouse(form, "Down", MouseButtons.Left, 40, 50);
+                Designer.Mouse(form, "Up", MouseButtons.Left, 40, 50);
                 var box = form.AssemblyPanel.PictureBox.Controls.OfType<TextBox>().Single(t => t.Visible);
                 box.Text = "Hello";
                 typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });

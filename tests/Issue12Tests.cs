@@ -44,21 +44,14 @@ namespace GALVONIX.Designer.Tests
 
         static System.Collections.Generic.IEnumerable<Button> Buttons(Control c) => c.Controls.Cast<Control>().SelectMany(x => (x is Button b ? new[] { b } : new Button[0]).Concat(Buttons(x)));
 
-        static void Mouse(DesignerForm form, string ev, MouseButtons b, int x, int y)
-        {
-            typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form.AssemblyPanel.PictureBox, new object[] { new MouseEventArgs(b, 1, x, y, 0) });
-            Application.DoEvents();
-        }
-
         // Draws a rectangle with the draw tool, as a user drags it on the canvas.
         static void DrawRectangle(DesignerForm form, int x1, int y1, int x2, int y2)
         {
             ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Rectangle");
-            Mouse(form, "Move", MouseButtons.None, x1, y1);
-            Mouse(form, "Down", MouseButtons.Left, x1, y1);
-            Mouse(form, "Move", MouseButtons.Left, x2, y2);
-            Mouse(form, "Up", MouseButtons.Left, x2, y2);
+            Designer.Mouse(form, "Move", MouseButtons.None, x1, y1);
+            Designer.Mouse(form, "Down", MouseButtons.Left, x1, y1);
+            Designer.Mouse(form, "Move", MouseButtons.Left, x2, y2);
+            Designer.Mouse(form, "Up", MouseButtons.Left, x2, y2);
         }
 
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);

@@ -16,20 +16,13 @@ namespace GALVONIX.Designer.Tests
 {
     public class Issue9Tests
     {
-        static void Mouse(DesignerForm form, string ev, MouseButtons b, int x, int y)
-        {
-            typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form.AssemblyPanel.PictureBox, new object[] { new MouseEventArgs(b, 1, x, y, 0) });
-            Application.DoEvents();
-        }
-
         static void Drag(DesignerForm form, int x1, int y1, int x2, int y2)
         {
-            Mouse(form, "Move", MouseButtons.None, x1, y1);
-            Mouse(form, "Down", MouseButtons.Left, x1, y1);
-            Mouse(form, "Move", MouseButtons.Left, x2, y2);
-            Mouse(form, "Up", MouseButtons.Left, x2, y2);
-            Mouse(form, "Move", MouseButtons.None, x2, y2);    // as Windows sends once the capture is released
+            Designer.Mouse(form, "Move", MouseButtons.None, x1, y1);
+            Designer.Mouse(form, "Down", MouseButtons.Left, x1, y1);
+            Designer.Mouse(form, "Move", MouseButtons.Left, x2, y2);
+            Designer.Mouse(form, "Up", MouseButtons.Left, x2, y2);
+            Designer.Mouse(form, "Move", MouseButtons.None, x2, y2);    // as Windows sends once the capture is released
         }
 
         static PictureItem Box(DesignerForm form, int x, int y, int w, int h) => Shape(form, x, y, new Rectangle(0, 0, w, h));
@@ -52,9 +45,9 @@ namespace GALVONIX.Designer.Tests
 
         static void Click(DesignerForm form, int x, int y)
         {
-            Mouse(form, "Move", MouseButtons.None, x, y);
-            Mouse(form, "Down", MouseButtons.Left, x, y);
-            Mouse(form, "Up", MouseButtons.Left, x, y);
+            Designer.Mouse(form, "Move", MouseButtons.None, x, y);
+            Designer.Mouse(form, "Down", MouseButtons.Left, x, y);
+            Designer.Mouse(form, "Up", MouseButtons.Left, x, y);
         }
 
         [Fact]
@@ -176,7 +169,7 @@ namespace GALVONIX.Designer.Tests
                 var d = pic.Items.Single(i => i != a && i != p);
                 Assert.Equal(new Point(48, 48) + new Size(8, 8), d.Origin);
                 Click(form, 250, 250);
-                Mouse(form, "Move", MouseButtons.None, 200, 160);
+                Designer.Mouse(form, "Move", MouseButtons.None, 200, 160);
                 Assert.True(ContextCommand(form, "PasteOffset"));    // at the cursor
                 var o = pic.Items.Last();
                 Assert.Equal(new Point(200, 160), o.Origin);
