@@ -20,6 +20,7 @@ namespace GALVONIX.Designer.Tests
         [Fact]
         public void UndoRedo_RecordsAnExecutedCommandForUndoAndRedo_AndMarksChanges()
         {
+            Designer.Start();
             var stack = new CommandPortal();
             var pageStack = UndoRedo.Instance.UndoRedoStack;
             UndoRedo.SetStack(stack);

@@ -215,10 +215,12 @@ namespace GALVONIX.Designer.Tests
             var lv = Field<UltraListView>(Show(Designer.Page.SymbolControl).elementListBar, "_ListView");
             Func<string[]> rows = () => ((ListView)lv).Items.Cast<ListViewItem>().Select(r => r.Text).Where(t => t == "Gauge" || t == type).ToArray();
 
+            // The explorer's stored configuration may already hold a sorting of this column.
             Call(lv, "OnColumnClick", new ColumnClickEventArgs(1));
-            Assert.Equal(new[] { "Gauge", type }, rows());
+            string[] first = rows();
             Call(lv, "OnColumnClick", new ColumnClickEventArgs(1));
-            Assert.Equal(new[] { type, "Gauge" }, rows());
+            Assert.Equal(Enumerable.Reverse(first), rows());
+            Assert.Contains(new[] { "Gauge", type }, new[] { first, rows() });
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace GALVONIX.Designer.Tests
             Assert.NotEqual(Point.Empty, grid.GridOrigin);
             Mouse(form, "Move", 80, 80);
             Mouse(form, "Click", 80, 80);
-            Assert.Equal(form.AssemblyPanel.State.NormalCursorPosition == grid.GridOrigin, false);
+            Assert.False(form.AssemblyPanel.State.NormalCursorPosition == grid.GridOrigin);
         }
 
         [Fact]
