@@ -70,6 +70,19 @@ namespace GALVONIX.Designer.Tests
             Designer.Mouse(form, "Up", MouseButtons.Left, 120, 90);
         }
 
+        // In draw mode draws a text "Hello" at (40,50) with the draw tool, the mouse and the text box.
+        static void DrawText(DesignerForm form)
+        {
+            ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Text");
+            Designer.Mouse(form, "Move", MouseButtons.None, 40, 50);
+            Designer.Mouse(form, "Down", MouseButtons.Left, 40, 50);
+            Designer.Mouse(form, "Up", MouseButtons.Left, 40, 50);
+            var box = form.AssemblyPanel.PictureBox.Controls.OfType<TextBox>().Single(t => t.Visible);
+            box.Text = "Hello";
+            typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
+            Application.DoEvents();
+        }
+
         [Fact]
         public void TheGridShowsThePictureThenTheSelectedItemWithItsValuesAndFollowsTheSelection()
         {
@@ -142,20 +155,36 @@ namespace GALVONIX.Designer.Tests
             using (Answer(new List<string>()))
             {
                 Designer.Click("Tool.Picture.ModeDrawing");
-                ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Text");
-                Designer.Mouse(form, "Move", MouseButtons.None, 40, 50);
-                Designer.Mouse(form, "Down", MouseButtons.Left, 40, 50);
-                Designer.Mouse(form, "Up", MouseButtons.Left, 40, 50);
-                var box = form.AssemblyPanel.PictureBox.Controls.OfType<TextBox>().Single(t => t.Visible);
-                box.Text = "Hello";
-                typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
-                Application.DoEvents();
+                DrawText(form);
                 var text = form.AssemblyPanel.Picture.Items[0];
                 string label = Rows().First(r => r.StartsWith("Text (")).Split('=')[0];
                 Edit(label, "World");
                 var language = Designer.Host.PrjData.PortalReg.GetPortal<GALVONIX.Common.BusinessObjects.Language.Portal>().GetActiveIDs()[0];
                 Assert.Equal("World", ((GALVONIX.GraphicEngine.TextItem)text.Graphic[0])[language]);
+                // The canvas paints the text of the project's current language, which the host set at the project's start.
+                Assert.Equal("World", ((GALVONIX.GraphicEngine.TextItem)text.Graphic[0]).Text);
                 Assert.Contains(label + "=World", Rows());
+                Designer.Click("Tool.Picture.ModeDrawing");
+            }
+            Assert.Null(Designer.Failure);
+        }
+
+        [Fact]
+        public void AMultipleSelectionShowsTheCommonRowsAndAnEditOfOneChangesAllSelectedItems()
+        {
+            var form = Designer.NewPicture();
+            using (Answer(new List<string>()))
+            {
+                // A rectangle (with size and line width rows) and a text (with a text row).
+                DrawRectangle(form);
+                DrawText(form);
+                var items = form.AssemblyPanel.Picture.Items.ToArray();
+                form.AssemblyPanel.StateHandler.ChangeSelection(items);
+                Application.DoEvents();
+                Assert.Equal(new[] { "=", "Static attributes=", "Origin (X)=", "Origin (Y)=", "Scaling (X)=1", "Scaling (Y)=1", "Rotation (Degree)=0" }, Rows());
+                Edit("Rotation (Degree)", "30");
+                Assert.All(items, i => Assert.Equal(30f, i.Rotation));
+                Assert.Contains("Rotation (Degree)=30", Rows());
                 Designer.Click("Tool.Picture.ModeDrawing");
             }
             Assert.Null(Designer.Failure);

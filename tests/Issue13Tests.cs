@@ -263,16 +263,22 @@ namespace GALVONIX.Designer.Tests
             Assert.Equal(item.TypeID.ToString(), Assert.Single(list.SelectedItems).Key);
         }
 
-        [Fact]
-        public void AStructureInstanceIsAssignedAndItsAssignmentDeleted()
+        // Two dynamic texts of a new picture grouped by the user into a new named structure; returns its instance.
+        static PictureItem Structure(out DesignerForm form)
         {
-            var form = Montage();
+            form = Montage();
             var a = Place(form); var b = Place(form);
             form.AssemblyPanel.StateHandler.ChangeSelection(new PictureItem[] { a, b });
             OnDialog(f => { ((GALVONIX.Controls.Dialogs.SaveAsDialog)f).NewName = "Struct" + Guid.NewGuid().ToString("N"); All(f).OfType<Button>().First(x => x.Text == "OK").PerformClick(); });
             form.ToolBarWorkflow.CallHandler("CreateAO");
             Assert.Null(Designer.Failure);
-            var group = Assert.Single(form.AssemblyPanel.Picture.Items);
+            return Assert.Single(form.AssemblyPanel.Picture.Items);
+        }
+
+        [Fact]
+        public void AStructureInstanceIsAssignedAndItsAssignmentDeleted()
+        {
+            var group = Structure(out var form);
             var structure = (GALVONIX.PictureDesign.BusinessObjects.Interfaces.IStructure)Stored(group);
             form.AssemblyPanel.StateHandler.SelectPictureItem(group);
             form.ToolBarWorkflow.CallHandler("AssignInstance");
@@ -282,6 +288,25 @@ namespace GALVONIX.Designer.Tests
             // The structure instance is not left open to the later type refreshes of other tests.
             form.ToolBarWorkflow.CallHandler("Delete");
             Assert.Empty(form.AssemblyPanel.Picture.Items);
+        }
+
+        [Fact]
+        public void LayoutTypeGivesTheStructureTypeTheLayoutOfTheSelectedInstance()
+        {
+            var group = Structure(out var form);
+            var type = ((GALVONIX.PictureDesign.BusinessObjects.Interfaces.IStructure)Stored(group)).Type as GALVONIX.PictureDesign.BusinessObjects.Interfaces.IStructure;
+            // The instance's second member is moved away from where the type has it.
+            var member = group.SubItems[1];
+            member.Origin = new Point(member.Origin.X + 25, member.Origin.Y + 5);
+            Assert.NotEqual(member.Origin, type.Elements[1].Position);
+            form.AssemblyPanel.StateHandler.SelectPictureItem(group);
+            // The canvas menu's "layout type" entry (tag LayoutCollection).
+            form.ToolBarWorkflow.CallHandler("LayoutCollection");
+            Assert.Null(Designer.Failure);
+            Assert.Equal(member.Origin, type.Elements[1].Position);
+            Assert.Equal(member.Origin, Assert.Single(form.AssemblyPanel.Picture.Items).SubItems[1].Origin);
+            // The structure instance is not left open to the later type refreshes of other tests.
+            form.ToolBarWorkflow.CallHandler("Delete");
         }
     }
 }

@@ -250,7 +250,7 @@ namespace GALVONIX.Designer.Tests
         }
 
         // With a picture open the host keeps both tools disabled (they serve library mode), so the form's handler is called by key.
-        [Fact(Skip = "passes alone; in the full run the symbol refresh of the import meets symbols earlier tests left (SymbolPersist: no matching element)")]
+        [Fact]
         public void AnExportedPictureImportsAgainWithItsItems()
         {
             var form = PictureWithText();

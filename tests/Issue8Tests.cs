@@ -168,8 +168,8 @@ namespace GALVONIX.Designer.Tests
             Assert.False(Stored(pic, text));
         }
 
-        // Answers every modal dialog: types the name into a name dialog and confirms it.
-        static Timer Answer(string name)
+        // Answers every modal dialog: types the name into a name dialog and confirms it (with the named button, if any).
+        static Timer Answer(string name, string button = "buttonOK")
         {
             var t = new Timer { Interval = 50 };
             t.Tick += (s, e) =>
@@ -177,7 +177,7 @@ namespace GALVONIX.Designer.Tests
                 foreach (var f in Application.OpenForms.Cast<Form>().Where(x => x.Modal && x.Visible).ToArray())
                 {
                     f.GetType().GetProperty("NewName")?.SetValue(f, name);
-                    if ((f.AcceptButton as Control ?? f.Controls.Find("buttonOK", true).FirstOrDefault() ?? f.Controls.Find("_BtnOk", true).FirstOrDefault()) is Button b)
+                    if ((f.Controls.Find(button, true).FirstOrDefault() ?? f.AcceptButton as Control ?? f.Controls.Find("_BtnOk", true).FirstOrDefault()) is Button b)
                         b.PerformClick();
                     else
                         f.Close();
@@ -232,6 +232,143 @@ namespace GALVONIX.Designer.Tests
             Assert.Equal(name, DynamicTypeManager.Instance.GetItem(grp.TypeID).ItemName);
             Assert.True(Stored(pic, grp));
             Assert.DoesNotContain(parts, p => Stored(pic, p));
+        }
+
+        // Draws a rectangle on the canvas with the host's draw tool, as the user drags it.
+        static void DrawRectangle(DesignerView.Plugin.DesignerForm form, int x1, int y1, int x2, int y2)
+        {
+            ((global::Infragistics.Win.UltraWinToolbars.PopupGalleryTool)((GALVONIX.FramePluginLibrary.FrameToolbarsManager)GALVONIX.FramePluginLibrary.Frame.ToolbarManager).GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Rectangle");
+            Designer.Mouse(form, "Move", MouseButtons.None, x1, y1);
+            Designer.Mouse(form, "Down", MouseButtons.Left, x1, y1);
+            Designer.Mouse(form, "Move", MouseButtons.Left, x2, y2);
+            Designer.Mouse(form, "Up", MouseButtons.Left, x2, y2);
+        }
+
+        static GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal Symbols => Designer.Host.PrjData.PortalReg.GetPortal<GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal>();
+
+        // A drawn symbol placed in the picture, ungrouped by the canvas menu: draw mode on its parts.
+        static PictureItem Ungrouped(DesignerView.Plugin.DesignerForm form)
+        {
+            var item = DrawnRectangle(form, new Point(30, 30));
+            form.AssemblyPanel.StateHandler.SelectPictureItem(item);
+            ContextCommand(form, "UnGroup");
+            Assert.True(form.AssemblyPanel.State.DrawMode);
+            return item;
+        }
+
+        [Fact]
+        public void UngroupingASymbolAndGroupingTheRedrawnPartsReplacesTheStoredSymbol()
+        {
+            var form = Montage();
+            var pic = form.AssemblyPanel.Picture;
+            var item = Ungrouped(form);
+            var symbol = SymbolManager.Instance.GetItem(item.ItemName);
+            DrawRectangle(form, 100, 100, 130, 120);
+            ContextCommand(form, "DoGroup");
+
+            Assert.False(form.AssemblyPanel.State.DrawMode);
+            var now = Assert.Single(pic.Items);
+            Assert.Equal(item.ID, now.ID);
+            Assert.Equal(new Rectangle(30, 30, 100, 90), now.Bounds);
+            Assert.Same(SymbolManager.Instance.GetItem(symbol.ID).Graphic, now.Graphic);
+            Assert.Equal(new Size(100, 90), Symbols.Get(symbol.ID).Border);
+            Assert.True(Stored(pic, now));
+        }
+
+        [Fact]
+        public void GroupingTheSelectedPartsAsANewSymbolStoresItAndStaysInDrawMode()
+        {
+            var form = Montage();
+            Ungrouped(form);
+            DrawRectangle(form, 100, 100, 130, 120);
+            Assert.Single(form.AssemblyPanel.State.SelectedItems);
+            string name = "E" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (Answer(name, "buttonSaveOnly"))
+                ContextCommand(form, "DoElementsAs");
+
+            Assert.True(form.AssemblyPanel.State.DrawMode);
+            Assert.Equal(2, form.AssemblyPanel.State.Picture.Items.Length);
+            var symbol = SymbolManager.Instance.GetItem(name);
+            Assert.Equal(new Size(30, 20), symbol.Graphic.ItemSize);
+            Assert.Equal(name, Symbols.Get(symbol.ID).Name);
+            ContextCommand(form, "DoGroup");
+            Assert.False(form.AssemblyPanel.State.DrawMode);
+        }
+
+        [Fact]
+        public void GroupingAsUnderASymbolNameInUseSavesNothingAndStaysInDrawMode()
+        {
+            var form = Montage();
+            var item = Ungrouped(form);
+            int symbols = SymbolManager.Instance.Count();
+            using (Answer(item.ItemName))
+                ContextCommand(form, "DoGroupAs");
+            Assert.True(form.AssemblyPanel.State.DrawMode);
+            Assert.Equal(symbols, SymbolManager.Instance.Count());
+            ContextCommand(form, "DoGroup");
+            Assert.False(form.AssemblyPanel.State.DrawMode);
+        }
+
+        [Fact]
+        public void GroupingADrawnDynamicSymbolAsNamesANewSymbolAndTypeAndReplacesTheInstance()
+        {
+            var form = Montage();
+            var pic = form.AssemblyPanel.Picture;
+            OnDialog("_BtnOk");
+            Designer.Click("Tool.Picture.Control.DynamicSymbol");
+            var old = Assert.IsType<DynamicSymbol>(Assert.Single(pic.Items));
+            form.AssemblyPanel.StateHandler.SelectPictureItem(old);
+            Designer.Click("Tool.Picture.ModeDrawing");
+            Assert.True(form.AssemblyPanel.State.DrawMode);
+            DrawRectangle(form, 100, 100, 130, 120);
+            string name = "D" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            using (Answer(name))
+                ContextCommand(form, "DoGroupAs");
+
+            Assert.False(form.AssemblyPanel.State.DrawMode);
+            var now = Assert.IsType<DynamicSymbol>(Assert.Single(pic.Items));
+            var symbol = SymbolManager.Instance.GetItem(name);
+            Assert.Same(symbol, now.First);
+            Assert.Equal(name, DynamicTypeManager.Instance.GetItem(now.TypeID).ItemName);
+            Assert.NotEqual(old.TypeID, now.TypeID);
+            Assert.Equal(name, Symbols.Get(symbol.ID).Name);
+            Assert.True(Stored(pic, now));
+            Assert.False(Stored(pic, old));
+        }
+
+        [Fact]
+        public void OrderToolsOnAnElementPickedInsideAGroupReorderTheGroupAndItsStoredStructure()
+        {
+            var form = Montage();
+            var pic = form.AssemblyPanel.Picture;
+            GroupTwoTexts(form, "CreateAO", out _);
+            var grp = (GALVONIX.DesignerModel.Group.GroupSet)pic.Items[0];
+            var first = grp.SubItems[0];
+            // The W key held picks an element inside the group.
+            const System.Reflection.BindingFlags Any = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+            typeof(PictureAssemblyPanel).GetMethod("OnKeyDown", Any).Invoke(form.AssemblyPanel, new object[] { new KeyEventArgs(Keys.W) });
+            Designer.Mouse(form, "Down", MouseButtons.Left, 35, 35);
+            Designer.Mouse(form, "Up", MouseButtons.Left, 35, 35);
+            typeof(PictureAssemblyPanel).GetMethod("OnKeyUp", Any).Invoke(form.AssemblyPanel, new object[] { new KeyEventArgs(Keys.W) });
+            Assert.Same(first, Assert.Single(form.AssemblyPanel.State.SelectedItems));
+            Guid[] StoredOrder() => ((GALVONIX.PictureDesign.BusinessObjects.Interfaces.IStructure)Designer.Host.PrjData.PortalReg.GetPortal<GALVONIX.PictureDesign.BusinessObjects.PictureElement.InstancePortal>().Get(grp.ID)).Elements.Select(e => ((GALVONIX.PictureDesign.BusinessObjects.Layer.InstEntry)e).ReferenceElement.ID).ToArray();
+
+            ContextCommand(form, "OneUp");
+            Assert.Equal(first, grp.SubItems[1]);
+            Assert.Equal(grp.SubItems.Select(x => x.ID), StoredOrder());
+            ContextCommand(form, "ToBottom");
+            Assert.Equal(first, grp.SubItems[0]);
+            Assert.Equal(grp.SubItems.Select(x => x.ID), StoredOrder());
+            ContextCommand(form, "OneUp");
+
+            // Closed (after another picture took over the tools) and opened again, the stored group keeps that order.
+            Designer.NewPicture();
+            form.Close();
+            Assert.True(Designer.Page.ActivateFormInList(pic.ItemName));
+            var reopened = Assert.IsType<GALVONIX.DesignerModel.Group.GroupSet>(Assert.Single(Designer.Page.MainForm.AssemblyPanel.Picture.Items));
+            Assert.NotSame(grp, reopened);
+            Assert.Equal(first.ID, reopened.SubItems[1].ID);
+            Assert.Equal(grp.SubItems.Select(x => x.ID), reopened.SubItems.Select(x => x.ID));
         }
 }
 }

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using GALVONIX.DesignerControler.GroupCommand;
 using GALVONIX.DesignerControler.PictureCommand;
 using GALVONIX.DesignerModel;
+using GALVONIX.DesignerModel.Group;
 
 namespace GALVONIX.DesignerControler
 {
@@ -245,24 +247,35 @@ namespace GALVONIX.DesignerControler
             return UndoRedo.ExecuteCommand(new LayerOrderCommand(GetInstance(Used), Items, Order));
         }
 
+        // Elements of a group are ordered inside their group, the other items in the picture.
         public bool ItemsOneUp(Picture Used, PictureItem[] Items, bool DrawMode)
         {
-            return Reorder(new PictureOneUpCommand(Used, DrawMode), Items);
+            GroupSet Group = InGroup(Items);
+            return Reorder(Group != null ? new GroupOneUpCommand(Used, Group) : (PictureOrderCommand)new PictureOneUpCommand(Used, DrawMode), Items);
         }
 
         public bool ItemsOneDown(Picture Used, PictureItem[] Items, bool DrawMode)
         {
-            return Reorder(new PictureOneDownCommand(Used, DrawMode), Items);
+            GroupSet Group = InGroup(Items);
+            return Reorder(Group != null ? new GroupOneDownCommand(Used, Group) : (PictureOrderCommand)new PictureOneDownCommand(Used, DrawMode), Items);
         }
 
         public bool ItemsToTop(Picture Used, PictureItem[] Items, bool DrawMode)
         {
-            return Reorder(new PictureToTopCommand(Used, DrawMode), Items);
+            GroupSet Group = InGroup(Items);
+            return Reorder(Group != null ? new GroupToTopCommand(Used, Group) : (PictureOrderCommand)new PictureToTopCommand(Used, DrawMode), Items);
         }
 
         public bool ItemsToBottom(Picture Used, PictureItem[] Items, bool DrawMode)
         {
-            return Reorder(new PictureToBottomCommand(Used, DrawMode), Items);
+            GroupSet Group = InGroup(Items);
+            return Reorder(Group != null ? new GroupToBottomCommand(Used, Group) : (PictureOrderCommand)new PictureToBottomCommand(Used, DrawMode), Items);
+        }
+
+        // The group that holds the first of the items, or null.
+        static GroupSet InGroup(PictureItem[] Items)
+        {
+            return Items.Length > 0 ? Items[0].CollectionItemParent as GroupSet : null;
         }
 
         static bool Reorder(PictureOrderCommand Cmd, PictureItem[] Items)

@@ -63,7 +63,7 @@ namespace GALVONIX.Common.BusinessObjects.Language
         public List<Guid> GetActiveIDs() => Items.Values.OfType<Language>().Where(l => l.IsActive).Select(l => l.ID).ToList();
         public void SetCurrentLanguage(Language language, bool notify)
         {
-            if (language == null || language == CurrentLanguage)
+            if (language == null || language == CurrentLanguage && !notify)
                 return;
             CurrentLanguage = language;
             if (notify)

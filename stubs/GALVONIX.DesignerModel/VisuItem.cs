@@ -48,9 +48,9 @@ namespace GALVONIX.DesignerModel
         {
             if (Equals(GetAttribute(AttribID), Value))
                 return true;
-            // Scaling and rotation are parts of the item's placing matrix, no announced attributes: they are set
-            // without the checks before the change and only reported after it.
-            if (AttribID != AttrID.Grafic_Scale && AttribID != AttrID.Grafic_Rotation && !Events.BeforeAttributeChanged(this, AttribID, Value))
+            // Scaling and rotation (parts of the item's placing matrix) and the graphic (kept by its symbol) are no
+            // announced attributes: they are set without the checks before the change and only reported after it.
+            if (AttribID != AttrID.Grafic_Scale && AttribID != AttrID.Grafic_Rotation && AttribID != AttrID.Graphic && !Events.BeforeAttributeChanged(this, AttribID, Value))
                 return false;
             SetValue(AttribID, Value);
             Events.AfterAttributeChanged(this, AttribID, Value);

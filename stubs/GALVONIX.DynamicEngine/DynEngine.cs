@@ -74,9 +74,16 @@ namespace GALVONIX.DynamicEngine
         }
         public PictureItem SubSelectionHitTest(PictureItem item, ref Point position, SelectionFlags flags)
         {
+            // The sub items lie in the item's own coordinates: the position is taken into them.
+            Point[] local = { position };
+            using (Matrix m = item.ItemTranslation())
+            {
+                m.Invert();
+                m.TransformPoints(local);
+            }
             foreach (PictureItem sub in Enumerable.Reverse(item.SubItems))
             {
-                PictureItem hit = SubSelectionHitTest(sub, ref position, flags);
+                PictureItem hit = SubSelectionHitTest(sub, ref local[0], flags);
                 if (hit != null)
                     return hit;
             }

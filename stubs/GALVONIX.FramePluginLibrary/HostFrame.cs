@@ -203,6 +203,14 @@ namespace GALVONIX.FramePluginLibrary
                 sync();
         }
 
+        // The studio starts the project in its language: the current language is set and announced to the plug-ins.
+        protected override void OnLoad(EventArgs e)
+        {
+            var languages = _Component.PrjData.PortalReg.GetPortal<GALVONIX.Common.BusinessObjects.Language.Portal>();
+            languages.SetCurrentLanguage(languages.CurrentLanguage, true);
+            base.OnLoad(e);
+        }
+
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if (keyData == (Keys.Control | Keys.Z) || keyData == (Keys.Control | Keys.Y))

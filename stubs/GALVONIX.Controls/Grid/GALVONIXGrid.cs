@@ -114,17 +114,18 @@ namespace GALVONIX.Controls.Grid
             DataGridViewCell target = display.Cells[column];
             object value = cell.Value;
             _Showing = true;
-            target.Value = value is Color ? "" : cell.Editor.Format(value);
+            target.Value = value is Color || value == null ? "" : cell.Editor.Format(value);
             _Showing = false;
             target.Style.BackColor = value is Color color ? color : Color.Empty;
             target.ReadOnly = cell.Editor.IsReadonly;
         }
+        // A shown cell is shown anew when it or a cell depending on it changed.
         public void Refresh(List<IGTICell> cells)
         {
             foreach (DataGridViewRow display in GridView.Rows)
                 if (display.Tag is IGTIRow row)
                     for (int i = 0; i < row.CellCount; i++)
-                        if (cells.Contains(row.GetCell(i)))
+                        if (cells.Contains(row.GetCell(i)) || row.GetCell(i) is GALVONIXCell shown && shown.DependentCells.Any(cells.Contains))
                             ShowCell(display, row.GetCell(i), i);
         }
         private void CellChanged(IGTICell cell)

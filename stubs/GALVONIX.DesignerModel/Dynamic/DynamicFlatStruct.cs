@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 namespace GALVONIX.DesignerModel
 {
     public class DynamicFlatStruct : DynamicGraphic
@@ -29,6 +30,14 @@ namespace GALVONIX.DesignerModel
             c._SubItems = _SubItems.ConvertAll(i => i.Clone());
             return c;
         }
-        public override void Draw(Graphics g) => _SubItems.ForEach(i => i.Draw(g));
+        // The sub items lie in the structure's own coordinates: they are drawn under its placing matrix.
+        public override void Draw(Graphics g)
+        {
+            GraphicsState state = g.Save();
+            using (Matrix m = ItemTranslation())
+                g.MultiplyTransform(m);
+            _SubItems.ForEach(i => i.Draw(g));
+            g.Restore(state);
+        }
     }
 }

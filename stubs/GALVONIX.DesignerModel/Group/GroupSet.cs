@@ -18,6 +18,15 @@ namespace GALVONIX.DesignerModel.Group
         public static new ItemAction GetItemAction() => ItemAction.Movement | ItemAction.Rotate | ItemAction.Scaling | ItemAction.EditProps;
         public override ItemAction CanDo => GetItemAction();
         public override bool IsGroup => true;
+        // A group is kept in the control layer, where the group persistence connects its elements.
+        public override bool IsControl => true;
+        // A copy holds copies of the elements, which belong to it.
+        public override PictureItem Clone()
+        {
+            GroupSet c = (GroupSet)base.Clone();
+            c.Elements = c._SubItems.ToArray();
+            return c;
+        }
         public void SetTypePortal(TypePortal Portal) => _TypePortal = Portal;
         public void SetInstPortal(InstancePortal Portal) => _InstPortal = Portal;
         public PictureItem[] Elements

@@ -96,10 +96,26 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Controls
         {
             if (ProjectData?.DialogReg.GetDialogByDbKey("ColorSelectDialog") is GALVONIX.Controls.Dialogs.Interfaces.IColorSelectDialog dialog)
             {
-                dialog.SelectedColorValue = (Color)cellsource.Value;
+                dialog.SelectedColorValue = cellsource.Value is Color color ? color : Color.Empty;
                 if (dialog.ShowDialog() == DialogResult.OK)
                     cellsource.Value = dialog.SelectedColorValue;
             }
+        }
+    }
+    // A cell of several selected items: shows their value where all agree, sets the value on all of them.
+    internal class CommonCell : GALVONIX.Controls.Base.Cell.GALVONIXCell
+    {
+        private readonly List<GALVONIX.Controls.Contract.Cell.IGTICell> _Cells;
+        public CommonCell(IGTIRow row, int idx, List<GALVONIX.Controls.Contract.Cell.IGTICell> cells) : base(row, idx)
+        {
+            _Cells = cells;
+            _Editor = cells[0].Editor;
+            _DependentCells.AddRange(cells);
+        }
+        public override object Value
+        {
+            get => _Cells.All(c => Equals(c.Value, _Cells[0].Value)) ? _Cells[0].Value : null;
+            set => _Cells.ForEach(c => c.Value = value);
         }
     }
     public class TreeAttributeGrid : UserControl
@@ -260,10 +276,26 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Controls
             AfterSelectedItems?.Invoke(this, new TreeAttributeGridArgs(new List<ITreeGridItem>(_Selected)));
         }
         public void SelectItems(List<IAttributeOwner> owners) => SelectItems(owners.Select(FindOwner).ToList());
+        // Several selected items show the rows they have in common (same caption at the same place), as one set.
         private void ShowDetails()
         {
             GridView.Clear();
-            GridView.AddRow(_Selected.Select(i => i.DetailGridRow).Where(r => r != null));
+            List<IGTIRow> rows = _Selected.Select(i => i.DetailGridRow).Where(r => r != null).ToList();
+            GridView.AddRow(rows.Count > 1 ? new IGTIRow[] { CommonRow(null, rows) } : rows);
+        }
+        private static string Caption(IGTIRow row) => Convert.ToString(row.GetCell(0)?.Value);
+        private static GALVONIXRow CommonRow(GALVONIXRow parent, List<IGTIRow> rows)
+        {
+            var common = new GALVONIXRow(parent);
+            for (int i = 0; i < rows.Min(r => r.CellCount); i++)
+                common.Cells.Add(new CommonCell(common, i, rows.Select(r => r.GetCell(i)).ToList()));
+            foreach (IGTIRow child in rows[0].GetChildRows())
+            {
+                List<IGTIRow> same = rows.Select(r => r.GetChildRows().FirstOrDefault(c => Caption(c) == Caption(child))).ToList();
+                if (same.All(c => c != null))
+                    common.ChildRows.Add(CommonRow(common, same));
+            }
+            return common;
         }
         public void UpdateAttributeGrid() => ShowDetails();
         private IEnumerable<ITreeGridItem> Descendants(ITreeGridItem item) => item == null ? Enumerable.Empty<ITreeGridItem>() : item.GetChildElementList().Where(c => c != null).SelectMany(c => new[] { c }.Concat(Descendants(c)));
