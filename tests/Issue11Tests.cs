@@ -13,7 +13,7 @@ namespace GALVONIX.Designer.Tests
     public class Issue11Tests
     {
         // The attribute grid's rows as "name=value" texts.
-        static string[] Rows() => Designer.Page.AttributeControl.View.GridView.GridView.Rows.Cast<DataGridViewRow>()
+        internal static string[] Rows() => Designer.Page.AttributeControl.View.GridView.GridView.Rows.Cast<DataGridViewRow>()
             .Select(r => r.Cells[0].Value + "=" + r.Cells[1].Value).ToArray();
 
         // Edits a value cell of the grid as a user does: the cell is entered, the text typed, the cell left.

@@ -16,7 +16,7 @@ namespace GALVONIX.Designer.Tests
 {
     public class Issue9Tests
     {
-        static void Drag(DesignerForm form, int x1, int y1, int x2, int y2)
+        internal static void Drag(DesignerForm form, int x1, int y1, int x2, int y2)
         {
             Designer.Mouse(form, "Move", MouseButtons.None, x1, y1);
             Designer.Mouse(form, "Down", MouseButtons.Left, x1, y1);
@@ -25,7 +25,7 @@ namespace GALVONIX.Designer.Tests
             Designer.Mouse(form, "Move", MouseButtons.None, x2, y2);    // as Windows sends once the capture is released
         }
 
-        static PictureItem Box(DesignerForm form, int x, int y, int w, int h) => Shape(form, x, y, new Rectangle(0, 0, w, h));
+        internal static PictureItem Box(DesignerForm form, int x, int y, int w, int h) => Shape(form, x, y, new Rectangle(0, 0, w, h));
 
         // A symbol drawn from rectangles, placed in the picture at x, y.
         static PictureItem Shape(DesignerForm form, int x, int y, params Rectangle[] parts)

@@ -4,7 +4,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using GALVONIX.Common.BusinessObjects.Base;
 using GALVONIX.Common.BusinessObjects.Dialog;
+using GALVONIX.Common.BusinessObjects.Property;
 using GALVONIX.Controls.Base.Row;
 using GALVONIX.Controls.Contract.Row;
 using GALVONIX.Controls.Grid;
@@ -129,6 +131,7 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Controls
         private AttributeDisplayType _DisplayType;
         private bool _ShowMenuBar;
         private bool _Selecting;
+        private List<IPropertyOwner> _Shown = new List<IPropertyOwner>();
         public TreeAttributeGrid()
         {
             var detail = new GridTableDefinition();
@@ -276,13 +279,19 @@ namespace GALVONIX.PictureDesign.UILogicLayer.Controls
             AfterSelectedItems?.Invoke(this, new TreeAttributeGridArgs(new List<ITreeGridItem>(_Selected)));
         }
         public void SelectItems(List<IAttributeOwner> owners) => SelectItems(owners.Select(FindOwner).ToList());
-        // Several selected items show the rows they have in common (same caption at the same place), as one set.
+        // Several selected items show the rows they have in common (same caption at the same place), as one set;
+        // a change of a shown element or entry (a move, a size change) shows the new values.
         private void ShowDetails()
         {
+            _Shown.ForEach(o => o.AfterPropertyChanged -= Shown_AfterPropertyChanged);
+            _Shown = _Selected.OfType<AttributeOwnerItem>().SelectMany(i => new object[] { i.Owner, i.Entry }).OfType<IPropertyOwner>().Distinct().ToList();
+            _Shown.ForEach(o => o.AfterPropertyChanged += Shown_AfterPropertyChanged);
             GridView.Clear();
             List<IGTIRow> rows = _Selected.Select(i => i.DetailGridRow).Where(r => r != null).ToList();
             GridView.AddRow(rows.Count > 1 ? new IGTIRow[] { CommonRow(null, rows) } : rows);
         }
+        private void Shown_AfterPropertyChanged(IPropertyOwner sender, PropertyChangedEventArgs args) =>
+            GridView.Refresh(GridView.GridView.Rows.Cast<DataGridViewRow>().Select(r => r.Tag).OfType<IGTIRow>().SelectMany(r => Enumerable.Range(0, r.CellCount).Select(r.GetCell)).ToList());
         private static string Caption(IGTIRow row) => Convert.ToString(row.GetCell(0)?.Value);
         private static GALVONIXRow CommonRow(GALVONIXRow parent, List<IGTIRow> rows)
         {
