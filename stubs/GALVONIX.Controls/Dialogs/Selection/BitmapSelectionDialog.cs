@@ -1,7 +1,8 @@
-// Stand-in for the studio's bitmap selection dialog ("BitmapSelection"): lists the project's bitmaps and hands back the chosen ones.
+// Stand-in for the studio's bitmap selection dialog ("BitmapSelection"): lists the project's bitmaps, adds image files to them and hands back the chosen ones.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GALVONIX.Common.BusinessObjects.Dialog;
@@ -24,15 +25,30 @@ namespace GALVONIX.Controls.Dialogs.Selection
     public class BitmapSelectionDialog : GALVONIXSelectionDialog
     {
         private readonly ListView _List = new ListView { Name = "listBitmaps", Dock = DockStyle.Fill, HideSelection = false, LargeImageList = new ImageList { ImageSize = new Size(48, 48) } };
+        private readonly Button _BtnAdd = new Button { Name = "btnAdd", Text = "Add...", Anchor = AnchorStyles.Top | AnchorStyles.Left };
+        private readonly BitmapPortal _Portal;
         public BitmapSelectionDialog(BitmapSelectionDialogWrapper wrapper) : base(wrapper)
         {
-            foreach (IBitmap bitmap in wrapper.ProjectData.PortalReg.GetPortal<BitmapPortal>().GetAll().OfType<IBitmap>().Where(b => !b.IsDefault).OrderBy(b => b.Name))
-            {
-                _List.LargeImageList.Images.Add(bitmap.BitmapData ?? new Bitmap(1, 1));
-                _List.Items.Add(new ListViewItem(bitmap.Name, _List.LargeImageList.Images.Count - 1) { Tag = bitmap }).Selected = wrapper.Selection.RefObjects.Any(r => r.ID == bitmap.ID);
-            }
+            _Portal = wrapper.ProjectData.PortalReg.GetPortal<BitmapPortal>();
+            foreach (IBitmap bitmap in _Portal.GetAll().OfType<IBitmap>().Where(b => !b.IsDefault).OrderBy(b => b.Name))
+                List(bitmap).Selected = wrapper.Selection.RefObjects.Any(r => r.ID == bitmap.ID);
             _SplitterVertikal.Panel1Collapsed = true;
             _SplitterVertikal.Panel2.Controls.Add(_List);
+            _BtnAdd.SetBounds(4, 4, 90, 28);
+            _Buttons.Controls.Add(_BtnAdd);
+            _BtnAdd.Click += (s, e) => DoBtnAdd_Click();
+        }
+        private ListViewItem List(IBitmap bitmap)
+        {
+            _List.LargeImageList.Images.Add(bitmap.BitmapData ?? new Bitmap(1, 1));
+            return _List.Items.Add(new ListViewItem(bitmap.Name, _List.LargeImageList.Images.Count - 1) { Tag = bitmap });
+        }
+        // Adds the chosen image file to the project's bitmaps, named after the file, and lists it.
+        private void DoBtnAdd_Click()
+        {
+            using (var dialog = new OpenFileDialog { Filter = "Images|*.png;*.bmp;*.gif;*.jpg;*.jpeg;*.ico|All files|*.*" })
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                    List(_Portal.CreateBitmap(Image.FromStream(new MemoryStream(File.ReadAllBytes(dialog.FileName))), Path.GetFileNameWithoutExtension(dialog.FileName)));
         }
         protected override void DoBtnOk_Click()
         {
