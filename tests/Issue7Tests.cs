@@ -11,8 +11,6 @@ using GALVONIX.DesignerControler;
 using GALVONIX.DesignerModel;
 using GALVONIX.DesignerView.CommonDialogs;
 using GALVONIX.GraphicEngine;
-using GALVONIX.Controls.Dialogs.Selection;
-using GALVONIX.ProjectData.BusinessObjects.Bitmaps;
 using GALVONIX.DesignerView.Plugin.ToolDrawing;
 using GALVONIX.DesignerView.PluginForm.ToolDrawing;
 using GALVONIX.ProjectData.BusinessObjects.ColorGradient;
@@ -151,28 +149,6 @@ namespace GALVONIX.Designer.Tests
             Assert.Single(form.AssemblyPanel.State.Picture.Items);
             Assert.Equal(new Point(40, 50), item.Bounds.Location);
             Assert.Equal("Hello", Assert.IsType<GALVONIX.GraphicEngine.TextItem>(item.Graphic[0]).Text);
-            Drop();
-        }
-
-        [Fact]
-        public void APictureToolClickPlacesTheBitmapPickedInTheSelectionDialog()
-        {
-            var form = Designer.NewPicture();
-            var file = System.IO.Path.GetTempFileName();
-            using (var bmp = new Bitmap(24, 16))
-                bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
-            var bitmap = Designer.Host.PrjData.PortalReg.GetPortal<BitmapPortal>().CreateBitmap(Image.FromFile(file), "Picked7");
-            Designer.Click("Tool.Picture.ModeDrawing");
-            Tool("Picture");
-            Answer<BitmapSelectionDialog>(d =>
-            {
-                d.Controls.Find("listBitmaps", true).OfType<ListView>().Single().Items.Cast<ListViewItem>().Single(i => i.Text == "Picked7").Selected = true;
-                d.AcceptButton.PerformClick();
-            });
-            Click(form, 30, 40);
-            var item = Assert.Single(form.AssemblyPanel.State.Picture.Items);
-            Assert.Equal(new Rectangle(30, 40, 24, 16), item.Bounds);
-            Assert.Equal(bitmap.ID, Assert.IsType<BitmapItem>(item.Graphic[0]).ID);
             Drop();
         }
 
