@@ -19,7 +19,7 @@ namespace GALVONIX.Designer.Tests
     public class Issue10Tests
     {
         // Draws a rectangle and leaves draw mode saving it as a symbol: the picture gets one item.
-        static DesignerForm PictureWithRectangle(Action<Form> onDialog = null)
+        internal static DesignerForm PictureWithRectangle(Action<Form> onDialog = null)
         {
             var form = Designer.NewPicture();
             var t = new Timer { Interval = 100 };

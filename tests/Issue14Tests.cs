@@ -153,18 +153,6 @@ namespace GALVONIX.Designer.Tests
         }
 
         [Fact]
-        public void PrintAndPreviewWithoutPrinterAnswerWithAMessageAndLeaveThePicture()
-        {
-            var form = Designer.NewPicture();
-            foreach (var key in new[] { "Tool.Common.Print", "Tool.Common.PrintPreview" })
-            {
-                var dialogs = WithDialogs(() => Designer.Click(key), d => d.Close());
-                Assert.Equal("Error", Assert.Single(dialogs).Text);
-            }
-            Assert.Empty(form.AssemblyPanel.Picture.Items);
-        }
-
-        [Fact]
         public void ShowInWindowMovesThePictureToItsOwnWindowAndFullscreenTogglesIt()
         {
             var form = Designer.NewPicture();

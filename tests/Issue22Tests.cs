@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using System.Windows.Forms;
+using GALVONIX.DesignerView.Plugin;
+using Xunit;
+
+namespace GALVONIX.Designer.Tests
+{
+    // Print and print preview through the default printer, the CUPS-PDF queue that README and CI set up.
+    public class Issue22Tests
+    {
+        static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        // Closes the page setup dialog with its OK button as a user does.
+        static void Ok(Form d) => All(d).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+
+        // A picture holding a drawn rectangle; a click on its empty canvas focuses it, which enables the print tools.
+        static DesignerForm PictureToPrint()
+        {
+            var form = Issue10Tests.PictureWithRectangle();
+            Designer.Frame.Activate();
+            Designer.Mouse(form, "Down", MouseButtons.Left, 600, 500);
+            Designer.Mouse(form, "Up", MouseButtons.Left, 600, 500);
+            return form;
+        }
+
+        [Fact]
+        public void PrintWritesThePictureAsAOnePagePdf()
+        {
+            PictureToPrint();
+            // cups-pdf writes each printout into the PDF folder of the printing user.
+            var dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            var before = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
+            Assert.Equal("Page Setup", Assert.Single(Issue14Tests.WithDialogs(() => Designer.Click("Tool.Common.Print"), Ok)).Text);
+            string pdf = null;
+            for (var end = DateTime.Now.AddSeconds(60); pdf == null && DateTime.Now < end; Thread.Sleep(200))
+                pdf = Directory.Exists(dir) ? Directory.GetFiles(dir).Except(before).Select(File.ReadAllText).FirstOrDefault(t => t.TrimEnd().EndsWith("%%EOF")) : null;
+            Assert.NotNull(pdf);
+            Assert.Single(Regex.Matches(pdf, @"/Type\s*/Page\b"));
+        }
+
+        [Fact]
+        public void PreviewShowsThePictureWithItsItemOnThePage()
+        {
+            var picture = PictureToPrint().AssemblyPanel.Picture;
+            Bitmap page = null;
+            var dialogs = Issue14Tests.WithDialogs(() => Designer.Click("Tool.Common.PrintPreview"), d =>
+            {
+                var view = All(d).OfType<PrintPreviewControl>().SingleOrDefault();
+                if (view == null) { Ok(d); return; }
+                page = new Bitmap(view.Width, view.Height);
+                view.DrawToBitmap(page, new Rectangle(Point.Empty, view.Size));
+                d.Close();
+            });
+            Assert.Equal(2, dialogs.Count);
+            // The picture's back colour shows where and how large the picture lies on the page.
+            var back = Enumerable.Range(0, page.Width).SelectMany(x => Enumerable.Range(0, page.Height).Select(y => new Point(x, y)))
+                .Where(p => page.GetPixel(p.X, p.Y).ToArgb() == picture.BackColor.ToArgb()).ToList();
+            int left = back.Min(p => p.X), top = back.Min(p => p.Y);
+            float scale = (back.Max(p => p.X) + 1 - left) / (float)picture.Size.Width;
+            var item = picture.Items.Single().Bounds;
+            var mid = page.GetPixel((int)(left + (item.X + item.Width / 2) * scale), (int)(top + (item.Y + item.Height / 2) * scale));
+            Assert.Equal(Color.Black.ToArgb(), mid.ToArgb());
+        }
+    }
+}
