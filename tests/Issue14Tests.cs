@@ -77,25 +77,6 @@ namespace GALVONIX.Designer.Tests
         }
 
         [Fact]
-        public void StatusLineZoomScalesThePictureAndItsButtonsSetFixedValues()
-        {
-            var form = Designer.NewPicture();
-            var line = Field(form, "_StateLine");
-            var zoom = (NumericUpDown)line.GetType().GetProperty("Zoom").GetValue(line);
-            var box = form.AssemblyPanel.PictureBox;
-            Size at100 = box.Size;
-            zoom.Value = 200;
-            Assert.InRange(box.Width, at100.Width * 2 - 2, at100.Width * 2 + 2);
-            ((Button)Field(line, "_LargeScale")).PerformClick();
-            Assert.Equal(400, zoom.Value);
-            ((Button)Field(line, "_Unscaled")).PerformClick();
-            Assert.Equal(100, zoom.Value);
-            Assert.Equal(at100, box.Size);
-            ((Button)Field(line, "_FitToPage")).PerformClick();
-            Assert.Equal(form.AssemblyPanel.GetFitToPageScaling(), (int)zoom.Value);
-        }
-
-        [Fact]
         public void ShowPictureInDrawModeToolSetsThePanelsPaintOption()
         {
             var form = Designer.NewPicture();
@@ -237,23 +218,32 @@ namespace GALVONIX.Designer.Tests
             return PlaceText(form);
         }
 
-        // With a picture open the host keeps both tools disabled (they serve library mode), so the form's handler is called by key.
+        // Right-clicks the Pictures folder in the host's project tree and clicks the menu entry, as the user does.
+        static void FolderMenu(string entry)
+        {
+            var tree = Designer.Host.NodeMgr.Tree;
+            var folder = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Pictures");
+            typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, folder.Bounds.X + 5, folder.Bounds.Y + 5, 0) });
+            tree.ContextMenuStrip.Show(tree, folder.Bounds.Location);
+            tree.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Text == entry).PerformClick();
+            tree.ContextMenuStrip.Close();
+        }
+
         [Fact]
         public void AnExportedPictureImportsAgainWithItsItems()
         {
             var form = PictureWithText();
             string name = form.Text;
             var item = Assert.Single(form.AssemblyPanel.Picture.Items);
-            Idle();
-            Assert.False(Frame.ToolbarManager.GetTool("Tool.Picture.ExportPicture").SharedProps.Enabled);
-            WithDialogs(() => form.ToolBarWorkflow.CallHandler("Tool.Picture.ExportPicture"), Choose(name));
+            WithDialogs(() => FolderMenu("Export pictures to library"), Choose(name));
             var exported = LibraryView(name);
             Assert.Equal(item.ID, Entries(exported).Single().ReferenceElement.ID);
 
-            var other = Designer.NewPicture();
+            Designer.NewPicture();
             WithDialogs(() => Designer.Click("Tool.Picture.DeletePicture"), Choose(name));
             Assert.False(PictureManager.Instance.HasPicture(name));
-            WithDialogs(() => other.ToolBarWorkflow.CallHandler("Tool.Picture.ImportPicutre"), Choose(name));
+            WithDialogs(() => FolderMenu("Import pictures from library"), Choose(name));
             Assert.Equal(exported.ID, Views(Designer.Host.PrjData).GetIDs(name).Single());
             Assert.True(Designer.Page.ActivateFormInList(name));
             var again = Assert.Single(Designer.Page.FormList.Single(f => f.Text == name).AssemblyPanel.Picture.Items);

@@ -12,6 +12,13 @@ namespace GALVONIX.Designer.Common
         bool Close();
     }
 
+    // The picture folder commands of the project tree that a plug-in's page carries out.
+    public interface IPictureFolderCmd
+    {
+        void DoMakePictureImport(DesignerNode Node);
+        void DoMakePictureExport(DesignerNode Node);
+    }
+
     public interface IInit
     {
     }

@@ -54,6 +54,7 @@ namespace GALVONIX.FramePluginLibrary
                 ((ToolStrip)bars.Controls[0]).Items.Add(Register(_Toolbars.AddTool(new ToolBase(key)), new ToolStripButton(key, null, (s, e) => _Toolbars.PerformToolClick(key)) { ToolTipText = key }, () => { }));
             component.NodeMgr.Tree.Dock = DockStyle.Left;
             component.NodeMgr.Tree.Width = 220;
+            component.NodeMgr.Tree.ContextMenuStrip = PictureFolderMenu(component.NodeMgr.Tree);
             var status = new StatusStrip();
             status.Items.AddRange(new ToolStripItem[] { _Message, _Progress });
             Controls.AddRange(new Control[] { _ToolTabs, _OutputTabs, component.NodeMgr.Tree, bars, status });
@@ -64,6 +65,22 @@ namespace GALVONIX.FramePluginLibrary
                 _Progress.Value = Math.Min(_Progress.Maximum, Math.Max(0, component.StatusLineMgr.ProgressBar.Progress));
             };
             _Toolbars.Updated += (s, e) => SyncTools();
+        }
+
+        // The project tree's menu on a picture folder node: its page imports pictures from the library or exports them to it.
+        private static ContextMenuStrip PictureFolderMenu(TreeView tree)
+        {
+            var menu = new ContextMenuStrip();
+            Func<DesignerNode> folder = () => tree.SelectedNode?.Tag is DesignerNode n && n.NodeType == DesignerNodeType.UserFolderForPictureType && n.Page is IPictureFolderCmd ? n : null;
+            menu.Items.Add("Import pictures from library", null, (s, e) => ((IPictureFolderCmd)folder().Page).DoMakePictureImport(folder()));
+            menu.Items.Add("Export pictures to library", null, (s, e) => ((IPictureFolderCmd)folder().Page).DoMakePictureExport(folder()));
+            tree.MouseDown += (s, e) =>
+            {
+                if (e.Button == MouseButtons.Right)
+                    tree.SelectedNode = tree.GetNodeAt(e.Location);
+            };
+            menu.Opening += (s, e) => e.Cancel = folder() == null;
+            return menu;
         }
 
         public IFrameToolbarsManager FrameToolbarsManager => _Toolbars;
