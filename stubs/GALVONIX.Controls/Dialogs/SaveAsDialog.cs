@@ -18,6 +18,13 @@ namespace GALVONIX.Controls.Dialogs
             ClientSize = new Size(width, 200);
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
+            Size box = box_Box.ClientSize;
+            _OldName.SetBounds(6, 6, box.Width - 12, 20);
+            _NewName.SetBounds(6, 32, box.Width - 12, 20);
+            _OldName.Anchor = _NewName.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            ok.SetBounds(box.Width - 192, lbl_Footer.Top - 32, 90, 28);
+            cancel.SetBounds(box.Width - 96, lbl_Footer.Top - 32, 90, 28);
+            ok.Anchor = cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
             box_Box.Controls.AddRange(new Control[] { cancel, ok, _NewName, _OldName });
             AcceptButton = ok;
             CancelButton = cancel;
