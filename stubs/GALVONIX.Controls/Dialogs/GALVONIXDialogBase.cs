@@ -9,34 +9,12 @@ namespace GALVONIX.Controls.Dialogs
 {
     public class GALVONIXDialogBox : Panel
     {
-        protected override void OnLayout(LayoutEventArgs levent)
-        {
-            base.OnLayout(levent);
-            Rectangle area = DisplayRectangle;
-            area.Inflate(-6, -6);
-            foreach (Control c in Controls.Cast<Control>().Where(c => c.Visible && (c.Dock == DockStyle.Top || c.Dock == DockStyle.Bottom)))
-                area = c.Dock == DockStyle.Top ? Rectangle.FromLTRB(area.Left, Math.Max(area.Top, c.Bottom), area.Right, area.Bottom) : Rectangle.FromLTRB(area.Left, area.Top, area.Right, Math.Min(area.Bottom, c.Top));
-            var free = Controls.Cast<Control>().Where(c => c.Visible && c.Dock == DockStyle.None).Reverse().ToList();
-            int bottom = GALVONIXDialogBase.ButtonRow(free.OfType<ButtonBase>(), area);
-            var stack = free.Where(c => !(c is ButtonBase)).ToList();
-            int fixedHeight = stack.Where(IsSmall).Sum(c => c.PreferredSize.Height + 4);
-            int fills = stack.Count(c => !IsSmall(c));
-            int fillHeight = fills == 0 ? 0 : Math.Max(40, (bottom - area.Top - fixedHeight) / fills);
-            int y = area.Top;
-            foreach (Control c in stack)
-            {
-                int h = IsSmall(c) ? c.PreferredSize.Height : fillHeight;
-                c.SetBounds(area.Left, y, area.Width, h);
-                y += h + 4;
-            }
-        }
-        private static bool IsSmall(Control c) => c is Label || c is TextBoxBase || c is UpDownBase || c is ComboBox || c is CheckBox || c is RadioButton || c is PictureBox;
     }
     public class GALVONIXDialogBase : Form
     {
         protected UltraLabel lbl_Header = new UltraLabel { Name = "lbl_Header", Font = new Font(SystemFonts.DialogFont.FontFamily, 11f, FontStyle.Bold) };
         protected GALVONIXDialogBox box_Box = new GALVONIXDialogBox { Name = "box_Box", BorderStyle = BorderStyle.FixedSingle };
-        protected UltraLabel lbl_Footer = new UltraLabel { Name = "lbl_Footer", AutoSize = true };
+        protected UltraLabel lbl_Footer = new UltraLabel { Name = "lbl_Footer", AutoSize = true, Dock = DockStyle.Bottom };
         protected static GALVONIX.Designer.Common.IComponent Component => GALVONIX.Designer.Common.Library.LibraryManager.Instance.Component;
         public GALVONIXDialogBase()
         {

@@ -18,7 +18,16 @@ namespace GALVONIX.Controls.Dialogs
             ClientSize = new Size(width, 200);
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK };
             var cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel };
-            box_Box.Controls.AddRange(new Control[] { cancel, ok, _NewName, _OldName });
+            var oldLabel = new Label { Text = "Old name:", AutoSize = true, Location = new Point(8, 11) };
+            var newLabel = new Label { Text = "New name:", AutoSize = true, Location = new Point(8, 39) };
+            Size box = box_Box.ClientSize;
+            _OldName.SetBounds(90, 8, box.Width - 98, 22);
+            _NewName.SetBounds(90, 36, box.Width - 98, 22);
+            ok.SetBounds(box.Width - 192, box.Height - lbl_Footer.Height - 34, 90, 28);
+            cancel.SetBounds(box.Width - 98, box.Height - lbl_Footer.Height - 34, 90, 28);
+            _OldName.Anchor = _NewName.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            ok.Anchor = cancel.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            box_Box.Controls.AddRange(new Control[] { oldLabel, _OldName, newLabel, _NewName, ok, cancel });
             AcceptButton = ok;
             CancelButton = cancel;
         }
