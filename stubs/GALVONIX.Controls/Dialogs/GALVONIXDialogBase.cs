@@ -47,9 +47,9 @@ namespace GALVONIX.Controls.Dialogs
             area.Inflate(-8, -6);
             lbl_Header.SetBounds(area.Left, area.Top, area.Width, 28);
             var others = Controls.Cast<Control>().Where(c => c != lbl_Header && c != box_Box && c.Visible && c.Dock == DockStyle.None).Reverse().ToList();
-            int bottom = ButtonRow(others.OfType<ButtonBase>(), area);
+            int bottom = ButtonRow(others.OfType<Button>(), area);
             int x = area.Left, y = lbl_Header.Bottom + 4, rowHeight = 0;
-            foreach (Control c in others.Where(c => !(c is ButtonBase)))
+            foreach (Control c in others.Where(c => !(c is Button)))
             {
                 if (x > area.Left && x + c.Width > area.Right)
                 {
