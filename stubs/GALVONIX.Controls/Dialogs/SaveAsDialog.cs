@@ -7,7 +7,7 @@ namespace GALVONIX.Controls.Dialogs
 {
     public class SaveAsDialog : GALVONIXDialogBase, ISaveAsDialog
     {
-        private readonly TextBox _OldName = new TextBox { ReadOnly = true };
+        private readonly TextBox _OldName = new TextBox { ReadOnly = true, TabStop = false };
         private readonly TextBox _NewName = new TextBox();
 
         public SaveAsDialog() : this(350) { }
