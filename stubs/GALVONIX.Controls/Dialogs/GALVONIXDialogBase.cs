@@ -1,4 +1,4 @@
-// Stand-in for the studio's dialog frame: a modal form with a header, a content box with a footer, and the dialog's buttons in a bottom row.
+// Stand-in for the studio's dialog frame: a modal form with a header and a content box with a footer, placed where the dialog's resources put them.
 using System;
 using System.Drawing;
 using System.IO;
@@ -14,7 +14,7 @@ namespace GALVONIX.Controls.Dialogs
     {
         protected UltraLabel lbl_Header = new UltraLabel { Name = "lbl_Header", Font = new Font(SystemFonts.DialogFont.FontFamily, 11f, FontStyle.Bold) };
         protected GALVONIXDialogBox box_Box = new GALVONIXDialogBox { Name = "box_Box", BorderStyle = BorderStyle.FixedSingle };
-        protected UltraLabel lbl_Footer = new UltraLabel { Name = "lbl_Footer", AutoSize = true, Dock = DockStyle.Bottom };
+        protected UltraLabel lbl_Footer = new UltraLabel { Name = "lbl_Footer", Height = 18 };
         protected static GALVONIX.Designer.Common.IComponent Component => GALVONIX.Designer.Common.Library.LibraryManager.Instance.Component;
         public GALVONIXDialogBase()
         {
@@ -23,46 +23,17 @@ namespace GALVONIX.Controls.Dialogs
             MinimizeBox = false;
             ShowInTaskbar = false;
             ClientSize = new Size(560, 420);
+            lbl_Header.SetBounds(8, 6, 544, 28);
+            lbl_Header.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
+            box_Box.SetBounds(8, 38, 544, 376);
+            box_Box.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
+            lbl_Footer.Dock = DockStyle.Bottom;
             box_Box.Controls.Add(lbl_Footer);
             Controls.Add(box_Box);
             Controls.Add(lbl_Header);
         }
         public string HeaderText { get => lbl_Header.Text; set => lbl_Header.Text = value; }
         public string FooterText { get => lbl_Footer.Text; set => lbl_Footer.Text = value; }
-        internal static int ButtonRow(System.Collections.Generic.IEnumerable<ButtonBase> buttons, Rectangle area)
-        {
-            int x = area.Right, top = area.Bottom;
-            foreach (ButtonBase b in buttons.Reverse())
-            {
-                b.SetBounds(x - 90, area.Bottom - 28, 90, 28);
-                x -= 96;
-                top = area.Bottom - 34;
-            }
-            return top;
-        }
-        protected override void OnLayout(LayoutEventArgs levent)
-        {
-            base.OnLayout(levent);
-            Rectangle area = ClientRectangle;
-            area.Inflate(-8, -6);
-            lbl_Header.SetBounds(area.Left, area.Top, area.Width, 28);
-            var others = Controls.Cast<Control>().Where(c => c != lbl_Header && c != box_Box && c.Visible && c.Dock == DockStyle.None).Reverse().ToList();
-            int bottom = ButtonRow(others.OfType<Button>(), area);
-            int x = area.Left, y = lbl_Header.Bottom + 4, rowHeight = 0;
-            foreach (Control c in others.Where(c => !(c is Button)))
-            {
-                if (x > area.Left && x + c.Width > area.Right)
-                {
-                    x = area.Left;
-                    y += rowHeight;
-                    rowHeight = 0;
-                }
-                c.Location = new Point(x, y);
-                x += c.Width + 6;
-                rowHeight = Math.Max(rowHeight, c.Height + 4);
-            }
-            box_Box.SetBounds(area.Left, y + rowHeight, area.Width, Math.Max(40, bottom - 4 - y - rowHeight));
-        }
     }
     public class GALVONIXDialogRegisterBase : GALVONIXDialogBase
     {
