@@ -141,8 +141,9 @@ namespace GALVONIX.DesignerView.Plugin
             /// </summary>
             void Grid_PropertyChanged(object sender, PropertyChangedEventArgs e)
             {
+                // Mono's Refresh invalidates only the form's direct children, so the canvas is refreshed itself.
                 foreach (var token in _UsedPage.FormList)
-                    token.Refresh();
+                    token.AssemblyPanel.PictureBox.Refresh();
                 
                 DesignerForm.SetGridToolsButtonStates();
             }
