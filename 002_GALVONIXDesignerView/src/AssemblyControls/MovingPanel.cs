@@ -263,6 +263,9 @@ namespace GALVONIX.DesignerView.AssemblyControls
 
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
+			// Mono follows the button release with a move, which reaches the panel hidden and reset.
+			if ( !Visible )
+				return;
 			Point ScreenPoint = PointToScreen( new Point( e.X, e.Y ) );
 			CheckAssemblyPanel( ScreenPoint );
 			if ( !InOpen && _LastMouse != Point.Empty )

@@ -247,6 +247,17 @@ namespace Infragistics.Win.UltraWinListView
             if (item != null && EventManager.AllEventsEnabled)
                 ItemDoubleClick?.Invoke(this, new ItemDoubleClickEventArgs(item));
         }
+        // The library's list selects the row under a plain left press before it raises MouseDown.
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            UltraListViewItem item = ItemFromPoint(e.Location);
+            if (item != null && !item.Lvi.Selected && e.Button == MouseButtons.Left && ModifierKeys == Keys.None)
+            {
+                SelectedItems.Clear();
+                SelectedItems.Add(item);
+            }
+            base.OnMouseDown(e);
+        }
         // Reports the item under the mouse as an element entered or left, and offers its tooltip.
         protected override void OnMouseMove(MouseEventArgs e)
         {
