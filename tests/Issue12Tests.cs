@@ -105,12 +105,14 @@ namespace GALVONIX.Designer.Tests
             SaveAsSymbol(form, "Pump", "buttonSaveOnly");
             Assert.Empty(form.AssemblyPanel.Picture.Items);
 
-            DragRowToCanvas(Designer.Page.SymbolControl, "Pump", form, new Point(100, 120));
+            var at = DragRowToCanvas(Designer.Page.SymbolControl, "Pump", form, new Point(100, 120));
 
             var item = Assert.Single(form.AssemblyPanel.Picture.Items);
             Assert.Equal("Pump", item.ItemName);
-            Assert.Equal(new Point(100, 120), item.Origin);
+            Assert.Equal(at, item.Origin);
             Assert.Equal(SymbolManager.Instance.GetItem("Pump").ID, StoredSymbolOf(item));
+            Designer.Click("Undo");
+            Assert.Empty(form.AssemblyPanel.Picture.Items);
         }
 
         [Fact]
@@ -155,15 +157,25 @@ namespace GALVONIX.Designer.Tests
             return Designer.Page.LibraryControl;
         }
 
-        // Drags the named explorer row onto the canvas at a point, the way the list bar's drag starts and the moving panel drops.
-        static void DragRowToCanvas(ExplorerControl explorer, string row, DesignerForm form, Point at)
+        // Drags the named explorer row onto the canvas at a point as the user's mouse does: a press on the row (nothing selected
+        // before), the drag timer's elapse, moves of the moving panel, the release and the move the runtime sends after it.
+        // Returns the point of the canvas where the panel's marker was at the release.
+        static Point DragRowToCanvas(ExplorerControl explorer, string row, DesignerForm form, Point at)
         {
-            ExplorerMenu(explorer, row, null);
-            Call(explorer.elementListBar, "dragTimer_Tick", null, EventArgs.Empty);
+            var lv = Field<UltraListView>(Show(explorer).elementListBar, "_ListView");
+            lv.SelectedItems.Clear();
+            var r = ((ListView)lv).Items.Cast<ListViewItem>().First(i => i.Text == row).Bounds;
+            Call(lv, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, r.X + 5, r.Y + 5, 0));
             var moving = MovingPanel.Inst;
-            moving.Location = form.AssemblyPanel.PictureBox.PointToScreen(at);
-            moving.GetType().GetField("_DropControl", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(moving, true);
-            Call(moving, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+            for (var t = DateTime.Now; !moving.Visible && DateTime.Now - t < TimeSpan.FromSeconds(5);)
+                Application.DoEvents();
+            MouseEventArgs Over() { var p = moving.PointToClient(form.AssemblyPanel.PictureBox.PointToScreen(at)); return new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0); }
+            Call(moving, "OnMouseMove", Over());
+            var drop = form.AssemblyPanel.PictureBox.PointToClient(moving.Location);
+            Call(moving, "OnMouseUp", Over());
+            Call(moving, "OnMouseMove", Over());
+            Application.DoEvents();
+            return drop;
         }
 
         [Fact]
@@ -192,14 +204,15 @@ namespace GALVONIX.Designer.Tests
             OnDialog(Texte.Dialog_Ok);
             ExplorerMenu(Designer.Page.SymbolControl, "Bulb", "deleteToolStripMenuItem");
             Assert.False(SymbolManager.Instance.HasItemWithName("Bulb"));
+            Point at;
 
             using (OnDialog("OK", null, true))
-                DragRowToCanvas(OpenLibraryExplorer(), "Bulb", form, new Point(100, 120));
+                at = DragRowToCanvas(OpenLibraryExplorer(), "Bulb", form, new Point(100, 120));
 
             var symbol = SymbolManager.Instance.GetItem("Bulb");
             Assert.Equal("Bulb", Symbols.Get(symbol.ID).Name);
             var item = Assert.Single(form.AssemblyPanel.Picture.Items);
-            Assert.Equal(new Point(100, 120), item.Origin);
+            Assert.Equal(at, item.Origin);
             Assert.Equal(symbol.ID, StoredSymbolOf(item));
         }
 
