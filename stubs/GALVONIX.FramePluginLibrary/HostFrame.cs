@@ -180,7 +180,7 @@ namespace GALVONIX.FramePluginLibrary
             return Register(tool, combo, sync);
         }
 
-        // The drop-down shows the control that the plug-in gives the tool; the button part clicks the tool.
+        // The drop-down shows the control that the plug-in gives the tool at the control's own size; the button part clicks the tool.
         private ToolStripItem CreatePopup(string key, string caption)
         {
             var tool = (PopupControlContainerTool)_Toolbars.AddTool(new PopupControlContainerTool(key));
@@ -192,7 +192,7 @@ namespace GALVONIX.FramePluginLibrary
                 if (tool.Control != null && !(button.DropDown.Items[0] is ToolStripControlHost host && host.Control == tool.Control))
                 {
                     button.DropDown.Items.Clear();
-                    button.DropDown.Items.Add(new ToolStripControlHost(tool.Control));
+                    button.DropDown.Items.Add(new ToolStripControlHost(tool.Control) { AutoSize = false, Size = tool.Control.Size, Font = tool.Control.Font });
                 }
             });
         }

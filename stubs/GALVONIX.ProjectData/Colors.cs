@@ -60,12 +60,18 @@ namespace GALVONIX.ProjectData.BusinessObjects.Colors
     }
     public class ColorPortal : GALVONIX.Common.BusinessObjects.Portal.PortalBase
     {
+        // The system group fills the palette's 10 x 6 system cells.
         private static readonly Color[] _SystemColors =
         {
             Color.White, Color.Black, Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Cyan, Color.Magenta,
             Color.Gray, Color.Silver, Color.Maroon, Color.Green, Color.Navy, Color.Olive, Color.Teal, Color.Purple,
             Color.Orange, Color.Brown, Color.Pink, Color.LightGray, Color.DarkGray, Color.LightBlue, Color.LightGreen, Color.LightYellow,
-            Color.DarkRed, Color.DarkGreen, Color.DarkBlue, Color.Gold, Color.SkyBlue, Color.Transparent
+            Color.DarkRed, Color.DarkGreen, Color.DarkBlue, Color.Gold, Color.SkyBlue, Color.Transparent,
+            Color.Coral, Color.Salmon, Color.Crimson, Color.Tomato, Color.OrangeRed, Color.DarkOrange,
+            Color.Khaki, Color.Beige, Color.Tan, Color.Chocolate, Color.Sienna, Color.SeaGreen,
+            Color.ForestGreen, Color.YellowGreen, Color.Aquamarine, Color.Turquoise, Color.SteelBlue, Color.RoyalBlue,
+            Color.MidnightBlue, Color.SlateBlue, Color.Indigo, Color.Violet, Color.Orchid, Color.Plum,
+            Color.HotPink, Color.DeepPink, Color.Lavender, Color.WhiteSmoke, Color.DimGray, Color.DarkSlateGray
         };
         public static ColorPortal Current { get; set; }
         public ColorPortal()

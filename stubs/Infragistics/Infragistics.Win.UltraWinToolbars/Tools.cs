@@ -13,6 +13,8 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         private string _Caption;
         private bool _Enabled = true;
+        // A new image in the small appearance changes the tool's display as well.
+        public SharedProps() => AppearancesSmall.Appearance.Changed += (s, e) => Changed?.Invoke(this, EventArgs.Empty);
         internal event EventHandler Changed;
         public string Caption { get => _Caption; set { _Caption = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public bool Enabled { get => _Enabled; set { _Enabled = value; Changed?.Invoke(this, EventArgs.Empty); } }
