@@ -180,7 +180,7 @@ namespace GALVONIX.FramePluginLibrary
             return Register(tool, combo, sync);
         }
 
-        // The drop-down shows the control that the plug-in gives the tool at the control's own size; the button part clicks the tool.
+        // The drop-down shows the control that the plug-in gives the tool at its own size and font (the strip's font would rescale it); the button part clicks the tool.
         private ToolStripItem CreatePopup(string key, string caption)
         {
             var tool = (PopupControlContainerTool)_Toolbars.AddTool(new PopupControlContainerTool(key));
