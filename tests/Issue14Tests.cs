@@ -223,6 +223,7 @@ namespace GALVONIX.Designer.Tests
         {
             var tree = Designer.Host.NodeMgr.Tree;
             var folder = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Pictures");
+            folder.EnsureVisible();
             typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(tree, new object[] { new MouseEventArgs(MouseButtons.Right, 1, folder.Bounds.X + 5, folder.Bounds.Y + 5, 0) });
             tree.ContextMenuStrip.Show(tree, folder.Bounds.Location);
