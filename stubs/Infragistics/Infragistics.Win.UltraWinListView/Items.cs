@@ -167,8 +167,15 @@ namespace Infragistics.Win.UltraWinListView
         }
         public void BringIntoView()
         {
-            if (Lvi.ListView != null)
-                Lvi.EnsureVisible();
+            // Mono's list view throws while it is sized below the row it scrolls to; the row stays where it is.
+            try
+            {
+                if (Lvi.ListView != null)
+                    Lvi.EnsureVisible();
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+            }
         }
         // Copies the item's values into the row the list view shows.
         internal void Refresh()
