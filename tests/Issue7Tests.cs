@@ -268,6 +268,15 @@ namespace GALVONIX.Designer.Tests
                 CloseDropDown(palette);
                 Assert.NotEqual(before.ToArgb(), Color.Teal.ToArgb());
                 Assert.Equal(Color.Teal.ToArgb(), Value(first));
+                if (colour == "ForeColor")
+                    using (var shot = new Bitmap(1, 1))
+                    {
+                        // The canvas shows the new fill at once.
+                        Application.DoEvents();
+                        using (var g = Graphics.FromImage(shot))
+                            g.CopyFromScreen(form.AssemblyPanel.PictureBox.PointToScreen(new Point(70, 60)), Point.Empty, shot.Size);
+                        Assert.Equal(Color.Teal.ToArgb(), shot.GetPixel(0, 0).ToArgb());
+                    }
                 Tool("Ellipse");
                 Drag(form, 150, 30, 200, 90);
                 Assert.Equal(Color.Teal.ToArgb(), Value(form.AssemblyPanel.State.SelectedItems.Single()));

@@ -216,7 +216,19 @@ namespace GALVONIX.DesignerModel
             g.Restore(state);
         }
         public bool HitTest(Point p) => Bounds.Contains(p);
-        public virtual void RefreshItem() => OnPropertyChanged("Graphic");
+        // The studio's renderer redraws a refreshed item where it shows: the stand-in repaints the open windows.
+        public virtual void RefreshItem()
+        {
+            OnPropertyChanged("Graphic");
+            foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                Repaint(form);
+        }
+        private static void Repaint(System.Windows.Forms.Control control)
+        {
+            control.Invalidate();
+            foreach (System.Windows.Forms.Control child in control.Controls)
+                Repaint(child);
+        }
         // Every item drops onto the picture's bitmap; none needs a container parent.
         public DynamicGraphic.DynamicType DropType => DynamicGraphic.DynamicType.BitmapItem;
         public virtual bool IsDynamic => false;
