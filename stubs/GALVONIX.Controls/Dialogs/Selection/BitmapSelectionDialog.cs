@@ -46,7 +46,7 @@ namespace GALVONIX.Controls.Dialogs.Selection
         // Adds the chosen image file to the project's bitmaps, named after the file, and lists it.
         private void DoBtnAdd_Click()
         {
-            using (var dialog = new OpenFileDialog { Filter = "Images|*.png;*.bmp;*.gif;*.jpg;*.jpeg;*.ico|All files|*.*" })
+            using (var dialog = new OpenFileDialog { Filter = "Images|*.png;*.bmp;*.gif;*.jpg;*.jpeg;*.ico|All files|*.*", InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal) })
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     List(_Portal.CreateBitmap(Image.FromStream(new MemoryStream(File.ReadAllBytes(dialog.FileName))), Path.GetFileNameWithoutExtension(dialog.FileName)));
         }
