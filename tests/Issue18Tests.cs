@@ -9,9 +9,6 @@ namespace GALVONIX.Designer.Tests
 {
     public class Issue18Tests
     {
-        static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) =>
-            c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
-
         static void Mouse(Control c, string ev, MouseButtons b, Point p) =>
             typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(b, 1, p.X, p.Y, 0) });
 
@@ -23,7 +20,7 @@ namespace GALVONIX.Designer.Tests
         {
             var form = Designer.NewPicture();
             Designer.Click("Tool.Picture.ModeDrawing");
-            var button = Descendants(Designer.Frame).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripSplitButton>()).Single(b => b.ToolTipText == key);
+            var button = Issue7Tests.Descendants(Designer.Frame).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripSplitButton>()).Single(b => b.ToolTipText == key);
             try
             {
                 var arrow = new Point(button.Bounds.Right - 4, button.Bounds.Top + button.Height / 2);

@@ -49,7 +49,7 @@ namespace GALVONIX.Designer.Tests
         }
 
         // Answers the next modal dialog of type T once it shows, as the user would.
-        static void Answer<T>(System.Action<T> act, string text = null) where T : Form
+        internal static void Answer<T>(System.Action<T> act, string text = null) where T : Form
         {
             System.EventHandler h = null;
             h = (s, e) =>
@@ -236,7 +236,7 @@ namespace GALVONIX.Designer.Tests
             }
         }
 
-        static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) =>
+        internal static System.Collections.Generic.IEnumerable<Control> Descendants(Control c) =>
             c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
 
         [Theory]

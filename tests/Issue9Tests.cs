@@ -43,7 +43,7 @@ namespace GALVONIX.Designer.Tests
             return s;
         }
 
-        static void Click(DesignerForm form, int x, int y)
+        internal static void Click(DesignerForm form, int x, int y)
         {
             Designer.Mouse(form, "Move", MouseButtons.None, x, y);
             Designer.Mouse(form, "Down", MouseButtons.Left, x, y);
