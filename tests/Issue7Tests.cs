@@ -40,7 +40,7 @@ namespace GALVONIX.Designer.Tests
             finally { Application.RemoveMessageFilter(filter); }
         }
 
-        static void Drag(DesignerForm form, int x1, int y1, int x2, int y2)
+        internal static void Drag(DesignerForm form, int x1, int y1, int x2, int y2)
         {
             Mouse(form, "Move", MouseButtons.None, x1, y1);
             Mouse(form, "Down", MouseButtons.Left, x1, y1);
@@ -64,7 +64,7 @@ namespace GALVONIX.Designer.Tests
 
         static T Field<T>(object o, string name) => (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 
-        static void Tool(string item)
+        internal static void Tool(string item)
         {
             Designer.Failure = null;
             ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools." + item);
@@ -73,7 +73,7 @@ namespace GALVONIX.Designer.Tests
         }
 
         // Leaves draw mode dropping the drawing, so the next picture opens on a form in montage mode.
-        static void Drop()
+        internal static void Drop()
         {
             Answer<GALVONIXMessageBox>(b => b.Controls[0].Controls[2].Controls.OfType<Button>().ElementAt(1).PerformClick());
             Designer.Click("Tool.Picture.ModeDrawing");

@@ -208,7 +208,7 @@ namespace GALVONIX.DesignerModel
         {
             GraphicsState state = g.Save();
             using (Matrix m = ItemTranslation())
-                g.MultiplyTransform(m);
+                g.Combine(m);
             if (Graphic != null)
                 Graphic.Draw(g);
             else

@@ -35,7 +35,8 @@ namespace GALVONIX.DynamicEngine
         public void DrawPicture(Graphics g, Picture picture, Rectangle clip, Point offset, int layer)
         {
             GraphicsState state = g.Save();
-            g.TranslateTransform(offset.X, offset.Y);
+            using (Matrix m = new Matrix(1, 0, 0, 1, offset.X, offset.Y))
+                g.Combine(m);
             foreach (PictureItem item in picture.Items)
             {
                 if ((layer >= 0 && item.Layer != layer) || !IsVisible(item) || !item.Bounds.IntersectsWith(clip) || Layer.Instance.Layers.Any(l => l.LayerID == item.Layer && !l.Visible))

@@ -1,6 +1,7 @@
 // Stand-in for the studio's graphic engine: geometry helpers (corners, bounds, angles, font units).
 using System;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 namespace GALVONIX.GraphicEngine
 {
     public static class GraphicOperation
@@ -44,5 +45,15 @@ namespace GALVONIX.GraphicEngine
         public static float FontPointToWorldSize(float points) => points * 96f / 72f;
         public static float FontWorldToPointSize(float world) => world * 72f / 96f;
         public static Font FontToWorld(Font font) => new Font(font.FontFamily, FontPointToWorldSize(font.SizeInPoints), font.Style, GraphicsUnit.Pixel);
+        // Puts an item's matrix before the Graphics' transform. Mono's MultiplyTransform and TranslateTransform clip
+        // what follows wrongly when the transform already scales below 1 (a zoomed canvas); setting Transform does not.
+        internal static void Combine(this Graphics g, Matrix m)
+        {
+            using (Matrix t = g.Transform)
+            {
+                t.Multiply(m);
+                g.Transform = t;
+            }
+        }
     }
 }

@@ -146,7 +146,7 @@ namespace GALVONIX.GraphicEngine
             }
             GraphicsState state = g.Save();
             using (Matrix m = BoxMatrix(img.Width, img.Height))
-                g.MultiplyTransform(m);
+                g.Combine(m);
             using (ImageAttributes attributes = new ImageAttributes())
             {
                 Color key = TransparentFlag && img is Bitmap bmp ? bmp.GetPixel(0, 0) : Color.Empty;

@@ -87,7 +87,7 @@ namespace GALVONIX.GraphicEngine
             float w = FixedBox ? Math.Max(BoxWidth, 1) : _Natural.Width, h = FixedBox ? Math.Max(BoxHeight, 1) : _Natural.Height;
             GraphicsState state = g.Save();
             using (Matrix m = BoxMatrix(w, h))
-                g.MultiplyTransform(m);
+                g.Combine(m);
             RectangleF r = new RectangleF(0, 0, w, h);
             if (_Brush.BackColor.A > 0)
                 using (Brush back = new SolidBrush(_Brush.BackColor))

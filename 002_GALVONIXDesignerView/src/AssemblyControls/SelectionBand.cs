@@ -531,7 +531,9 @@ namespace GALVONIX.DesignerView.AssemblyControls
       {
         GraphicsState save = grfx.Save();
 
-        grfx.MultiplyTransform(_TransMat);
+        Matrix trans = grfx.Transform;
+        trans.Multiply(_TransMat);
+        grfx.Transform = trans;
         base.PaintBand(grfx);
 
         // restore

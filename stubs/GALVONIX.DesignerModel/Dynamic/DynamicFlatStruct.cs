@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using GALVONIX.GraphicEngine;
 namespace GALVONIX.DesignerModel
 {
     public class DynamicFlatStruct : DynamicGraphic
@@ -35,7 +36,7 @@ namespace GALVONIX.DesignerModel
         {
             GraphicsState state = g.Save();
             using (Matrix m = ItemTranslation())
-                g.MultiplyTransform(m);
+                g.Combine(m);
             _SubItems.ForEach(i => i.Draw(g));
             g.Restore(state);
         }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using GALVONIX.GraphicEngine;
 namespace GALVONIX.DesignerModel
 {
     public class DynamicGraphic : PictureItem
@@ -84,7 +85,7 @@ namespace GALVONIX.DesignerModel
                 return;
             GraphicsState state = g.Save();
             using (Matrix m = ItemTranslation())
-                g.MultiplyTransform(m);
+                g.Combine(m);
             DrawContent(g, new Rectangle(Point.Empty, ItemSize));
             g.Restore(state);
         }
