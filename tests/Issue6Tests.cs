@@ -140,7 +140,7 @@ namespace GALVONIX.Designer.Tests
         }
 
         [Fact]
-        public void RenameAndDeleteFollowInNodeFormAndStore()
+        public void RenameAndDeleteFollowInNodeFormAndStoreAndDeleteClosesTheWindow()
         {
             var form = Designer.NewPicture();
             Guid id = form.AssemblyPanel.Picture.ID;
@@ -149,6 +149,8 @@ namespace GALVONIX.Designer.Tests
             Assert.Equal("Renamed6", form.Text);
             Assert.NotNull(Designer.Page.SearchNode("Renamed6"));
             Assert.Equal("Renamed6", Views.Get(id).Name);
+            Application.DoEvents();
+            Assert.False(form.IsDisposed);
 
             OnDialog(Choose(null, "Renamed6"));
             OnDialog(Ok);
@@ -156,6 +158,8 @@ namespace GALVONIX.Designer.Tests
             Assert.False(PictureManager.Instance.HasPicture(id));
             Assert.Null(Views.Get(id));
             Assert.Null(Designer.Page.SearchNode("Renamed6"));
+            Assert.True(form.IsDisposed);
+            Assert.Equal(Designer.Page.MainForm.DesignerNode, Designer.Host.NodeMgr.ActiveNode);
         }
 
         [Fact]

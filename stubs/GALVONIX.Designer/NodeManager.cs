@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
 using Infragistics.Win.UltraWinTree;
 
 namespace GALVONIX.Designer.Common
@@ -120,9 +122,23 @@ namespace GALVONIX.Designer.Common
                 ActiveNode = null;
         }
 
+        // The frame closes the windows that show a closed node, once the call has returned: a window that closed
+        // itself is gone by then, and a renamed picture's node is back under the same key.
         public void OnCloseNode(DesignerNode node)
         {
             OnUnactivateNode(node);
+            foreach (Form form in Application.OpenForms.OfType<INode>().Where(n => n.DesignerNode?.Key == node.Key).OfType<Form>().Where(f => f.IsMdiChild).ToArray())
+                form.MdiParent.BeginInvoke((Action)(() => CloseWindow(form, node.Key)));
+        }
+
+        // The active window first hands over to the next one, as a Windows MDI frame does and Mono's does not.
+        private void CloseWindow(Form form, string key)
+        {
+            if (form.IsDisposed || Tree.GetNodeByKey(key) != null)
+                return;
+            if (form.MdiParent.ActiveMdiChild == form)
+                form.MdiParent.MdiChildren.FirstOrDefault(f => f != form)?.Activate();
+            form.Close();
         }
     }
 }

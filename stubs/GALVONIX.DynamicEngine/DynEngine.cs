@@ -29,7 +29,7 @@ namespace GALVONIX.DynamicEngine
             SymbolManager = null;
             _Simulation = new Simulation();
         }
-        public void RemoveSimulationPicture(Picture picture) => _Simulation = new Simulation();
+        public void RemoveSimulationPicture(Picture picture) => _Simulation.Exit(picture, null);
         public static Rectangle PictureSelectRectangle(Picture picture) => new Rectangle(Point.Empty, picture.Size);
         public void DrawPicture(Graphics g, Picture picture, Rectangle clip, int layer) => DrawPicture(g, picture, clip, Point.Empty, layer);
         public void DrawPicture(Graphics g, Picture picture, Rectangle clip, Point offset, int layer)
