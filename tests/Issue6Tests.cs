@@ -153,8 +153,16 @@ namespace GALVONIX.Designer.Tests
             Assert.False(form.IsDisposed);
 
             OnDialog(Choose(null, "Renamed6"));
-            OnDialog(Ok);
+            int width = 0, needed = 0;
+            OnDialog(d =>
+            {
+                var list = All(d).OfType<ListView>().Single();
+                width = list.Columns[0].Width;
+                needed = TextRenderer.MeasureText("Renamed6", list.Font).Width;
+                Ok(d);
+            });
             Designer.Click("Tool.Picture.DeletePicture");
+            Assert.InRange(width, needed, int.MaxValue);
             Assert.False(PictureManager.Instance.HasPicture(id));
             Assert.Null(Views.Get(id));
             Assert.Null(Designer.Page.SearchNode("Renamed6"));

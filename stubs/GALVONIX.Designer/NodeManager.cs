@@ -131,13 +131,10 @@ namespace GALVONIX.Designer.Common
                 form.MdiParent.BeginInvoke((Action)(() => CloseWindow(form, node.Key)));
         }
 
-        // The active window first hands over to the next one, as a Windows MDI frame does and Mono's does not.
         private void CloseWindow(Form form, string key)
         {
             if (form.IsDisposed || Tree.GetNodeByKey(key) != null)
                 return;
-            if (form.MdiParent.ActiveMdiChild == form)
-                form.MdiParent.MdiChildren.FirstOrDefault(f => f != form)?.Activate();
             form.Close();
         }
     }

@@ -19,6 +19,12 @@ namespace GALVONIX.Designer.Common
         void DoMakePictureExport(DesignerNode Node);
     }
 
+    // The picture node command of the project tree: a double-click opens the picture or brings its window to the front.
+    public interface IPictureNodeCmd
+    {
+        bool ActivateFormInList(string Name);
+    }
+
     public interface IInit
     {
     }

@@ -33,6 +33,7 @@ namespace GALVONIX.FramePluginLibrary
         private readonly IComponent _Component;
         private readonly FrameToolbarsManager _Toolbars = new FrameToolbarsManager();
         private readonly List<Action> _Syncs = new List<Action>();
+        private readonly List<Form> _ActivatedChildren = new List<Form>();
         private readonly TabControl _ToolTabs = new TabControl { Dock = DockStyle.Right, Width = 300, Visible = false };
         private readonly TabControl _OutputTabs = new TabControl { Dock = DockStyle.Bottom, Height = 180, Visible = false };
         private readonly ToolStripStatusLabel _Message = new ToolStripStatusLabel { Spring = true, TextAlign = ContentAlignment.MiddleLeft };
@@ -55,6 +56,12 @@ namespace GALVONIX.FramePluginLibrary
             component.NodeMgr.Tree.Dock = DockStyle.Left;
             component.NodeMgr.Tree.Width = 220;
             component.NodeMgr.Tree.ContextMenuStrip = PictureFolderMenu(component.NodeMgr.Tree);
+            component.NodeMgr.Tree.NodeMouseDoubleClick += (s, e) =>
+            {
+                if (e.Node.Tag is DesignerNode node && node.NodeType == DesignerNodeType.PictureType && node.Page is IPictureNodeCmd page)
+                    page.ActivateFormInList(node.Text);
+            };
+            Controls.OfType<MdiClient>().Single().ControlAdded += (s, e) => TrackChild((Form)e.Control);
             var status = new StatusStrip();
             status.Items.AddRange(new ToolStripItem[] { _Message, _Progress });
             Controls.AddRange(new Control[] { _ToolTabs, _OutputTabs, component.NodeMgr.Tree, bars, status });
@@ -212,6 +219,44 @@ namespace GALVONIX.FramePluginLibrary
                     button.DropDown.Items.Add(new ToolStripControlHost(tool.Control) { AutoSize = false, Size = tool.Control.Size, Font = tool.Control.Font });
                 }
             });
+        }
+
+        // Windows' MDI frame deactivates a child that goes back or closes and activates the one that comes to the
+        // front; Mono's raises these events now and then only. The frame follows each child's events and, once the
+        // activation or closing has run, raises those missing, so that one child at a time holds the tools.
+        private void TrackChild(Form child)
+        {
+            child.Activated += (s, e) => _ActivatedChildren.Add(child);
+            child.Deactivate += (s, e) => _ActivatedChildren.Remove(child);
+            child.FormClosed += (s, e) =>
+            {
+                if (_ActivatedChildren.Remove(child))
+                    Raise(child, "OnDeactivate");
+                BeginInvoke((Action)SyncActiveChild);
+            };
+        }
+
+        protected override void OnMdiChildActivate(EventArgs e)
+        {
+            base.OnMdiChildActivate(e);
+            BeginInvoke((Action)SyncActiveChild);
+        }
+
+        private void SyncActiveChild()
+        {
+            Form active = ActiveMdiChild != null && !ActiveMdiChild.IsDisposed ? ActiveMdiChild : MdiChildren.FirstOrDefault(f => !f.IsDisposed);
+            foreach (Form child in _ActivatedChildren.Where(f => f != active).ToArray())
+            {
+                _ActivatedChildren.Remove(child);
+                Raise(child, "OnDeactivate");
+            }
+            if (active != null && !_ActivatedChildren.Contains(active))
+                Raise(active, "OnActivated");
+        }
+
+        private static void Raise(Form form, string method)
+        {
+            typeof(Form).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(form, new object[] { EventArgs.Empty });
         }
 
         private void SyncTools()

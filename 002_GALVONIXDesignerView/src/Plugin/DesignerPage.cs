@@ -35,7 +35,7 @@ namespace GALVONIX.DesignerView.Plugin
     using CommandStack = GALVONIX.DesignerControler.UndoRedo;
 
     // The designer's plug-in page: binds the managers to the project, lists the pictures as nodes, opens them in forms and owns the tool windows.
-    public class DesignerPage : DesignerPageBase, IPictureFolderCmd
+    public class DesignerPage : DesignerPageBase, IPictureFolderCmd, IPictureNodeCmd
     {
         private readonly List<DesignerForm> _Forms = new List<DesignerForm>();
         private readonly CtrlUnit[] _Units = new CtrlUnit[7];

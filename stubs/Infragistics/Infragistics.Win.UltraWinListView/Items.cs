@@ -21,7 +21,17 @@ namespace Infragistics.Win.UltraWinListView
         internal UltraListView Owner;
         public string Key { get; set; }
         public string Text { get => Header.Text; set => Header.Text = value; }
-        public int Width { get => Header.Width; set => Header.Width = value; }
+        internal bool FitsContent;
+        // A width of -1 makes the column as wide as its longest text, also once rows are added.
+        public int Width
+        {
+            get => Header.Width;
+            set
+            {
+                Header.Width = value;
+                FitsContent = value == -1;
+            }
+        }
         public int VisiblePositionInDetailsView { get; set; }
         public Type DataType { get; set; }
         public IComparer SortComparer { get; set; }

@@ -145,6 +145,8 @@ namespace Infragistics.Win.UltraWinListView
                 base.Items.Insert(Items.ShownBefore(item), item.Lvi);
             else
                 base.Items.Remove(item.Lvi);
+            foreach (UltraListViewColumnBase column in AllColumns.Where(c => c.FitsContent && show))
+                AutoResizeColumn(column.Header.Index, ColumnHeaderAutoResizeStyle.ColumnContent);
             Syncing = false;
         }
         internal void ClearRows()
