@@ -56,10 +56,9 @@ namespace GALVONIX.DesignerControler.DrawCommand
             {
                 GradientAttribute gradientAttribute = Item.Graphic[i].Gradient;
 
-                // Only graphics that have a gradient now are restored. The stored entry is
-                // dereferenced, so this relies on the graphic having had a gradient at snapshot
-                // time too.
-                if (gradientAttribute != null)
+                // Only graphics that have a gradient now and had one at snapshot time
+                // are restored.
+                if (gradientAttribute != null && _OldInfo[Index][i] != null)
                 {
                     Item.Graphic[i].UpdateGradient(_OldInfo[Index][i].GradientID);
                 }
