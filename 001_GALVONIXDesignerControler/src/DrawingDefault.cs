@@ -1100,13 +1100,19 @@ namespace GALVONIX.DesignerControler
         [Browsable(false)]
         public string DisplayBackColorName
         {
-            // Round-tripping relies on the color having a name; a color built from ARGB values
-            // gives its hex digits as Name, and FromName will not read those back into the same
-            // color.
+            // A color built from ARGB values gives its hex digits as Name; the setter reads
+            // those back through FromArgb, and other names through FromName.
             get { return (DisplayBackColor.Name); }
             // Color.FromName does not throw on an unknown name; it yields a color whose ARGB value
             // is zero, and that value is stored and announced like any other.
-            set { DisplayBackColor = System.Drawing.Color.FromName(value); }
+            set
+            {
+                int argb;
+                if (value != null && value.Length == 8 && int.TryParse(value, System.Globalization.NumberStyles.HexNumber, null, out argb))
+                    DisplayBackColor = System.Drawing.Color.FromArgb(argb);
+                else
+                    DisplayBackColor = System.Drawing.Color.FromName(value);
+            }
         }
         #endregion
 
