@@ -295,7 +295,7 @@ namespace GALVONIX.DesignerControler
                 {
                     if (Sub.IsDynamic)
                     {
-                        AddCollectionItems((DynamicGraphic)Sub);
+                        ToAdd.AddRange(AddCollectionItems((DynamicGraphic)Sub));
                         if (!_DynamicTypes.Contains((DynamicGraphic)Sub) && !Sub.IsEmpty)
                         {
                             // The sub-type is loaded fresh from the store by ID; the picture
@@ -682,16 +682,15 @@ namespace GALVONIX.DesignerControler
             RebuildImages();
         }
         /// <summary>
-        /// An unknown ID or a collection stops the whole loop, including RebuildImages, instead of
-        /// skipping that entry.
+        /// An unknown ID or a collection is skipped, and the remaining entries are still updated.
         /// </summary>
         public void UpdateDynTypesText(List<Guid> ids)
         {
             foreach (Guid id in ids)
             {
                 var dyn = _DynamicTypes.GetItem(id);
-                if (dyn == null) return;
-                if (dyn.IsCollection) return;
+                if (dyn == null) continue;
+                if (dyn.IsCollection) continue;
                 dyn.Connector.UpdateVisuItemTextOnly();
             }
             RebuildImages();
