@@ -247,6 +247,11 @@ namespace GALVONIX.DesignerControler.Library
                 {
                     created = _Destination.Symbols.DirectLoadAndAddItem(TaggedSymbol);
                 }
+                if (!created)
+                {
+                    DstSymbol = null;
+                    return false;
+                }
                 StaticSymbol SrcSymbol = _Destination.Symbols.GetItem(TaggedSymbol);
                 // The caller receives a clone, so changing the placed item does not change the
                 // managed symbol.
@@ -397,6 +402,13 @@ namespace GALVONIX.DesignerControler.Library
                         if (_Destination.Types.GetItem(TaggedType) == null)
                         {
                             created = _Destination.Types.DirectLoadAndAddItem(TaggedType);
+                        }
+                        if (!created)
+                        {
+                            component.StatusLineMgr.ProgressBar.FinishProgress();
+                            component.StatusLineMgr.Message.SetMessage("");
+                            Cursor.Current = Cursors.Default;
+                            return false;
                         }
                         DynamicGraphic SrcGraphic = _Destination.Types.GetItem(TaggedType);
                         DstDynamic = SrcGraphic.Clone() as DynamicGraphic;
