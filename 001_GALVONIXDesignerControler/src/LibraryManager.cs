@@ -265,8 +265,9 @@ namespace GALVONIX.DesignerControler
 		{
 			// GetItem(string) falls back to the symbol store when no type has the name, so an
 			// unknown name ends up in the symbol store's delete. A null result from that lookup
-			// throws here.
-			if (GetItem(ToDelete).IsDynamic == true)
+			// is routed there as well.
+			PictureItem item = GetItem(ToDelete);
+			if (item != null && item.IsDynamic == true)
 			{
 				return _Types.DeleteItem(ToDelete);
 			}
