@@ -244,12 +244,15 @@ namespace GALVONIX.DesignerControler.Persistance
                         {
                             // Disabled here and re-enabled in the after-handler once the rename is
                             // done; on rejection by CheckName it is re-enabled right away. A name
-                            // longer than 32 characters is cancelled without re-enabling.
+                            // longer than 32 characters is cancelled and re-enabled right away too.
                             _BOCmdCtrl.DisableBO();
                             // A rename only reaches the designer in the default language; other
                             // languages change the BO text alone.
                             if (((string)args.NewValue).Length > 32)
+                            {
                                 args.Canceled = true;
+                                _BOCmdCtrl.EnableBO();
+                            }
 
                             if (!args.Canceled)
                             {
@@ -270,6 +273,8 @@ namespace GALVONIX.DesignerControler.Persistance
                         // validated. The after-handler re-enables the controller.
                         if (propBase != null && !propBase.IsType)
                             args.Canceled = !PictureManager.Instance.CheckNumber((int)(long)args.NewValue);
+                        if (args.Canceled)
+                            _BOCmdCtrl.EnableBO();
                         break;
 
                     case eTypeProps.PropPictPages:
