@@ -207,7 +207,7 @@ namespace GALVONIX.DesignerControler.Persistance
                         realElement.Name = _ElementsInstForGroup[count].Name;
                     }
 
-                    if (!(realElement is IStaticSymbol) && (_ElementsInstForGroup.Count > 0))
+                    if (!(realElement is IStaticSymbol) && (_ElementsInstForGroup.Count > count))
                     {
                         // Instance values are copied here only when they were not already put into
                         // the type at creation time.
@@ -880,8 +880,9 @@ namespace GALVONIX.DesignerControler.Persistance
                                 items.Add(CreateDynamicElement(instEntry, ref data));
                             }
                             // Removing from the list being indexed shifts later ids down, so the
-                            // id right after a removed one is skipped in this pass.
+                            // counter steps back to visit the id that moved into this slot.
                             itemids.Remove(gInst.ID);
+                            count--;
                         }
 
                         if (itemids.Count == 0)
