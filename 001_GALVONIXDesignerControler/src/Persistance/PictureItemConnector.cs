@@ -730,7 +730,7 @@ namespace GALVONIX.DesignerControler.Persistance
 							break;
 						case DynamicGraphic.DynamicType.SysOnlineTreeControl:
 							if (AttribID != AttrID.Item_Size) break;
-							((ITreeControl)_BOEntry.ReferencedElement).Size = di.Size;
+							((ITreeControl)_BOEntry.ReferencedElement).Size = di.ItemSize;
 							break;
 					}
 				}
