@@ -1421,6 +1421,10 @@ namespace GALVONIX.DesignerControler.Persistance
                         index++;
                     }
                 }
+                else
+                {
+                    index++;
+                }
             }
             while (LayerData.Count > 0) // delete the remaining items
             {
@@ -1430,6 +1434,10 @@ namespace GALVONIX.DesignerControler.Persistance
                     Guid ID = enty.ReferenceElement.ID;
                     LayerData.DeleteEntry(enty);
                     _ItemPortal.Delete(ID);
+                }
+                else
+                {
+                    LayerData.DeleteEntry(enty);
                 }
             }
         }
