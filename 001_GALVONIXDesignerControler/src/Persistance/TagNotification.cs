@@ -198,6 +198,7 @@ namespace GALVONIX.DesignerControler.Persistance
         {
             _Portal.TagPropertyChanged -= new TagEventHandler(_Portal_TagPropertyChanged);
             _TagTypePortal.TagPropertyChanged -= new TagEventHandler(_TagTypePortal_TagPropertyChanged);
+            _TagUnitPortal.OnChangedBaseUnitProperty -= new BaseUnitEventHandler(_TagUnitPortal_OnChangedTagUnitProperty);
         }
 
         private TagPortal _Portal;
