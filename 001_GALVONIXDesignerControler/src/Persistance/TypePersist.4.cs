@@ -478,7 +478,7 @@ namespace GALVONIX.DesignerControler.Persistance
             Data[4].Value = GetStringValue(Info);
             Data[5].Value = false;
 
-            if (Info.Object.MultiLine.Value)
+            if (Info.Object.MultiLine != null && Info.Object.MultiLine.Value)
             {
                 if (Info.Object.Alignment != null)
                 {
