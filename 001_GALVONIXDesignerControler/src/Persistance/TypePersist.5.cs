@@ -97,9 +97,11 @@ namespace GALVONIX.DesignerControler.Persistance
 			Info.Object.MultiLine.Value = TextType.Multiline;
 			if (Info.Object.MultiLine.Value)
 			{
-				// Alignment is dereferenced without a null check whenever MultiLine is set, unlike
-				// the forward mapping.
-				Info.Object.Alignment.Value = mapMode(TextType.TextAlign);
+				// Alignment is written only when present, as in the forward mapping.
+				if (Info.Object.Alignment != null)
+				{
+					Info.Object.Alignment.Value = mapMode(TextType.TextAlign);
+				}
 				updateTextHeight(Info.Object, Info, eTypeProps.All);
 			}
 		}
@@ -259,7 +261,10 @@ namespace GALVONIX.DesignerControler.Persistance
 			Info.Object.MultiLine.Value = TextType.Multiline;
 			if (Info.Object.MultiLine.Value)
 			{
-				Info.Object.Alignment.Value = mapMode(TextType.TextAlign);
+				if (Info.Object.Alignment != null)
+				{
+					Info.Object.Alignment.Value = mapMode(TextType.TextAlign);
+				}
 				updateTextHeight(Info.Object, Info, eTypeProps.All);
 			}
 		}
