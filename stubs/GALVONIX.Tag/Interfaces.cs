@@ -12,7 +12,7 @@ namespace GALVONIX.Tag.BusinessObjects.Interface
 
     public interface INum : ITag
     {
-        double MinIntern { get; }
+        double MinExtern { get; }
         double MaxExtern { get; }
         ReferenceObject TagUnit { get; }
     }

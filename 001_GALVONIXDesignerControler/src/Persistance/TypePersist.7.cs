@@ -122,9 +122,9 @@ namespace GALVONIX.DesignerControler.Persistance
                         return text;
                     }
 
-                    // Mode 2 reads MinIntern while mode 3 reads MaxExtern, so the two limits come
-                    // from different scales.
-                    text = (Info.Format.AssignedElement as INum).MinIntern.ToString();
+                    // Mode 2 reads MinExtern and mode 3 reads MaxExtern, so both limits come
+                    // from the external scale.
+                    text = (Info.Format.AssignedElement as INum).MinExtern.ToString();
                     break;
 
                 case 3:
@@ -336,7 +336,7 @@ namespace GALVONIX.DesignerControler.Persistance
         /// </summary>
         public static void setBarData(IBar Info, DynamicBar BarType)
         {
-            Info.Object.ForeColor.Value = BarType.Pen.Color.CreateReferenceObject();
+            Info.Object.ForeColor.Value = (BarType.Data[1].Value as BrushAttribute).Color.CreateReferenceObject();
             Info.Size = BarType.Size;
         }
         #endregion
