@@ -217,8 +217,8 @@ namespace GALVONIX.DesignerControler.Persistance
                         // finally block turns them back on even if the update throws.
                         tmpItemConnector.Disable();
 
-                        // Size and button size are only read back when a connector exists. Without
-                        // one, the stored values stay unchanged.
+                        // Size and button size are read back here. Without a connector, the else
+                        // branch below reads them back the same way.
                         Info.Size = SliderType.ItemSize;
                         Info.Object.ButtonSize.Value = new Size(SliderType.ButtonSize.Height,
                                                                  SliderType.ButtonSize.Width);
@@ -228,6 +228,12 @@ namespace GALVONIX.DesignerControler.Persistance
                         //BECAUSE BAD CONNECTOR STUFF IS NOT YET OPTIMIZED!
                         tmpItemConnector.Enable();
                     }
+                }
+                else
+                {
+                    Info.Size = SliderType.ItemSize;
+                    Info.Object.ButtonSize.Value = new Size(SliderType.ButtonSize.Height,
+                                                             SliderType.ButtonSize.Width);
                 }
             }
 
