@@ -222,6 +222,7 @@ namespace GALVONIX.DesignerControler.Persistance
             foreach(Guid id in listIds)
             {
                 DynamicGraphic dynType = LoadType(id);
+                --count;
                 if(dynType != null)
                 {
                     // Every type except the last loaded one is added with DirectAddItem. Only the
@@ -229,7 +230,7 @@ namespace GALVONIX.DesignerControler.Persistance
                     // per load and not once per type. Example: with 3 IDs, the first two use
                     // DirectAddItem and the third uses AddItem. If the last ID fails to load and
                     // returns null, no AddItem call happens at all.
-                    if(--count > 0)
+                    if(count > 0)
                     {
                         DynamicTypes.DirectAddItem(dynType);
                     }
