@@ -84,7 +84,7 @@ namespace GALVONIX.DesignerControler.PictureCommand
         /// </summary>
         public Picture GetPicture()
         {
-            if (PictureManager.Instance.HasPicture(_Picture.Name))
+            if (_Picture != null && PictureManager.Instance.HasPicture(_Picture.Name))
             {
                 return PictureManager.Instance.GetPicture(_Picture.Name);
             }
