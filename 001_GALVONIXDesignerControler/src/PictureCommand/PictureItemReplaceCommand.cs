@@ -250,11 +250,11 @@ namespace GALVONIX.DesignerControler.PictureCommand
         /// <returns>true if no error occurs</returns>
         public bool NotifyUndo()
         {
-            //if not assembly mode do really the action when undo else do it when execute
-            if (_AssemblyMode == false)
+            //if assembly mode do really the action when notified else do it in UndoExecute
+            if (_AssemblyMode)
             {
-                // Outside assembly mode the whole undo happens here, on the sub command
-                // notification, and UndoExecute performs it as well.
+                // In assembly mode the whole undo happens here, on the sub command
+                // notification, after UndoExecute has fetched the new item.
                 return UndoReplaceItems();
             }
             return true;
