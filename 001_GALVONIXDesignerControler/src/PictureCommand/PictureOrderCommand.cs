@@ -241,14 +241,26 @@ namespace GALVONIX.DesignerControler.PictureCommand
                     //Save the picture
                     if (Discarded)
                     {
-                        // Only a discarded picture is saved on undo; an open picture keeps the
-                        // restored order in memory only.
+                        // A discarded picture is saved and discarded again; an open one saves only
+                        // the restored order, and in draw mode it is not saved at all.
                         try
                         {
                             // The business object link is disabled around the save and enabled
                             // again in finally, as in DoExecute.
                             DisableBO();
                             PictureManager.Instance.SaveAndDiscard(Used);
+                        }
+                        finally
+                        {
+                            EnableBO();
+                        }
+                    }
+                    else if (!_InDrawMode)
+                    {
+                        try
+                        {
+                            DisableBO();
+                            PictureManager.Instance.SaveReorderdItems(Used);
                         }
                         finally
                         {
