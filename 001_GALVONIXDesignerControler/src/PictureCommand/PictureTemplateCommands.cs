@@ -104,14 +104,15 @@ namespace GALVONIX.DesignerControler.PictureCommand
                 {
                     PictureManager.Instance.Discard(template.ItemName);
                 }
-                // When creation fails, _Picture stays null, yet the transaction is committed and
-                // true is returned, and undo or redo would then use a null header.
+                // When creation fails, the transaction is rolled back and false is returned.
                 if (result)
                 {
                     _Picture = PictureManager.Instance.GetHeaderData(newPictureID);
+                    CommitTrans(transKey);
+                    return true;
                 }
-                CommitTrans(transKey);
-                return true;
+                RollbackTrans(transKey);
+                return false;
             }
             catch (Exception ex)
             {
