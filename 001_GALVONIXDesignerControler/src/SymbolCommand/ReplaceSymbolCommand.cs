@@ -240,6 +240,7 @@ namespace GALVONIX.DesignerControler.SymbolCommand
             catch (Exception E)
             {
                 RollbackTrans(Trans);
+                Result = false;
                 LogException("failed to replace symbol", E);
             }
             finally
