@@ -70,7 +70,7 @@ namespace GALVONIX.DesignerControler.TypeCommand
 
         /// <summary>
         /// Walks the type in the same depth-first order that GetLayoutData used, so idx advances in
-        /// step with _LayoutData. Inside a group the element index i is used instead of idx.
+        /// step with _LayoutData. Inside a group the element index i addresses the type's element.
         /// </summary>
         private void SetLayoutData(DynamicFlatStruct Type, ref int idx)
         {
@@ -85,10 +85,25 @@ namespace GALVONIX.DesignerControler.TypeCommand
                 _ConnectedIDs.Add(Connector.BOID);
             }
             for (int i = 0; i < AllSubItems.Count; i++, idx++)
-                SetItemData(AllSubItems[i], i, Type.IsGroup ? i : idx, Type);
+            {
+                SetItemData(AllSubItems[i], i, idx, Type);
+                idx += CountLayoutItems(AllSubItems[i]);
+            }
 
             if (Connector != null)
                 Connector.Enable();
+        }
+
+        /// <summary>
+        /// Counts the entries that GetLayoutData records below an item.
+        /// </summary>
+        private static int CountLayoutItems(PictureItem item)
+        {
+            int count = 0;
+            if (item.IsCollection)
+                foreach (PictureItem sub in ((DynamicFlatStruct)item).SubItems)
+                    count += 1 + CountLayoutItems(sub);
+            return count;
         }
 
         /// <summary>
@@ -105,8 +120,7 @@ namespace GALVONIX.DesignerControler.TypeCommand
                 {
                     // A collection's children come straight after it in _LayoutData. The shift by
                     // one points the recursion at the first child and is undone afterwards.
-                    // Because idx is passed by ref, the children's advance carries back to the
-                    // caller.
+                    // The caller advances its own idx past the children.
                     idx++;
                     SetLayoutData((DynamicFlatStruct)item, ref idx);
                     idx--;
