@@ -441,6 +441,8 @@ namespace GALVONIX.DesignerControler.TypeCommand
             bool result = false;
             try
             {
+                _New = DynamicTypeManager.Instance.GetItem(_NewID.ID);
+                _Old = DynamicTypeManager.Instance.GetItem(_OldID.ID);
                 // A local copy is needed because nullItems in finally clears _New.
                 DynamicGraphic New = _New;
                 result = DynamicTypeManager.Instance.DirectReplaceType(New, _Old);
