@@ -93,6 +93,17 @@ namespace GALVONIX.DesignerControler
 
         }
 
+        private static Color ColorFromName(string value)
+        {
+            Color color = Color.FromName(value);
+            int argb;
+            if (!color.IsKnownColor && int.TryParse(value, System.Globalization.NumberStyles.HexNumber, System.Globalization.CultureInfo.InvariantCulture, out argb))
+            {
+                return Color.FromArgb(argb);
+            }
+            return color;
+        }
+
         #region Properties
 
         #region Geometry
@@ -173,14 +184,14 @@ namespace GALVONIX.DesignerControler
             get
             {
                 // Named colours serialize by name. Colours built from ARGB give their hex digits
-                // here, which FromName will not turn back into that colour on load.
+                // here, which the setter parses back into that colour on load.
                 return BackColor.Name;
             }
             set
             {
                 // Setting this replaces BackColor. It is the only path by which XML serialization
                 // restores the colour, because BackColor itself is marked XmlIgnore.
-                BackColor = Color.FromName(value);
+                BackColor = ColorFromName(value);
             }
         }
         /// <summary>
@@ -219,7 +230,7 @@ namespace GALVONIX.DesignerControler
             }
             set
             {
-                // Works like BackColorName. An unknown name loads as a colour with zero ARGB
+                // Restores ForeColor by name. An unknown name loads as a colour with zero ARGB
                 // rather than throwing.
                 ForeColor = Color.FromName(value);
             }
@@ -454,9 +465,9 @@ namespace GALVONIX.DesignerControler
         {
             get
             { return _AssemblyFrameBackColor.Name; }
-            // Name round trip for the XML-ignored AssemblyFrameBackColor, with the same caveat on
-            // unnamed ARGB colours as BackColorName.
-            set { _AssemblyFrameBackColor = Color.FromName(value); }
+            // Name round trip for the XML-ignored AssemblyFrameBackColor; hex text of unnamed
+            // ARGB colours is parsed back as in BackColorName.
+            set { _AssemblyFrameBackColor = ColorFromName(value); }
         }
 
         /// <summary>
@@ -491,7 +502,7 @@ namespace GALVONIX.DesignerControler
         {
             get
             { return _DrawFrameBackColor.Name; }
-            set { _DrawFrameBackColor = Color.FromName(value); }
+            set { _DrawFrameBackColor = ColorFromName(value); }
         }
 
         /// <summary>
@@ -526,7 +537,7 @@ namespace GALVONIX.DesignerControler
         {
             get
             { return _AnimationFrameBackColor.Name; }
-            set { _AnimationFrameBackColor = Color.FromName(value); }
+            set { _AnimationFrameBackColor = ColorFromName(value); }
         }
 
         /// <summary>
@@ -561,7 +572,7 @@ namespace GALVONIX.DesignerControler
         {
             get
             { return _OutPictureSymbolColor.Name; }
-            set { _OutPictureSymbolColor = Color.FromName(value); }
+            set { _OutPictureSymbolColor = ColorFromName(value); }
         }
 
         /// <summary>
