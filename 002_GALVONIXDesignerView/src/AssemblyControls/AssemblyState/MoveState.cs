@@ -118,7 +118,7 @@ namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
 
                 for (int i = 0; i < _Selection.Length; i++)
                 {
-                    _Move[i] = Point.Empty;
+                    _Move[i] = _Selection[i].Origin;
                     _Original[i] = _Selection[i].Origin;
                 }
             }
