@@ -368,10 +368,17 @@ namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
             if (addInstance)
             {
 
-                // The adding mode is reset only after a successful AddItem; on failure the method
-                // returns before that reset.
+                // The adding mode is reset whether or not AddItem succeeds; on failure the open
+                // undo group is closed before returning.
                 if (PictureManager.Instance.AddItem(_Current.State.Picture, instance) == false)
+                {
+                    PictureManager.Instance.SetAOAddingMode(false, null);
+                    if (_NeedEndCommand)
+                    {
+                        UndoRedo.Instance.AddEnd();
+                    }
                     return null;
+                }
                 PictureManager.Instance.SetAOAddingMode(false, null);
                 instance = CheckCollectionInsert(instance);
                 // Closes the undo group that MakeInstanceToAODrop opened when it created a new
@@ -466,6 +473,8 @@ namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
                     }
                     else
                     {
+                        UndoRedo.Instance.AddEnd();
+                        _NeedEndCommand = false;
                         return false;
                     }
                 }
