@@ -115,7 +115,6 @@ namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
 		public override void DisableDrawMode()
 		{
 			exitSetGridOriginState();
-			PreviousState();
 			_Current.StateHandler.DisableDrawMode();
 			ClearSelectedItems();
 		}
