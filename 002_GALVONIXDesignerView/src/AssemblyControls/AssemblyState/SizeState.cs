@@ -156,7 +156,7 @@ namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
 				for (int i = 0; i < _Selection.Length; i++) 
 				{
 					_StartOrigin[i] = _Selection[i].Origin;
-					_Move[i] = Point.Empty;
+					_Move[i] = _StartOrigin[i];
 					_StartSize[i] = _NewSize[i] = _Selection[i].ItemSize;
 					_ItemData[i] = TransformationHelper.ForeSizeing(_Selection[i]);
 				}
