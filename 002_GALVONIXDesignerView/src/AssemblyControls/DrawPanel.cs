@@ -32,8 +32,9 @@ namespace GALVONIX.DesignerView.AssemblyControls
       {
          // Double buffering is only turned on up to 10000 pixels per side; larger panels paint
          // straight to the screen. For example, 12000 x 800 is drawn unbuffered. The base handler
-         // is not called, so SizeChanged subscribers are not raised.
+         // is then called, so SizeChanged subscribers are raised.
          DoubleBuffered = Size.Width <= 10000 && Size.Height <= 10000;
+         base.OnSizeChanged(e);
       }
       #endregion
    }
