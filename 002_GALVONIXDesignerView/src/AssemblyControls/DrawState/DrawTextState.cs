@@ -45,6 +45,7 @@ namespace GALVONIX.DesignerView.AssemblyControls.DrawState
         protected override void DisableStateHandler()
         {
             RemoveInputItem();
+            _Locationset = false;
             base.DisableStateHandler();
         }
 
@@ -84,6 +85,15 @@ namespace GALVONIX.DesignerView.AssemblyControls.DrawState
                 _InputItem.CausesValidation = false;
                 
                 // The box is created once and stays hidden until the first click places it.
+                _Current.PictureBox.Controls.Add(_InputItem);
+                _InputItem.Hide();
+            }
+            else if (_InputItem.Parent == null)
+            {
+                // A box removed when the state was left is put back with its handlers.
+                _InputItem.TextChanged += new EventHandler(_InputItem_TextChanged);
+                _InputItem.MouseUp += new MouseEventHandler(_InputItem_MouseUp);
+                _InputItem.KeyUp += new KeyEventHandler(_InputItem_KeyUp);
                 _Current.PictureBox.Controls.Add(_InputItem);
                 _InputItem.Hide();
             }
