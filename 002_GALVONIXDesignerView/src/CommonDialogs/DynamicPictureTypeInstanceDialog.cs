@@ -2075,9 +2075,8 @@ namespace GALVONIX.DesignerView.CommonDialogs
             {
                 GALVONIX.PictureDesign.BusinessObjects.Interfaces.IPictureElement instance = (GALVONIX.PictureDesign.BusinessObjects.Interfaces.IPictureElement)DynamicTypeInstDialog.InstanceAttributeOwners.First().Key;
                 GALVONIX.PictureDesign.BusinessObjects.Interfaces.IPictureElement originalType = instance.Type;
-                // The type's visual item is looked up in the project type manager, not in
-                // _DynamicTypeManager.
-                clonedType = this.CreatePictureElementTypeClone(originalType, (GALVONIX.DesignerModel.DynamicGraphic)DynamicTypeManager.Instance.GetItemOrNull(((GALVONIX.Common.BusinessObjects.Interfaces.IStateBase)originalType).ID));
+                // The type's visual item is looked up in _DynamicTypeManager.
+                clonedType = this.CreatePictureElementTypeClone(originalType, (GALVONIX.DesignerModel.DynamicGraphic)_DynamicTypeManager.GetItemOrNull(((GALVONIX.Common.BusinessObjects.Interfaces.IStateBase)originalType).ID));
             }
 
             if (clonedType != null)
