@@ -283,8 +283,13 @@ namespace GALVONIX.DesignerView.CommonDialogs
         private void _ClassTypeChooser_ValueChanged(object sender, EventArgs e)
         {
             // The combo allows typing (DropDown style). Text that is not in the dictionary, or a
-            // null SelectedItem, makes this line throw.
-            _SelectedElementType = _ElementDisplayTypes[_ClassTypeChooser.SelectedItem.DisplayText];
+            // null SelectedItem, is ignored and the current type is kept.
+            PictureElement.eTypes selectedType;
+            if (_ClassTypeChooser.SelectedItem == null || !_ElementDisplayTypes.TryGetValue(_ClassTypeChooser.SelectedItem.DisplayText, out selectedType))
+            {
+                return;
+            }
+            _SelectedElementType = selectedType;
             // Changing the type clears the chosen replacement class, because a class picked for
             // one type does not apply to another.
             _ClassTypeName.Text = string.Empty;
