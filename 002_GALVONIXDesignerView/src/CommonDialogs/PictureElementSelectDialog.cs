@@ -23,8 +23,8 @@ namespace GALVONIX.DesignerView.CommonDialogs
       private const string c_Settings_XMLFile = "PictureElementSelectionView.xml";
       private static readonly ILog log = LogManager.GetLogger(System.Reflection.MethodBase.GetCurrentMethod().DeclaringType);
       /// <summary>
-      /// Static, so every instance shares it; only the wrapper constructor sets it, and only when
-      /// the wrapper carries a PictureElementFilter.
+      /// Static, so every instance shares it; only the wrapper constructor sets it, to null when
+      /// the wrapper carries no PictureElementFilter.
       /// </summary>
       protected static PictureElementFilter _ElementFilter = null;
       /// <summary>
@@ -57,6 +57,10 @@ namespace GALVONIX.DesignerView.CommonDialogs
          if ((wrapper.Filter != null) && (wrapper.Filter is PictureElementFilter))
          {
             _ElementFilter = wrapper.Filter as PictureElementFilter;
+         }
+         else
+         {
+            _ElementFilter = null;
          }
       }
 
@@ -215,7 +219,7 @@ namespace GALVONIX.DesignerView.CommonDialogs
             var sel = this.CurrentSelection[i];
             var bo = sel.RealObject as IPictureElement;
 
-            if (bo == null || bo.EnumType != _ElementFilter.ElementType)
+            if (bo == null || (_ElementFilter != null && bo.EnumType != _ElementFilter.ElementType))
             {
                removeList.Add(sel);
             }
