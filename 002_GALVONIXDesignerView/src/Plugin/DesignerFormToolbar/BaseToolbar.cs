@@ -401,7 +401,10 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
             if (_Form.AssemblyPanel.State.SelectedItemLength == 1)
             {
                 DynamicGraphic dynamic = _Form.AssemblyPanel.State.SelectedItems[0] as DynamicGraphic;
-                metaOwner = dynamic.Connector.ConnectedBO as IMetaDatenOwner;
+                if (dynamic != null)
+                {
+                    metaOwner = dynamic.Connector.ConnectedBO as IMetaDatenOwner;
+                }
             }
             else
             {
