@@ -190,8 +190,8 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 
                         // Result 0 adds the items into the target object and 1 pastes them
                         // normally. Any other result, such as closing the dialog, leaves the paste
-                        // without adding anything and without resetting _UseOffset or
-                        // ContextMenuHandling.
+                        // without adding anything; _UseOffset is reset, ContextMenuHandling is
+                        // not.
                         switch(strDialog.Result)
                         {
                             case 0:
@@ -200,6 +200,7 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
                             case 1:
                                 break;
                             default:
+                                _UseOffset = false;
                                 return;
                         }
                     }
