@@ -63,13 +63,6 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
         /// </summary>
         private bool EnterDrawMode(PictureItem Selected, StaticSymbol forDraw, bool HidePicture, bool ToolBoxDraw)
         {
-            // This flag stays set until GroupItem clears it, and there it decides which item gets
-            // selected.
-            if(Selected.IsCollectionItem)
-            {
-                //Selected is in CollectionItemFlatStruct
-                SymbolManager.Instance.InAOEditMode = true;
-            }
             DesignerForm OpenDrawing = null;
             if(HasTwiceDrawing(forDraw, out OpenDrawing))
             {
@@ -104,6 +97,9 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
                 }
             }
 
+            // This flag is set for each drawing that is entered, and in GroupItem it decides which
+            // item gets selected. Selected may be in CollectionItemFlatStruct.
+            SymbolManager.Instance.InAOEditMode = Selected.IsCollectionItem;
             // The stack is pushed before the picture changes, so the PopStack in DrawModeFallback
             // can restore the state from before drawing mode.
             UndoRedo.Instance.PushStack();
@@ -484,15 +480,15 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
             PictureItem WorkItem = DrawModeFallback(out DrawPicture);
             // The origin is taken after the fallback, so the paint offset has already been removed
             // from the items.
-            Point Origin = NewSymbolOrigin(DrawPicture);
+            Point Origin = DrawPicture.Items.Length != 0 ? NewSymbolOrigin(DrawPicture) : Point.Empty;
             DynamicGraphic DynamicItem;
             StaticSymbol Symbol = GroupNewSymbol(
                 SymbolName, TypeName, ref WorkItem, DrawPicture.Items,
                 out DynamicItem, SaveOnly, IsTemplate);
 
             // A new item is placed only when the fallback returned no item and the user did not
-            // choose to save only.
-            if(!SaveOnly && WorkItem == null)
+            // choose to save only, and a symbol was created.
+            if(!SaveOnly && WorkItem == null && Symbol != null)
             {
                 AddPictureItem(ref WorkItem, ref Origin, Symbol);
             }
@@ -926,6 +922,7 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
             Picture Picture = _Form.AssemblyPanel.Picture;
             Picture Drawing = PictureManager.Instance.GetDrawingPicture(_Form.AssemblyPanel.Picture);
             _Form.AssemblyPanel.StateHandler.EnableDrawMode(Drawing, null);
+            SymbolManager.Instance.InAOEditMode = false;
             SetPicture();
             _Form.AssemblyPanel.Invalidate(true);
         }
