@@ -58,14 +58,19 @@ namespace GALVONIX.Designer.Tests
                 d.Close();
             });
             Assert.Equal(2, dialogs.Count);
-            // The picture's back colour shows where and how large the picture lies on the page.
-            var back = Enumerable.Range(0, page.Width).SelectMany(x => Enumerable.Range(0, page.Height).Select(y => new Point(x, y)))
-                .Where(p => page.GetPixel(p.X, p.Y).ToArgb() == picture.BackColor.ToArgb()).ToList();
-            int left = back.Min(p => p.X), top = back.Min(p => p.Y);
-            float scale = (back.Max(p => p.X) + 1 - left) / (float)picture.Size.Width;
+            var pixels = Enumerable.Range(0, page.Width).SelectMany(x => Enumerable.Range(0, page.Height).Select(y => new Point(x, y))).ToList();
+            // The picture's back colour shows where and how large the picture lies on the page; rows with only a
+            // few such pixels are the smoothed edges of the title's letters.
+            var back = pixels.Where(p => page.GetPixel(p.X, p.Y).ToArgb() == picture.BackColor.ToArgb())
+                .GroupBy(p => p.Y).Where(row => row.Count() > page.Width / 8).SelectMany(row => row).ToList();
+            int left = back.Min(p => p.X), top = back.Min(p => p.Y), right = back.Max(p => p.X);
+            float scale = (right + 1 - left) / (float)picture.Size.Width;
             var item = picture.Items.Single().Bounds;
             var mid = page.GetPixel((int)(left + (item.X + item.Width / 2) * scale), (int)(top + (item.Y + item.Height / 2) * scale));
             Assert.Equal(Color.Black.ToArgb(), mid.ToArgb());
+            // The picture lies in the middle of the white sheet: the scale leaves the margins as they are.
+            var sheet = pixels.Where(p => page.GetPixel(p.X, p.Y).ToArgb() == Color.White.ToArgb()).ToList();
+            Assert.InRange((left - sheet.Min(p => p.X)) - (sheet.Max(p => p.X) - right), -2, 2);
         }
     }
 }

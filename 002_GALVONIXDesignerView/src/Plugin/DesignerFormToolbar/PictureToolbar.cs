@@ -537,9 +537,9 @@ namespace GALVONIX.DesignerView.Plugin.DesignerFormToolbar
 
       // Scale the graphics to fit the printer bounds
       e.Graphics.TranslateTransform(e.MarginBounds.Left, e.MarginBounds.Top);
-      // Append applies the scale after the margin offset, so text coordinates below are in
+      // Prepend applies the scale before the margin offset, so text coordinates below are in
       // unscaled picture units.
-      e.Graphics.ScaleTransform(scale, scale, MatrixOrder.Append);   // Scale
+      e.Graphics.ScaleTransform(scale, scale, MatrixOrder.Prepend);   // Scale
 
       //Print some helpful text
       Font textFont = new Font("Arial", 12);
