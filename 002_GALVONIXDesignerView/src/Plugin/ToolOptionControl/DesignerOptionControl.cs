@@ -161,6 +161,10 @@ namespace GALVONIX.DesignerView.Plugin.ToolOptionControl
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                GALVONIX.DesignerControler.LayerManager.LayerInst.Events.SubAfterSetChangeHandler(OptionChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
