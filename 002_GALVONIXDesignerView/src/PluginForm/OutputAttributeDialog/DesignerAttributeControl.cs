@@ -215,6 +215,9 @@ namespace GALVONIX.DesignerView.PluginForm.OutputAttributeDialog
     /// </summary>
     public void DoDispose()
     {
+      GALVONIX.FramePluginLibrary.Frame.ToolbarManager.CommonToolClick -= FrameToolbarsManager_CommonToolClick;
+      GALVONIX.FramePluginLibrary.Frame.ToolbarManager.BeforeShortcutKeyProcessed -= ToolbarManager_BeforeShortcutKeyProcessed;
+
       _Nodes.Clear();
 
       if (_View != null)
