@@ -211,11 +211,13 @@ public class OfficeColorPaletteControl : UserControl
 
     /// <summary>
     /// Only swaps the reference. The matrices are rebuilt the next time the control becomes
-    /// visible. The BeforePortalClosed subscription stays on the portal seen in the constructor.
+    /// visible. The BeforePortalClosed subscription moves to the portal of the new project data.
     /// </summary>
     internal void UpdateProjectData(IProjectData prjData)
     {
+        _ColorPalettePortal.BeforePortalClosed -= new EventHandler(_ColorPalettePortal_BeforePortalClosed);
         _PrjData = prjData;
+        _ColorPalettePortal.BeforePortalClosed += new EventHandler(_ColorPalettePortal_BeforePortalClosed);
     }
 
     // event handling
@@ -300,7 +302,10 @@ public class OfficeColorPaletteControl : UserControl
         // nothing.
         if (_actualBox.X > -1 && _actualBox.Y > -1)
         {
-            _selectedColor = GetSelectedColor();
+            ExtendedColor clickedColor = GetSelectedColor();
+            if (null == clickedColor)
+                return;
+            _selectedColor = clickedColor;
             ColorButton_Click();
             OnSelectedColorChanged();
         }
@@ -601,6 +606,10 @@ public class OfficeColorPaletteControl : UserControl
             _actualBox = new Point(-1, -1);
             return;
         }
+
+        _isSystemSelected = false;
+        _isProjectSelected = false;
+        _isRecentSelected = false;
 
         // test system palette
         for (int x = 0; x < ColorMatrixX; x++)
