@@ -67,7 +67,8 @@ namespace GALVONIX.DesignerView.PluginForm.ToolSimControl
             _internalUpdate = true;
             // Any ValueChanged raised by this assignment happens before the flag is cleared, so
             // the box handler skips it.
-            this.percentEditBox.Value = (int)this.numVarSlider.Value;
+            double range = (double)this.numVarSlider.MaxValue - this.numVarSlider.MinValue;
+            this.percentEditBox.Value = range == 0 ? 0 : (int)Math.Round(((double)this.numVarSlider.Value - this.numVarSlider.MinValue) * 100 / range);
             _internalUpdate = false;
         }
 
@@ -76,7 +77,10 @@ namespace GALVONIX.DesignerView.PluginForm.ToolSimControl
             // Only changes typed into the box reach the slider. The slider then sets the box
             // again, which is ignored here, and raises ValueChanged.
             if (!_internalUpdate)
-                this.numVarSlider.Value = (int)this.percentEditBox.Value;
+            {
+                double range = (double)this.numVarSlider.MaxValue - this.numVarSlider.MinValue;
+                this.numVarSlider.Value = this.numVarSlider.MinValue + (int)Math.Round((int)this.percentEditBox.Value * range / 100);
+            }
         }
     }
 }
