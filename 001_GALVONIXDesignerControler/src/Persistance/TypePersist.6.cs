@@ -207,9 +207,8 @@ namespace GALVONIX.DesignerControler.Persistance
 
             tmp[4].Value = Info.Object.Display == null ? "0" : Info.Object.Display.DisplayString;
             tmp[5].Value = false;
-            // MultiLine is not checked for null here, unlike the unstyled path, and no text height
-            // update is made before the size is read.
-            if (Info.Object.MultiLine.Value)
+            // No text height update is made before the size is read.
+            if (Info.Object.MultiLine != null && Info.Object.MultiLine.Value)
             {
                 if (Info.Object.Alignment != null)
                 {
@@ -417,7 +416,7 @@ namespace GALVONIX.DesignerControler.Persistance
             tmp[5].Value = false;
             // The label text is set after slot 5 here, but neither depends on the other.
             tmp[4].Value = GetLabelString(Info);
-            if (Info.Object.MultiLine.Value)
+            if (Info.Object.MultiLine != null && Info.Object.MultiLine.Value)
             {
                 if (Info.Object.Alignment != null)
                 {
