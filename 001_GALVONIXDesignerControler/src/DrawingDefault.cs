@@ -1105,14 +1105,7 @@ namespace GALVONIX.DesignerControler
             get { return (DisplayBackColor.Name); }
             // Color.FromName does not throw on an unknown name; it yields a color whose ARGB value
             // is zero, and that value is stored and announced like any other.
-            set
-            {
-                int argb;
-                if (value != null && value.Length == 8 && int.TryParse(value, System.Globalization.NumberStyles.HexNumber, null, out argb))
-                    DisplayBackColor = System.Drawing.Color.FromArgb(argb);
-                else
-                    DisplayBackColor = System.Drawing.Color.FromName(value);
-            }
+            set { DisplayBackColor = PictureDefault.ColorFromName(value); }
         }
         #endregion
 

@@ -80,9 +80,10 @@ namespace GALVONIX.DesignerControler
         public string PenColorName
         {
             get { return PenColor.Name; }
-            // Restores the color by name because PenColor itself is excluded from XML; an unknown
-            // name gives a color with all components zero.
-            set { PenColor = Color.FromName(value); callPropertyChanged("PenARGBColor"); }
+            // Restores the color by name, or from the hex text of an unnamed ARGB color, because
+            // PenColor itself is excluded from XML; an unknown name gives a color with all
+            // components zero.
+            set { PenColor = PictureDefault.ColorFromName(value); callPropertyChanged("PenARGBColor"); }
         }
 
         private int _PenWidth = 1;

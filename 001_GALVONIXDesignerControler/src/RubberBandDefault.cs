@@ -44,9 +44,10 @@ namespace GALVONIX.DesignerControler
         public string PenColorName
         {
             get { return PenColor.Name; }
-            // Color.FromName does not fail on an unknown name; it yields a colour with zero ARGB,
-            // so a bad stored name loads silently as an empty colour.
-            set { PenColor = Color.FromName(value); }
+            // The hex text of an unnamed ARGB colour is parsed back. An unknown name does not
+            // fail; it yields a colour with zero ARGB, so a bad stored name loads silently as an
+            // empty colour.
+            set { PenColor = PictureDefault.ColorFromName(value); }
         }
 
         [GlobalizedProperty("RubberPenBackColor_Name")]
@@ -68,7 +69,7 @@ namespace GALVONIX.DesignerControler
         public string PenBackColorName
         {
             get { return PenBackColor.Name; }
-            set { PenBackColor = Color.FromName(value); }
+            set { PenBackColor = PictureDefault.ColorFromName(value); }
         }
 
         [GlobalizedProperty("RubberPenWidth_Name")]
@@ -152,7 +153,7 @@ namespace GALVONIX.DesignerControler
         public string SingleColorName
         {
             get { return SingleColor.Name; }
-            set { SingleColor = Color.FromName(value); }
+            set { SingleColor = PictureDefault.ColorFromName(value); }
         }
 
         [GlobalizedProperty("LeadingSingleColor_Name")]
@@ -174,7 +175,7 @@ namespace GALVONIX.DesignerControler
         public string LeadingSingleColorName
         {
             get { return LeadingSingleColor.Name; }
-            set { LeadingSingleColor = Color.FromName(value); }
+            set { LeadingSingleColor = PictureDefault.ColorFromName(value); }
         }
 
         [Browsable(false)]

@@ -93,7 +93,7 @@ namespace GALVONIX.DesignerControler
 
         }
 
-        private static Color ColorFromName(string value)
+        internal static Color ColorFromName(string value)
         {
             Color color = Color.FromName(value);
             int argb;
@@ -230,9 +230,10 @@ namespace GALVONIX.DesignerControler
             }
             set
             {
-                // Restores ForeColor by name. An unknown name loads as a colour with zero ARGB
-                // rather than throwing.
-                ForeColor = Color.FromName(value);
+                // Restores ForeColor by name, or from the hex text of an unnamed ARGB colour as
+                // in BackColorName. An unknown name loads as a colour with zero ARGB rather than
+                // throwing.
+                ForeColor = ColorFromName(value);
             }
         }
         /// <summary>
