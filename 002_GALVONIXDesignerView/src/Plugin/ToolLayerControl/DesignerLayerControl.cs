@@ -107,6 +107,10 @@ namespace GALVONIX.DesignerView.Plugin.ToolLayerControl
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                GALVONIX.DesignerControler.LayerManager.LayerInst.Events.SubAfterSetChangeHandler(LayerChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
