@@ -447,9 +447,19 @@ namespace GALVONIX.Designer.Tests
             Tool("Rectangle");
             Drag(form, 20, 30, 120, 90);
             var item = form.AssemblyPanel.State.SelectedItems.Single();
+            var h = Handle(form, 4);
+            foreach (var at in new[] { new Point(70, 60), h })
+            {
+                Mouse(form, "Move", MouseButtons.None, at.X, at.Y);
+                Mouse(form, "Down", MouseButtons.Left, at.X, at.Y);
+                Mouse(form, "Up", MouseButtons.Left, at.X, at.Y);   // a click on the selection or a handle leaves it in place,
+                Designer.Click("Undo");                     // also once undone and redone
+                Designer.Click("Redo");
+                Assert.Equal(new Rectangle(20, 30, 100, 60), item.Bounds);
+            }
             Drag(form, 70, 60, 90, 80);
             Assert.Equal(new Point(40, 50), item.Origin);
-            var h = Handle(form, 4);
+            h = Handle(form, 4);
             Drag(form, h.X, h.Y, h.X + 16, h.Y + 16);       // in draw mode the corner handle sizes the drawing
             Assert.Equal(new Size(116, 76), item.Graphic.Border.Size);
             Key(form, Keys.S);                              // S switches the handles to scaling
