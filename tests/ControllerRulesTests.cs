@@ -54,5 +54,31 @@ namespace GALVONIX.Designer.Tests
             Assert.Equal(reference.ID, palette.GetColorID(Color.FromArgb(12, 34, 56)));
             Assert.Equal(Color.Transparent, palette.GetColor(Guid.Empty));
         }
+
+        [Fact]
+        public void DesignerDefaults_ColoursWithoutANameComeBackAfterSavingAndLoading()
+        {
+            Designer.Start();
+            var defaults = DesignState.Instance.Default;
+            Color back = defaults.Picture.BackColor, grid = defaults.Grid.PenColor;
+            try
+            {
+                defaults.Picture.BackColor = defaults.Grid.PenColor = Color.FromArgb(12, 34, 56);
+                var stream = new System.IO.MemoryStream();
+                var writer = new System.IO.StreamWriter(stream);
+                defaults.DoSerialize(writer);
+                writer.Flush();
+                defaults.Picture.BackColor = defaults.Grid.PenColor = Color.Red;
+                stream.Position = 0;
+                defaults.DoDeserialize(new System.IO.StreamReader(stream));
+                Assert.Equal(Color.FromArgb(12, 34, 56).ToArgb(), defaults.Picture.BackColor.ToArgb());
+                Assert.Equal(Color.FromArgb(12, 34, 56).ToArgb(), defaults.Grid.PenColor.ToArgb());
+            }
+            finally
+            {
+                defaults.Picture.BackColor = back;
+                defaults.Grid.PenColor = grid;
+            }
+        }
     }
 }
