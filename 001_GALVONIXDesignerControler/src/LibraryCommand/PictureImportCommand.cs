@@ -26,7 +26,6 @@ namespace GALVONIX.DesignerControler.LibraryCommand
             base.DoExecute();
             PictureManager.Instance.UpdateAll();
             DynamicTypeManager.Instance.UpdateAll();
-            //#775
             PictureManager.Instance.UpdateAllPictureContent();
             // Symbols are refreshed last, after the picture content has been updated.
             SymbolManager.Instance.RefreshAll();
@@ -42,7 +41,6 @@ namespace GALVONIX.DesignerControler.LibraryCommand
             DynamicTypeManager.Instance.UpdateAll();
             PictureManager.Instance.UpdateAllPictureContent();
             base.NotifyUndo();
-            //#775
             SymbolManager.Instance.RefreshAll();
             return (true);
         }

@@ -31,7 +31,7 @@ namespace GALVONIX.DesignerControler.Persistance
     /// <summary>
     /// Describe the picture part of this visutest
     /// </summary>
-    public partial class TypePersist : IBasePersist<DynamicGraphic, IBaseItemList<DynamicGraphic>>, ITypePersist //#767 added interface to this class
+    public partial class TypePersist : IBasePersist<DynamicGraphic, IBaseItemList<DynamicGraphic>>, ITypePersist
     {
         #region BO Type -> UI Type
 
