@@ -49,13 +49,13 @@ internal class PictureItemSetAddCommand : PictureItemSetCommand
 	protected override bool DoItemSetCommand(GALVONIX.DesignerModel.Picture Used)
 	{
 		PictureItem[] Done = null;
-		bool num;
+		bool added;
 		if (_AssemblyMode)
 		{
 			try
 			{
 				_BOCmdCtrl.EnableBO();
-				num = PictureManager.Instance.DirectAddItem(Used, _ItemSet, out Done);
+				added = PictureManager.Instance.DirectAddItem(Used, _ItemSet, out Done);
 			}
 			finally
 			{
@@ -64,16 +64,16 @@ internal class PictureItemSetAddCommand : PictureItemSetCommand
 		}
 		else
 		{
-			num = PictureManager.Instance.DirectAddItem(Used, _ItemSet, out Done);
+			added = PictureManager.Instance.DirectAddItem(Used, _ItemSet, out Done);
 		}
-		if (num)
+		if (added)
 		{
 			// IDs are copied back from the added items so later redo or undo finds the same items
 			// by ID.
 			SetNewIDs();
 			makeCollectionUpdate(Done);
 		}
-		return num;
+		return added;
 	}
 
 	private void SetNewIDs()

@@ -33,21 +33,21 @@ internal class PictureItemSetRemoveCommand : PictureItemSetAddCommand
 	protected override bool DoItemSetCommand(GALVONIX.DesignerModel.Picture Used)
 	{
 		PictureItem[] Done = null;
-		bool flag = false;
+		bool removed = false;
 		if (!_AssemblyMode)
 		{
-			flag = PictureManager.Instance.DirectRemoveItem(Used, _ItemSet, out Done);
+			removed = PictureManager.Instance.DirectRemoveItem(Used, _ItemSet, out Done);
 		}
 		else
 		{
 			try
 			{
 				_BOCmdCtrl.EnableBO();
-				flag = PictureManager.Instance.DirectRemoveItem(Used, _ItemSet, out Done);
+				removed = PictureManager.Instance.DirectRemoveItem(Used, _ItemSet, out Done);
 			}
 			catch (GALVONIXException ex)
 			{
-				// A business-object failure is shown to the user instead of propagating; the flag
+				// A business-object failure is shown to the user instead of propagating; removed
 				// stays false, so no collection update follows.
 				GALVONIXMessageBox.Show(Texte.CommonError, ex.Message, Texte.Dialog_Ok);
 			}
@@ -56,11 +56,11 @@ internal class PictureItemSetRemoveCommand : PictureItemSetAddCommand
 				_BOCmdCtrl.DisableBO();
 			}
 		}
-		if (flag)
+		if (removed)
 		{
 			makeFullCollectionUpdate(Done);
 		}
-		return flag;
+		return removed;
 	}
 
 	private void makeFullCollectionUpdate(PictureItem[] removed)

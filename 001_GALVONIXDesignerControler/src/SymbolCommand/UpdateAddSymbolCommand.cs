@@ -4,8 +4,8 @@ namespace GALVONIX.DesignerControler.SymbolCommand
     using GALVONIX.DesignerControler.PictureCommand;
     using GALVONIX.DesignerModel;
     /// <summary>
-    /// Adds a symbol to the library and replaces a picture item with it, keeping the item's
-    /// geometry.
+    /// Adds a symbol to the library and replaces a picture item with it; the item takes the new
+    /// symbol's geometry, and undo gives it back its own.
     /// </summary>
     internal class UpdateAddSymbolCommand : PictureCommand
     {
@@ -26,26 +26,26 @@ namespace GALVONIX.DesignerControler.SymbolCommand
 
         protected override bool DoExecute()
         {
-            bool flag = false;
-            object t = this.BeginTrans();
+            bool result = false;
+            object trans = this.BeginTrans();
             try
             {
                 this.DisableBO();
-                flag = this.AddUpdate();
+                result = this.AddUpdate();
                 // Commit is reached only if AddUpdate throws nothing; a false result from it still
                 // commits.
-                this.CommitTrans(t);
+                this.CommitTrans(trans);
             }
             catch (System.Exception exception)
             {
-                this.RollbackTrans(t);
+                this.RollbackTrans(trans);
                 this.LogException("failed to add symbol and replace item", exception);
             }
             finally
             {
                 this.EnableBO();
             }
-            return flag;
+            return result;
         }
 
         private bool AddUpdate()
@@ -53,30 +53,30 @@ namespace GALVONIX.DesignerControler.SymbolCommand
             StaticSymbol[] symbolArray;
             // When the library add fails, no replacement happens, but the picture is still saved
             // and false is returned.
-            bool flag2 = SymbolManager.Instance.DirectAddItem(this._NewSymbol, out symbolArray);
+            bool added = SymbolManager.Instance.DirectAddItem(this._NewSymbol, out symbolArray);
             bool saveChanges;
             Picture picture = base.GetPicture(base._Picture.Name, out saveChanges);
-            if (flag2)
+            if (added)
             {
                 StaticSymbol symbol = picture.GetItem(this._Item.ID) as StaticSymbol;
                 this._OldSymbol = SymbolManager.Instance.GetItem(symbol);
-                // The new symbol's geometry is overwritten with the item's current geometry before
-                // the swap, so the replacement keeps its place and size.
+                // The item takes the new symbol's geometry before the swap, as the worked item does
+                // in ReplaceSymbolCommand.
                 this._NewData.SetData(symbol);
                 ReplaceSymbolCommand.SymbolUpdate(picture, symbol, this._NewSymbol);
             }
             this.SavePicture(saveChanges, picture);
-            return flag2;
+            return added;
         }
 
         protected override bool RedoExecute()
         {
-            bool flag = false;
+            bool result = false;
             try
             {
                 this.DisableBO();
                 // Redo runs without its own transaction, unlike DoExecute.
-                flag = this.AddUpdate();
+                result = this.AddUpdate();
             }
             catch (System.Exception exception)
             {
@@ -86,12 +86,12 @@ namespace GALVONIX.DesignerControler.SymbolCommand
             {
                 this.EnableBO();
             }
-            return flag;
+            return result;
         }
 
         protected override bool UndoExecute()
         {
-            bool flag = false;
+            bool result = false;
             try
             {
                 this.DisableBO();
@@ -105,7 +105,7 @@ namespace GALVONIX.DesignerControler.SymbolCommand
                 this.SavePicture(saveChanges, picture);
                 // The new symbol leaves the library only after the picture is saved without it;
                 // the result of this removal decides the undo result.
-                flag = SymbolManager.Instance.DirectRemoveItem(this._NewSymbol.ItemName);
+                result = SymbolManager.Instance.DirectRemoveItem(this._NewSymbol.ItemName);
             }
             catch (System.Exception exception)
             {
@@ -115,7 +115,7 @@ namespace GALVONIX.DesignerControler.SymbolCommand
             {
                 this.EnableBO();
             }
-            return flag;
+            return result;
         }
     }
 }
