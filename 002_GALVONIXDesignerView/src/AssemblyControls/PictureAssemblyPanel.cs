@@ -842,8 +842,8 @@ namespace GALVONIX.DesignerView.AssemblyControls
 
             if (DesignState.Instance.Default.Grid.PenStyle != DashStyle.Custom)
             {
-                // This changes the Width of the shared GridPen object in DesignState itself, not
-                // of a copy.
+                // GridPen builds a new Pen on each read, so the Width is changed on this copy
+                // only.
                 Pen MyPen = DesignState.Instance.Default.Grid.GridPen;
                 MyPen.Width = penWidth;
                 for (int stepX = x0; stepX < _State.OriginSize.Width; stepX += ScaledSizeX)

@@ -73,8 +73,7 @@ namespace GALVONIX.DesignerView.AssemblyControls
       if (_BandActive)
       {
         Pen clRubberBand = DesignState.Instance.Default.RubberBand.RubberBandPen;
-        // This scales the shared default pen in place, so its width grows again each time the band
-        // is painted.
+        // RubberBandPen builds a new Pen on each read, so the width is scaled on this copy only.
         clRubberBand.Width *= _Current.State.SX;
         
         Pen clBackBand = new Pen(DesignState.Instance.Default.RubberBand.PenBackColor, clRubberBand.Width);

@@ -150,7 +150,8 @@ namespace GALVONIX.DesignerView.AssemblyControls
       if (_BandActive)
       {
         Pen clRubberBand = DesignState.Instance.Default.RubberBand.RubberBandPen;
-        // These widths multiply the shared default pens in place, just as in RubberBand.
+        // The default pens are new on each read, so these widths are scaled on copies, as in
+        // RubberBand.
         clRubberBand.Width *= _Current.State.SX;
         Pen clBackBand = new Pen(DesignState.Instance.Default.RubberBand.PenBackColor, clRubberBand.Width);
 
