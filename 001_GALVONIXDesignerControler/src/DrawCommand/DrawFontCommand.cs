@@ -52,25 +52,25 @@ namespace GALVONIX.DesignerControler.DrawCommand
             FontStyle style = font.Style;
 
             //FontStyle.Bold ausblenden, wenn Aenderung anstehen.
-            if ((fontChanges & 1) == 1)
+            if ((fontChanges & (uint)FontStyle.Bold) != 0)
             {
                 style &= ~FontStyle.Bold;
             }
 
             //FontStyle.Italic ausblenden, wenn Aenderung anstehen.
-            if ((fontChanges & 2) == 2)
+            if ((fontChanges & (uint)FontStyle.Italic) != 0)
             {
                 style &= ~FontStyle.Italic;
             }
 
             //FontStyle.Underline ausblenden, wenn Aenderung anstehen.
-            if ((fontChanges & 4) == 4)
+            if ((fontChanges & (uint)FontStyle.Underline) != 0)
             {
                 style &= ~FontStyle.Underline;
             }
 
             //FontStyle.Strikeout ausblenden, wenn Aenderung anstehen.
-            if ((fontChanges & 8) == 8)
+            if ((fontChanges & (uint)FontStyle.Strikeout) != 0)
             {
                 style &= ~FontStyle.Strikeout;
             }

@@ -1411,18 +1411,18 @@ namespace GALVONIX.DesignerView.Plugin
 			
 			if (DesignState.Instance.Default.Drawing.TextFont.Style != style)
 			{
-				changes |= 0x1000000;
+				changes |= (uint)TextFontChanges.Style;
 				changes |= (uint) SelectedFont.Style;
 			}
 			size = GraphicOperation.FontPointToWorldSize(size);
 			if (DesignState.Instance.Default.Drawing.TextFont.SizeInPoints != size)
 			{
-				changes |= 0x100000;
+				changes |= (uint)TextFontChanges.Size;
 			}
 			var fFamily = new FontFamily(family);
 			if (!DesignState.Instance.Default.Drawing.TextFont.FontFamily.Equals(fFamily))
 			{
-				changes |= 0x10000;
+				changes |= (uint)TextFontChanges.Font;
 			}
 			// Updates the member(this only changes the selected in the form)
 			SelectedFont = new Font(fFamily, size, GetSupportedStyle(style, fFamily), GraphicsUnit.World);
