@@ -21,7 +21,7 @@ namespace GALVONIX.Designer.Tests
         static List<string> Listed(string tool)
         {
             var listed = new List<string>();
-            Issue14Tests.WithDialogs(() => Designer.Click(tool), d => { listed.AddRange(All(d).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.Text)); d.Close(); });
+            ViewModesAndBitmapsTests.WithDialogs(() => Designer.Click(tool), d => { listed.AddRange(All(d).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.Text)); d.Close(); });
             return listed;
         }
 
@@ -42,10 +42,10 @@ namespace GALVONIX.Designer.Tests
         [Fact]
         public void SaveAsCarriesTheLayersWithNewInstances()
         {
-            var form = Issue14Tests.PictureWithText();
+            var form = ViewModesAndBitmapsTests.PictureWithText();
             var item = form.AssemblyPanel.Picture.Items.Single();
             string name = "Copy" + System.Guid.NewGuid().ToString("N").Substring(0, 6);
-            Issue14Tests.WithDialogs(() => Designer.Click("Tool.Picture.SaveAsPicture"), d => { ((TextBox)d.Controls.Find("textBoxNewName", true).Single()).Text = name; Ok(d); });
+            ViewModesAndBitmapsTests.WithDialogs(() => Designer.Click("Tool.Picture.SaveAsPicture"), d => { ((TextBox)d.Controls.Find("textBoxNewName", true).Single()).Text = name; Ok(d); });
             Assert.True(Designer.Page.ActivateFormInList(name));
             var copy = Designer.Page.FormList.Single(f => f.Text == name).AssemblyPanel.Picture.Items.Single();
             Assert.Equal(item.GetType(), copy.GetType());
@@ -62,11 +62,11 @@ namespace GALVONIX.Designer.Tests
         {
             var form = Designer.NewPicture();
             Designer.Click("Tool.Picture.ModeMontage");
-            Issue14Tests.WithDialogs(() => Designer.Click("Tool.Picture.Control.TextFields.ConstText"), Ok);
+            ViewModesAndBitmapsTests.WithDialogs(() => Designer.Click("Tool.Picture.Control.TextFields.ConstText"), Ok);
             var item = form.AssemblyPanel.Picture.Items.Single();
             ((IConstStringDisplay)Types(Designer.Host.PrjData).Get(item.TypeID)).Object.FontColor.Value = ColorPalette.Instance.CreateReferenceObject(Color.FromArgb(255, 1, 2, 3));
             form.AssemblyPanel.StateHandler.SelectPictureItem(item);
-            Issue14Tests.WithDialogs(() => form.ToolBarWorkflow.CallHandler("AddToLibrary"), Ok);
+            ViewModesAndBitmapsTests.WithDialogs(() => form.ToolBarWorkflow.CallHandler("AddToLibrary"), Ok);
 
             var colour = ((IConstStringDisplay)Types(Designer.Host.LibData).Get(item.TypeID)).Object.FontColor.Value.RealObject;
             Assert.Equal(Color.FromArgb(255, 1, 2, 3), ((ExtendedColor)colour).Color);

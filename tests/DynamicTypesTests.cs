@@ -11,8 +11,8 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    // Issue 13: dynamic types and instances, class change, layout variants, references.
-    public class Issue13Tests
+    // Dynamic types and instances, class change, layout variants, references.
+    public class DynamicTypesTests
     {
         // Runs the handler on the next modal dialog (other than the given one) once it shows; a failing
         // handler closes the dialog so that the test does not hang.

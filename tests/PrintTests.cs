@@ -12,7 +12,7 @@ using Xunit;
 namespace GALVONIX.Designer.Tests
 {
     // Print and print preview through the default printer, the CUPS-PDF queue that README and CI set up.
-    public class Issue22Tests
+    public class PrintTests
     {
         static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
@@ -22,7 +22,7 @@ namespace GALVONIX.Designer.Tests
         // A picture holding a drawn rectangle; a click on its empty canvas focuses it, which enables the print tools.
         static DesignerForm PictureToPrint()
         {
-            var form = Issue10Tests.PictureWithRectangle();
+            var form = LayersAndUndoTests.PictureWithRectangle();
             Designer.Frame.Activate();
             Designer.Mouse(form, "Down", MouseButtons.Left, 600, 500);
             Designer.Mouse(form, "Up", MouseButtons.Left, 600, 500);
@@ -36,7 +36,7 @@ namespace GALVONIX.Designer.Tests
             // cups-pdf writes each printout into the PDF folder of the printing user.
             var dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
             var before = Directory.Exists(dir) ? Directory.GetFiles(dir) : new string[0];
-            Assert.Equal("Page Setup", Assert.Single(Issue14Tests.WithDialogs(() => Designer.Click("Tool.Common.Print"), Ok)).Text);
+            Assert.Equal("Page Setup", Assert.Single(ViewModesAndBitmapsTests.WithDialogs(() => Designer.Click("Tool.Common.Print"), Ok)).Text);
             string pdf = null;
             for (var end = DateTime.Now.AddSeconds(60); pdf == null && DateTime.Now < end; Thread.Sleep(200))
                 pdf = Directory.Exists(dir) ? Directory.GetFiles(dir).Except(before).Select(File.ReadAllText).FirstOrDefault(t => t.TrimEnd().EndsWith("%%EOF")) : null;
@@ -49,7 +49,7 @@ namespace GALVONIX.Designer.Tests
         {
             var picture = PictureToPrint().AssemblyPanel.Picture;
             Bitmap page = null;
-            var dialogs = Issue14Tests.WithDialogs(() => Designer.Click("Tool.Common.PrintPreview"), d =>
+            var dialogs = ViewModesAndBitmapsTests.WithDialogs(() => Designer.Click("Tool.Common.PrintPreview"), d =>
             {
                 var view = All(d).OfType<PrintPreviewControl>().SingleOrDefault();
                 if (view == null) { Ok(d); return; }

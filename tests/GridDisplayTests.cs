@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue21Tests
+    public class GridDisplayTests
     {
         // True when the canvas as the screen shows it has a dark pixel at the screen point or just left/above of it.
         static bool Mark(Control box, int x, int y)

@@ -14,7 +14,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue9Tests
+    public class SelectionAndArrangeTests
     {
         internal static void Drag(DesignerForm form, int x1, int y1, int x2, int y2)
         {

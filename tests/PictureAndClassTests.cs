@@ -10,7 +10,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue6Tests : IDisposable
+    public class PictureAndClassTests : IDisposable
     {
         public void Dispose()
         {

@@ -18,7 +18,7 @@ namespace GALVONIX.Designer.Tests
 {
     using DesignerForm = GALVONIX.DesignerView.Plugin.DesignerForm;
 
-    public class Issue14Tests
+    public class ViewModesAndBitmapsTests
     {
         // Runs act; each modal form it opens is handed to drive (which must close it); returns them.
         internal static List<Form> WithDialogs(Action act, Action<Form> drive)

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue33Tests
+    public class WindowActivationTests
     {
         [Fact]
         public void AClosedWindowHandsTheToolsOnAndATreeDoubleClickOpensThePictureAgain()

@@ -22,7 +22,7 @@ using SymbolPortal = GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue12Tests
+    public class SymbolsAndLibraryTests
     {
         // Clicks the named (or so labelled) button of the next modal dialog, after an optional action on it; with
         // repeat, of every modal dialog until the returned timer is disposed.

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue18Tests
+    public class FormattingDropDownTests
     {
         static void Mouse(Control c, string ev, MouseButtons b, Point p) =>
             typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { new MouseEventArgs(b, 1, p.X, p.Y, 0) });
@@ -20,7 +20,7 @@ namespace GALVONIX.Designer.Tests
         {
             var form = Designer.NewPicture();
             Designer.Click("Tool.Picture.ModeDrawing");
-            var button = Issue7Tests.Descendants(Designer.Frame).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripSplitButton>()).Single(b => b.ToolTipText == key);
+            var button = DrawToolsTests.Descendants(Designer.Frame).OfType<ToolStrip>().SelectMany(t => t.Items.OfType<ToolStripSplitButton>()).Single(b => b.ToolTipText == key);
             try
             {
                 var arrow = new Point(button.Bounds.Right - 4, button.Bounds.Top + button.Height / 2);

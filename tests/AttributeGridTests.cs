@@ -10,7 +10,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue11Tests
+    public class AttributeGridTests
     {
         // The attribute grid's rows as "name=value" texts.
         internal static string[] Rows() => Designer.Page.AttributeControl.View.GridView.GridView.Rows.Cast<DataGridViewRow>()

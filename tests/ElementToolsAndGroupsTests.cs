@@ -13,8 +13,8 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    // Issue 8: elements placed by their tools, promotion of drawn items to dynamic elements.
-    public class Issue8Tests
+    // Elements placed by their tools, promotion of drawn items to dynamic elements.
+    public class ElementToolsAndGroupsTests
     {
         static readonly Point Drop = new Point(40, 50);
 

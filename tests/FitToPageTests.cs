@@ -6,7 +6,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue29Tests
+    public class FitToPageTests
     {
         static Color Pixel(Control box, PointF p)
         {
@@ -28,12 +28,12 @@ namespace GALVONIX.Designer.Tests
             Application.DoEvents();
             float zoom = (float)((NumericUpDown)bar.Panels[4].Control).Value / 100;
             Assert.InRange(zoom, 0.1f, 0.99f);
-            Issue7Tests.Tool("Ellipse");
-            Issue7Tests.Drag(form, (int)(800 * zoom), (int)(550 * zoom), (int)(900 * zoom), (int)(620 * zoom));
+            DrawToolsTests.Tool("Ellipse");
+            DrawToolsTests.Drag(form, (int)(800 * zoom), (int)(550 * zoom), (int)(900 * zoom), (int)(620 * zoom));
             var box = form.AssemblyPanel.PictureBox;
             Assert.True(Pixel(box, new PointF(850 * zoom, 585 * zoom)).R < 100);
             Assert.False(Pixel(box, new PointF(850 * zoom, 500 * zoom)).R < 100);
-            Issue7Tests.Drop();
+            DrawToolsTests.Drop();
         }
     }
 }

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue25Tests
+    public class ZoomTests
     {
         [Fact]
         public void TheZoomButtonsShowSideBySideInTheStatusLineAndSetTheZoomThatTheBoxShows()

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue23Tests
+    public class ImageFileTests
     {
         [Fact]
         public void AnImageFileAddedInTheBitmapDialogIsListedAndPlacedByThePictureTool()
@@ -23,10 +23,10 @@ namespace GALVONIX.Designer.Tests
                 bmp.Save(file, System.Drawing.Imaging.ImageFormat.Png);
             Designer.Click("Tool.Picture.ModeDrawing");
             ((PopupGalleryTool)Frame.ToolbarManager.GetTool("Tool.Picture.DrawTools")).PerformItemClick("Tool.Picture.DrawTools.Picture");
-            Issue7Tests.Answer<BitmapSelectionDialog>(d =>
+            DrawToolsTests.Answer<BitmapSelectionDialog>(d =>
             {
                 // The user types the file's path into the open-file dialog's name box and opens it.
-                Issue7Tests.Answer<Form>(f =>
+                DrawToolsTests.Answer<Form>(f =>
                 {
                     f.Controls.OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
                     f.Controls.OfType<Button>().Single(b => b.Text == "Open").PerformClick();
@@ -35,14 +35,14 @@ namespace GALVONIX.Designer.Tests
                 d.Controls.Find("listBitmaps", true).OfType<ListView>().Single().Items.Cast<ListViewItem>().Single(i => i.Text == "Added23").Selected = true;
                 d.AcceptButton.PerformClick();
             });
-            Issue9Tests.Click(form, 30, 40);
+            SelectionAndArrangeTests.Click(form, 30, 40);
             System.IO.File.Delete(file);
             var item = Assert.Single(form.AssemblyPanel.State.Picture.Items);
             Assert.Equal(new Rectangle(30, 40, 24, 16), item.Bounds);
             var bitmap = Designer.Host.PrjData.PortalReg.GetPortal<BitmapPortal>().GetAll().OfType<IBitmap>().Single(b => b.Name == "Added23");
             Assert.Equal(bitmap.ID, Assert.IsType<BitmapItem>(item.Graphic[0]).ID);
             // Leaves draw mode dropping the drawing.
-            Issue7Tests.Answer<GALVONIXMessageBox>(b => b.Controls[0].Controls[2].Controls.OfType<Button>().ElementAt(1).PerformClick());
+            DrawToolsTests.Answer<GALVONIXMessageBox>(b => b.Controls[0].Controls[2].Controls.OfType<Button>().ElementAt(1).PerformClick());
             Designer.Click("Tool.Picture.ModeDrawing");
         }
     }

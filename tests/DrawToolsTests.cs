@@ -19,7 +19,7 @@ using SymbolPortal = GALVONIX.PictureDesign.BusinessObjects.Symbol.Portal;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue7Tests
+    public class DrawToolsTests
     {
         // Drops the moves Mono makes up from the idle real pointer (on capture and cursor changes).
         class NoPointerMoves : IMessageFilter

@@ -16,7 +16,7 @@ using StoreLayer = GALVONIX.PictureDesign.BusinessObjects.Layer.Layer;
 
 namespace GALVONIX.Designer.Tests
 {
-    public class Issue10Tests
+    public class LayersAndUndoTests
     {
         // Draws a rectangle and leaves draw mode saving it as a symbol: the picture gets one item.
         internal static DesignerForm PictureWithRectangle(Action<Form> onDialog = null)
