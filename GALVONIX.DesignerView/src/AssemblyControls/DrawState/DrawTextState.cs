@@ -77,20 +77,14 @@ namespace GALVONIX.DesignerView.AssemblyControls.DrawState
                 // passed to the canvas instead.
                 _InputItem.ContextMenu = new ContextMenu();
                 _InputItem.ContextMenuStrip = null;
-                _InputItem.TextChanged += new EventHandler(_InputItem_TextChanged);
-                _InputItem.MouseUp += new MouseEventHandler(_InputItem_MouseUp);
-                _InputItem.KeyUp += new KeyEventHandler(_InputItem_KeyUp);
                 // Validation is off so that clicking elsewhere on the canvas is not held back by
                 // the focused TextBox.
                 _InputItem.CausesValidation = false;
-                
-                // The box is created once and stays hidden until the first click places it.
-                _Current.PictureBox.Controls.Add(_InputItem);
-                _InputItem.Hide();
             }
-            else if (_InputItem.Parent == null)
+            if (_InputItem.Parent == null)
             {
-                // A box removed when the state was left is put back with its handlers.
+                // The box is created once, and put back with its handlers when the state was
+                // left; it stays hidden until the first click places it.
                 _InputItem.TextChanged += new EventHandler(_InputItem_TextChanged);
                 _InputItem.MouseUp += new MouseEventHandler(_InputItem_MouseUp);
                 _InputItem.KeyUp += new KeyEventHandler(_InputItem_KeyUp);
