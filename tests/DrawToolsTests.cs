@@ -27,14 +27,14 @@ namespace GALVONIX.Designer.Tests
             public bool PreFilterMessage(ref Message m) => m.Msg == 0x200;
         }
 
-        static void Mouse(DesignerForm form, string ev, MouseButtons b, int x, int y)
+        static void Mouse(DesignerForm form, string ev, MouseButtons b, int x, int y, int clicks = 1)
         {
             var filter = new NoPointerMoves();
             Application.AddMessageFilter(filter);
             try
             {
                 typeof(Control).GetMethod("OnMouse" + ev, BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(form.AssemblyPanel.PictureBox, new object[] { new MouseEventArgs(b, 1, x, y, 0) });
+                    .Invoke(form.AssemblyPanel.PictureBox, new object[] { new MouseEventArgs(b, clicks, x, y, 0) });
                 Application.DoEvents();
             }
             finally { Application.RemoveMessageFilter(filter); }
@@ -149,6 +149,21 @@ namespace GALVONIX.Designer.Tests
             Assert.Single(form.AssemblyPanel.State.Picture.Items);
             Assert.Equal(new Point(40, 50), item.Bounds.Location);
             Assert.Equal("Hello", Assert.IsType<GALVONIX.GraphicEngine.TextItem>(item.Graphic[0]).Text);
+            var grid = DesignState.Instance.Default.Grid;
+            Point origin = grid.GridOrigin;
+            try
+            {
+                Mouse(form, "Down", MouseButtons.Left, 45, 55, 2);  // a double click edits the text,
+                Designer.Click("Tool.Picture.SetupGrid");           // also after the grid origin is set meanwhile
+                Mouse(form, "Click", MouseButtons.Left, 80, 80);
+                var box = form.AssemblyPanel.PictureBox.Controls.OfType<TextBox>().Single(t => t.Visible);
+                box.Text = "Again";
+                typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
+                Application.DoEvents();
+                var edited = Assert.Single(form.AssemblyPanel.State.Picture.Items);
+                Assert.Equal("Again", Assert.IsType<GALVONIX.GraphicEngine.TextItem>(edited.Graphic[0]).Text);
+            }
+            finally { grid.GridOrigin = origin; }
             Drop();
         }
 
@@ -464,6 +479,13 @@ namespace GALVONIX.Designer.Tests
             Assert.Equal(new Size(116, 76), item.Graphic.Border.Size);
             Key(form, Keys.S);                              // S switches the handles to scaling
             h = Handle(form, 4);
+            var sized = item.Bounds;
+            Mouse(form, "Move", MouseButtons.None, h.X, h.Y);
+            Mouse(form, "Down", MouseButtons.Left, h.X, h.Y);
+            Mouse(form, "Up", MouseButtons.Left, h.X, h.Y);       // a click on a scaling handle leaves the item,
+            Designer.Click("Undo");                                 // also once undone and redone
+            Designer.Click("Redo");
+            Assert.Equal(sized, item.Bounds);
             Drag(form, h.X, h.Y, h.X + 19, h.Y + 19);
             Assert.Equal(new Rectangle(40, 50, 135, 95), item.Bounds);
             Assert.Equal(new Size(116, 76), item.Graphic.Border.Size);

@@ -38,13 +38,13 @@ namespace GALVONIX.DesignerControler.LibraryCommand
         }
         public override bool NotifyUndo()
         {
-            // On undo the types are refreshed before the base refreshes symbols, the reverse of
-            // the order in DoExecute.
+            // On undo, as in DoExecute, the symbols are refreshed first so that dynamic types see
+            // the symbols that the undo restored.
+            base.NotifyUndo();
             if (_MakeDynamicItemUpdate)
             {
                 DynamicTypeManager.Instance.UpdateAll();
             }
-            base.NotifyUndo();
             return (true);
         }
         public override bool NotifyRedo()

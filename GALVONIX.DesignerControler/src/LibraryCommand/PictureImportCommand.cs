@@ -37,10 +37,10 @@ namespace GALVONIX.DesignerControler.LibraryCommand
         }
         public override bool NotifyUndo()
         {
+            base.NotifyUndo();
             PictureManager.Instance.UpdateAll();
             DynamicTypeManager.Instance.UpdateAll();
             PictureManager.Instance.UpdateAllPictureContent();
-            base.NotifyUndo();
             SymbolManager.Instance.RefreshAll();
             return (true);
         }

@@ -119,9 +119,9 @@ namespace GALVONIX.DesignerView.AssemblyControls.AssemblyState
                     if (_StartScaling[i].X <= 0) _StartScaling[i].X = MinScaling;
                     if (_StartScaling[i].Y <= 0) _StartScaling[i].Y = MinScaling;
                     _ItemData[i] = TransformationHelper.ForScaling(_Selection[i]);
-                    _Scaling[i] = PointF.Empty;
+                    _Scaling[i] = _StartScaling[i];
                     _StartOrigin[i] = _Selection[i].Origin;
-                    _Move[i] = Point.Empty;
+                    _Move[i] = _StartOrigin[i];
                 }
             }
             get { return _StartPos; }

@@ -78,10 +78,15 @@ namespace GALVONIX.DesignerView.AssemblyControls.DrawState
                 // mouse-up can end editing instead.
                 _InputItem.ContextMenu = new ContextMenu();
                 _InputItem.ContextMenuStrip = null;
+                _InputItem.CausesValidation = false;
+            }
+            if (_InputItem.Parent == null)
+            {
+                // The box is created once, and put back with its handlers when the state was
+                // left and comes back.
                 _InputItem.TextChanged += new EventHandler(_InputItem_TextChanged);
                 _InputItem.MouseUp += new MouseEventHandler(_InputItem_MouseUp);
                 _InputItem.KeyUp += new KeyEventHandler(_InputItem_KeyUp);
-                _InputItem.CausesValidation = false;
                 _Current.PictureBox.Controls.Add(_InputItem);
                 _InputItem.Hide();
             }
