@@ -156,11 +156,8 @@ namespace GALVONIX.Designer.Tests
                 Mouse(form, "Down", MouseButtons.Left, 45, 55, 2);  // a double click edits the text,
                 Designer.Click("Tool.Picture.SetupGrid");           // also after the grid origin is set meanwhile
                 Mouse(form, "Click", MouseButtons.Left, 80, 80);
-                var box = form.AssemblyPanel.PictureBox.Controls.OfType<TextBox>().Single(t => t.Visible);
-                box.Text = "Again";
-                typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
-                Application.DoEvents();
-                var edited = Assert.Single(form.AssemblyPanel.State.Picture.Items);
+                var edited = Type(form, "Again");
+                Assert.Same(edited, Assert.Single(form.AssemblyPanel.State.Picture.Items));
                 Assert.Equal("Again", Assert.IsType<GALVONIX.GraphicEngine.TextItem>(edited.Graphic[0]).Text);
             }
             finally { grid.GridOrigin = origin; }
@@ -369,8 +366,14 @@ namespace GALVONIX.Designer.Tests
         {
             Tool("Text");
             Click(form, x, y);
+            return Type(form, "Hello");
+        }
+
+        // Types into the shown text box and ends with Enter; the text is selected.
+        static PictureItem Type(DesignerForm form, string text)
+        {
             var box = form.AssemblyPanel.PictureBox.Controls.OfType<TextBox>().Single(t => t.Visible);
-            box.Text = "Hello";
+            box.Text = text;
             typeof(Control).GetMethod("OnKeyUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
             Application.DoEvents();
             return form.AssemblyPanel.State.SelectedItems.Single();
@@ -463,15 +466,19 @@ namespace GALVONIX.Designer.Tests
             Drag(form, 20, 30, 120, 90);
             var item = form.AssemblyPanel.State.SelectedItems.Single();
             var h = Handle(form, 4);
-            foreach (var at in new[] { new Point(70, 60), h })
+            void ClickInPlace(Point at)
             {
+                var before = item.Bounds;
                 Mouse(form, "Move", MouseButtons.None, at.X, at.Y);
                 Mouse(form, "Down", MouseButtons.Left, at.X, at.Y);
                 Mouse(form, "Up", MouseButtons.Left, at.X, at.Y);   // a click on the selection or a handle leaves it in place,
                 Designer.Click("Undo");                     // also once undone and redone
                 Designer.Click("Redo");
-                Assert.Equal(new Rectangle(20, 30, 100, 60), item.Bounds);
+                Assert.Equal(before, item.Bounds);
             }
+            ClickInPlace(new Point(70, 60));
+            ClickInPlace(h);
+            Assert.Equal(new Rectangle(20, 30, 100, 60), item.Bounds);
             Drag(form, 70, 60, 90, 80);
             Assert.Equal(new Point(40, 50), item.Origin);
             h = Handle(form, 4);
@@ -479,13 +486,7 @@ namespace GALVONIX.Designer.Tests
             Assert.Equal(new Size(116, 76), item.Graphic.Border.Size);
             Key(form, Keys.S);                              // S switches the handles to scaling
             h = Handle(form, 4);
-            var sized = item.Bounds;
-            Mouse(form, "Move", MouseButtons.None, h.X, h.Y);
-            Mouse(form, "Down", MouseButtons.Left, h.X, h.Y);
-            Mouse(form, "Up", MouseButtons.Left, h.X, h.Y);       // a click on a scaling handle leaves the item,
-            Designer.Click("Undo");                                 // also once undone and redone
-            Designer.Click("Redo");
-            Assert.Equal(sized, item.Bounds);
+            ClickInPlace(h);                                // also a scaling handle
             Drag(form, h.X, h.Y, h.X + 19, h.Y + 19);
             Assert.Equal(new Rectangle(40, 50, 135, 95), item.Bounds);
             Assert.Equal(new Size(116, 76), item.Graphic.Border.Size);
